@@ -14,7 +14,7 @@ public class CardEvaluator : MonoBehaviour
     private void EvaluateCards(){
         string outputString = "";
 
-        List<CardName> cards = CardFactory.cardsAvailableForPlay;
+        List<CardName> cards = new List<CardName>(CardFactory.cardsAvailableForPlay);
 
         foreach(CardName cardString in cards){
             CardData cardToTest = CardFactory.GetCardData(cardString);

@@ -245,7 +245,7 @@ public class CardFactory : MonoBehaviour
         {CardName.PrivacyViolation, new TargetRestriction(false, ZoneType.Asset, null, new List<CardType>{CardType.Asset}, new List<CardSubtype>{CardSubtype.Data})},
         {CardName.Ransomware, new TargetRestriction(false, ZoneType.Asset, null, new List<CardType>{CardType.Asset}, new List<CardSubtype>{CardSubtype.System, CardSubtype.WirelessSystem})},
         {CardName.RecruitmentDrive, new TargetRestriction(true, ZoneType.Hand, null, null, null)},
-        {CardName.RecruitmentDriveAlternate, new TargetRestriction(false, ZoneType.Deck, null, new List<CardType>{CardType.Asset, CardType.Defense}, new List<CardSubtype> {CardSubtype.Personnel})},
+        {CardName.RogueEmployeeAlternate, new TargetRestriction(false, ZoneType.Deck, null, new List<CardType>{CardType.Asset, CardType.Defense}, new List<CardSubtype> {CardSubtype.Personnel})},
         {CardName.RogueEmployee, new TargetRestriction(false, ZoneType.Defense, null, new List<CardType>{CardType.Defense}, null)},
         {CardName.ScientificResearch, new TargetRestriction(true, ZoneType.Asset, null, new List<CardType>{CardType.Asset}, new List<CardSubtype>{CardSubtype.Server})},
         {CardName.SecurityManager, new TargetRestriction(true, ZoneType.Hand, null, null, null)},
@@ -358,16 +358,16 @@ public class CardFactory : MonoBehaviour
         else
         {
             // Alternate restrictions are stored under a separate enum member named as the card
-            // name plus "Alternate". For example, RecruitmentDrive becomes
-            // RecruitmentDriveAlternate, whose entry targets Personnel cards of type Asset or
-            // Defense in the Deck. RecruitmentDrive is the only card in the table with such an
+            // name plus "Alternate". For example, RogueEmployee becomes
+            // RogueEmployeeAlternate, whose entry targets Personnel cards of type Asset or
+            // Defense in the Deck. RogueEmployee is the only card in the table with such an
             // entry.
             if (alternate)
             {
                 string newName = cardName.ToString() + "Alternate";
                 // Enum.Parse throws ArgumentException if no enum member has the suffixed name. The
                 // indexer below throws KeyNotFoundException if the member exists but has no entry.
-                // Asking for the alternate of any card other than RecruitmentDrive ends in one of
+                // Asking for the alternate of any card other than RogueEmployee ends in one of
                 // these exceptions.
                 cardName = (CardName)Enum.Parse(typeof(CardName), newName);
                 return targetRestrictions[cardName];

@@ -121,7 +121,7 @@ public class CardViewerUI : MonoBehaviour
     /// <summary>
     /// Shows the card back when isHidden, so hidden cards reveal no face art.
     /// </summary>
-    public void ViewCard(Card card, bool isHidden) {
+    public void ViewCard(Card card, bool isHidden = false) {
         this.gameObject.SetActive(true);
         optionalCardButton.gameObject.SetActive(false);
         cardImage.enabled = true;

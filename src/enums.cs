@@ -99,6 +99,7 @@ public enum CardName
     WirelessRouter,
     WirelessSniffing,
     ZeroDayExploit,
+    DeckCycling,
 };
 
 /// <summary>

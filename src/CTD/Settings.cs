@@ -64,7 +64,22 @@ namespace CTD
 
         void Awake()
         {
+            // Every scene carries a Settings object, so the view is always the current scene's.
             viewInstance = FindObjectOfType<SettingsView>();
+
+            // The first Settings is kept over scene loads so the online flag and volumes carry
+            // over; a later scene's copy removes itself, and only the first applies the defaults.
+            if (instance == null || instance == this)
+            {
+                instance = this;
+                DontDestroyOnLoad(this);
+            }
+            else
+            {
+                Destroy(gameObject);
+                return;
+            }
+
             // Goes through the setter, so onOnlineStatusChanged fires at startup.
             isPlayingOnline = true;
 

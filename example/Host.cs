@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// A user's hands and eyes: the actions read from standard input, one a line, and what the
+/// screen shows.
+/// </summary>
+public static class Host
+{
+    public const string Help =
+        "Actions, one a line:\n" +
+        "  show                      what the screen shows: active windows, texts, buttons, cards\n" +
+        "  click <button>            click a button by its name or label\n" +
+        "  type <field> <text>       type into an input field (the rest of the line)\n" +
+        "  slide <slider> <value>    move a slider\n" +
+        "  key <key>                 press a key (BackQuote, Return)\n" +
+        "  drag <card> <zone>        drag a card of the hand onto a zone\n" +
+        "  card <card>               click a card: pointer over it, mouse down, its click\n" +
+        "  point <object> [x y]      press the mouse on an object (at a screen point) and release\n" +
+        "  wait <seconds>            let game time pass\n" +
+        "  quit                      end the run\n" +
+        "A name may end in #n for the n-th of several with that name.";
+
+    /// <summary>Game time that passes after each action, so its effects show.</summary>
+    const float Settle = 0.2f;
+
+    /// <summary>Runs one action line and returns what it printed (also written to the console).</summary>
+    public static string Do(string line)
+    {
+        string output;
+        try
+        {
+            output = Act(line.Trim());
+        }
+        catch (Exception e)
+        {
+            output = "Error: " + (e.InnerException ?? e).Message;
+        }
+        if (output.Length > 0)
+        {
+            Console.WriteLine(output);
+        }
+        return output;
+    }
+
+    static string Act(string line)
+    {
+        if (line.Length == 0 || line.StartsWith("#"))
+        {
+            return "";
+        }
+        string verb = line.Split(' ')[0].ToLowerInvariant();
+        string rest = line.Substring(verb.Length).Trim();
+        switch (verb)
+        {
+            case "help":
+                return Help;
+            case "show":
+                return Show();
+            case "wait":
+                Engine.RunSeconds(float.Parse(rest, CultureInfo.InvariantCulture));
+                return "";
+            case "click":
+                Click(rest);
+                break;
+            case "type":
+                Type(rest);
+                break;
+            case "slide":
+                int space = rest.LastIndexOf(' ');
+                Find<Slider>(rest.Substring(0, space)).value = float.Parse(rest.Substring(space + 1), CultureInfo.InvariantCulture);
+                break;
+            case "key":
+                Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+                break;
+            case "drag":
+                Drag(rest);
+                break;
+            case "card":
+                ClickCard(rest);
+                break;
+            case "point":
+                Point(rest);
+                break;
+            case "quit":
+                return "";
+            default:
+                return "Unknown action '" + verb + "'. " + Help;
+        }
+        Engine.RunSeconds(Settle);
+        return "";
+    }
+
+    /// <summary>Clicks an active, interactable button found by its object name or its label.</summary>
+    public static void Click(string name)
+    {
+        Button button = Find<Button>(name, b => Label(b));
+        if (!button.interactable)
+        {
+            throw new InvalidOperationException("'" + name + "' cannot be clicked now.");
+        }
+        button.onClick.Invoke();
+    }
+
+    static void Type(string rest)
+    {
+        foreach (TMP_InputField field in Active<TMP_InputField>())
+        {
+            if (rest.StartsWith(field.name + " ", StringComparison.OrdinalIgnoreCase) || rest.Equals(field.name, StringComparison.OrdinalIgnoreCase))
+            {
+                field.text = rest.Substring(field.name.Length).TrimStart();
+                return;
+            }
+        }
+        throw new InvalidOperationException("No field to type into: " + rest);
+    }
+
+    /// <summary>
+    /// Drags a card the way a hand does: begin the drag on the card, move over the zone, drag,
+    /// and let go; the pointer then leaves nothing behind.
+    /// </summary>
+    static void Drag(string rest)
+    {
+        int space = rest.LastIndexOf(' ');
+        GameObject card = FindObject(rest.Substring(0, space), go => go.GetComponent<IBeginDragHandler>() != null);
+        GameObject zone = FindObject(rest.Substring(space + 1), go => go.GetComponent<IPointerEnterHandler>() != null);
+        PointerEventData pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerDrag = card };
+        foreach (IBeginDragHandler handler in card.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(pointer);
+        foreach (IPointerEnterHandler handler in zone.GetComponents<IPointerEnterHandler>()) handler.OnPointerEnter(pointer);
+        foreach (IDragHandler handler in card.GetComponents<IDragHandler>()) handler.OnDrag(pointer);
+        foreach (IEndDragHandler handler in card.GetComponents<IEndDragHandler>()) handler.OnEndDrag(pointer);
+    }
+
+    /// <summary>Pointer over the card, the mouse down, and the card's own click.</summary>
+    static void ClickCard(string name)
+    {
+        GameObject card = FindObject(name, go => go.GetComponent<Card>() != null);
+        Engine.PointerOver = card;
+        Engine.PressMouseButton(0);
+        Button button = card.GetComponent<Button>();
+        if (button != null && button.interactable)
+        {
+            button.onClick.Invoke();
+        }
+        Engine.Frame();
+        Engine.PointerOver = null;
+    }
+
+    /// <summary>Mouse down on an object at a screen point, a few frames held, and up again.</summary>
+    static void Point(string rest)
+    {
+        string[] parts = rest.Split(' ');
+        bool hasPoint = parts.Length >= 3 && float.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+        string name = hasPoint ? string.Join(" ", parts.Take(parts.Length - 2)) : rest;
+        if (hasPoint)
+        {
+            Engine.MousePosition = new Vector3(float.Parse(parts[parts.Length - 2], CultureInfo.InvariantCulture), float.Parse(parts[parts.Length - 1], CultureInfo.InvariantCulture), 0);
+        }
+        GameObject target = FindObject(name, go => true);
+        PointerEventData pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = Engine.MousePosition };
+        Engine.PointerOver = target;
+        Engine.PressMouseButton(0);
+        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(pointer);
+        Engine.RunSeconds(0.1f);
+        foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>()) handler.OnPointerUp(pointer);
+        Engine.PointerOver = null;
+    }
+
+    /// <summary>
+    /// What an engine would draw: the scene's active objects that show something, as a tree.
+    /// Cards show as one line each, with their score.
+    /// </summary>
+    public static string Show()
+    {
+        StringBuilder text = new StringBuilder();
+        text.AppendLine("== " + SceneManager.GetActiveScene().name);
+        foreach (GameObject root in Engine.Objects.Where(go => go.transform.parent == null && go.activeSelf))
+        {
+            ShowObject(root, 0, text);
+        }
+        return text.ToString().TrimEnd();
+    }
+
+    static bool ShowObject(GameObject go, int depth, StringBuilder text)
+    {
+        string indent = new string(' ', depth * 2);
+        string line = Describe(go);
+        if (line != null)
+        {
+            text.AppendLine(indent + line);
+            if (go.GetComponent<Button>() != null || go.GetComponent<Card>() != null)
+            {
+                return true;
+            }
+        }
+        StringBuilder children = new StringBuilder();
+        bool shown = false;
+        foreach (Transform child in go.transform)
+        {
+            if (child.gameObject.activeSelf)
+            {
+                shown |= ShowObject(child.gameObject, depth + 1, children);
+            }
+        }
+        if (line == null && shown)
+        {
+            text.AppendLine(indent + go.name);
+        }
+        text.Append(children);
+        return line != null || shown;
+    }
+
+    static string Describe(GameObject go)
+    {
+        Card card = go.GetComponent<Card>();
+        if (card != null)
+        {
+            return "[card] " + go.name + " (" + card.GetScoreValue() + ")";
+        }
+        Button button = go.GetComponent<Button>();
+        if (button != null)
+        {
+            return "[button] " + Label(button) + (button.interactable ? "" : " (not interactable)");
+        }
+        Slider slider = go.GetComponent<Slider>();
+        if (slider != null)
+        {
+            return "[slider] " + go.name + " = " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
+        }
+        TMP_InputField field = go.GetComponent<TMP_InputField>();
+        if (field != null)
+        {
+            return "[field] " + go.name + " = \"" + field.text + "\"";
+        }
+        TMP_Text tmp = go.GetComponent<TMP_Text>();
+        Text legacy = go.GetComponent<Text>();
+        string words = tmp != null ? tmp.text : legacy != null ? legacy.text : null;
+        if (!string.IsNullOrEmpty(words))
+        {
+            return go.name + ": " + Plain(words).Replace("\n", "\n" + new string(' ', go.name.Length + 2));
+        }
+        return null;
+    }
+
+    static string Label(Button button)
+    {
+        TextMeshProUGUI label = button.GetComponentInChildren<TextMeshProUGUI>();
+        return label != null && !string.IsNullOrEmpty(label.text) ? Plain(label.text) : button.name;
+    }
+
+    /// <summary>Rich-text tags such as colours are drawn, not printed.</summary>
+    static string Plain(string text)
+    {
+        return Regex.Replace(text, "<[^>]+>", "");
+    }
+
+    static IEnumerable<T> Active<T>() where T : Component
+    {
+        return Engine.Objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null);
+    }
+
+    /// <summary>The active component of that type whose object name (or other label) is the given name.</summary>
+    public static T Find<T>(string name, Func<T, string> label = null) where T : Component
+    {
+        return FindObject(name, go => go.GetComponent<T>() != null, label == null ? null : go => label(go.GetComponent<T>())).GetComponent<T>();
+    }
+
+    public static GameObject FindObject(string name, Func<GameObject, bool> kind, Func<GameObject, string> label = null)
+    {
+        int index = 1;
+        Match numbered = Regex.Match(name, "^(.*)#(\\d+)$");
+        if (numbered.Success)
+        {
+            name = numbered.Groups[1].Value.Trim();
+            index = int.Parse(numbered.Groups[2].Value);
+        }
+        List<GameObject> found = Engine.Objects.Where(go => go.activeInHierarchy && kind(go) &&
+            (go.name.Equals(name, StringComparison.OrdinalIgnoreCase) || (label != null && label(go).Equals(name, StringComparison.OrdinalIgnoreCase)))).ToList();
+        if (found.Count < index)
+        {
+            throw new InvalidOperationException("Nothing named '" + name + "' is on the screen.");
+        }
+        return found[index - 1];
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The host: what the engine's player does. It registers the scenes, starts at the first one and
+/// runs frames; game time follows the clock while it waits for the user, and each action line is
+/// acted on as it comes.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Scenes.Register();
+        Console.WriteLine("Type 'help' for the actions.");
+        Engine.LoadFirstScene();
+
+        Stopwatch clock = Stopwatch.StartNew();
+        double ran = 0;
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            // The game went on while the user thought.
+            Engine.RunSeconds((float)(clock.Elapsed.TotalSeconds - ran));
+            if (line.Trim().Equals("quit", StringComparison.OrdinalIgnoreCase))
+            {
+                break;
+            }
+            if (!Engine.QuitRequested)
+            {
+                Host.Do(line);
+            }
+            ran = clock.Elapsed.TotalSeconds;
+        }
+    }
+}

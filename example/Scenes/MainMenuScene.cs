@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The main menu: the menu buttons, the profile header and its windows, settings, and the help,
+/// credits, version notes, feedback, create-profile and loading windows.
+/// </summary>
+public static class MainMenuScene
+{
+    public static void Build()
+    {
+        Ui.Add<CTD.Settings>(null, "Settings");
+        Transform canvas = Ui.Canvas();
+
+        ProfileManager profileManager = Ui.Add<ProfileManager>(null, "ProfileManager");
+        profileManager.gameObject.AddComponent<Save>();
+        profileManager.profileView = Header(canvas);
+        profileManager.createProfileWindow = CreateProfileWindow(canvas);
+
+        MainMenuController menu = Ui.Add<MainMenuController>(canvas, "Main Menu");
+        Transform buttons = Ui.Obj(canvas, "Menu Buttons").transform;
+        menu.startGameButton = Ui.Button(buttons, "Start Game", "Start Game");
+        menu.deckBuilderButton = Ui.Button(buttons, "Deck Builder", "Deck Builder");
+        menu.signInButton = Ui.Button(buttons, "Sign In", "Sign In");
+        menu.createProfileButton = Ui.Button(buttons, "Create Profile", "Create Profile");
+        menu.toggleOnlinePlayModeButton = Ui.Button(buttons, "Play Offline", "Play Offline");
+        menu.helpButton = Ui.Button(buttons, "Help", "Help");
+        menu.settingsButton = Ui.Button(buttons, "Settings", "Settings");
+        menu.bonusButton = Ui.Button(buttons, "Bonus", "Bonus");
+        menu.creditsButton = Ui.Button(buttons, "Credits", "Credits");
+        menu.versionNotesButton = Ui.Button(buttons, "Version Notes", "Version Notes");
+        menu.feedbackButton = Ui.Button(buttons, "Feedback", "Feedback");
+        menu.quitButton = Ui.Button(buttons, "Quit", "Quit");
+
+        menu.profileManager = profileManager;
+        menu.settingsView = SettingsWindow(canvas);
+        menu.helpWindow = HelpWindow(canvas);
+        menu.creditsWindow = Ui.Window(canvas, "Credits Window", "Credits");
+        menu.versionNotesWindow = Ui.Window(canvas, "Version Notes Window", "Version Notes");
+        menu.feedbackWindow = FeedbackWindow(canvas);
+        menu.loadingScreen = Ui.Obj(canvas, "Loading Screen", false);
+        Ui.Text(menu.loadingScreen.transform, "Text", "Loading...");
+        menu.footer = Ui.Obj(canvas, "Footer");
+        Ui.Text(menu.footer.transform, "Text", "A card game about defending a computer network.");
+    }
+
+    /// <summary>The signed-in player's header, with the statistics panel it opens.</summary>
+    static ProfileView Header(Transform canvas)
+    {
+        ProfileView view = Ui.Add<ProfileView>(canvas, "Profile Header");
+        view.headerProfileName = Ui.Text(view.transform, "Profile Name", "[No Player Profile Loaded]");
+        view.currentProfileDisplay = Ui.Obj(view.transform, "Current Profile", false);
+        Transform display = view.currentProfileDisplay.transform;
+        view.avatar = Ui.Image(display, "Avatar");
+        view.profileCurrency = Ui.Text(display, "Coins");
+        view.viewStatsButton = Ui.Button(display, "View Stats", "View Stats");
+        view.signOutButton = Ui.Button(display, "Sign Out", "Sign Out");
+
+        GameObject window = Ui.Window(canvas, "Stats Window", "Statistics");
+        ProfileStatsUI stats = window.AddComponent<ProfileStatsUI>();
+        stats.totalGamesPlayed = Ui.Text(window.transform, "Games Played");
+        stats.gamesWon = Ui.Text(window.transform, "Games Won");
+        stats.gamesLost = Ui.Text(window.transform, "Games Lost");
+        stats.gamesTied = Ui.Text(window.transform, "Games Tied");
+        stats.gamesForfeit = Ui.Text(window.transform, "Games Forfeit");
+        stats.totalPointsAccumulated = Ui.Text(window.transform, "Total Points");
+        stats.averageRoundsPerGame = Ui.Text(window.transform, "Average Rounds Per Game");
+        stats.averageScorePerGame = Ui.Text(window.transform, "Average Score Per Game");
+        stats.totalCurrencyEarned = Ui.Text(window.transform, "Total Coins Earned");
+        stats.totalCardsOwned = Ui.Text(window.transform, "Cards Owned");
+        view.profileStatsUI = stats;
+        return view;
+    }
+
+    /// <summary>The settings sliders; SettingsView sits on an active object so Settings finds it.</summary>
+    public static SettingsView SettingsWindow(Transform canvas)
+    {
+        SettingsView view = Ui.Add<SettingsView>(canvas, "Settings View");
+        view.settingsWindow = Ui.Window(view.transform, "Settings Window", "Settings");
+        Transform window = view.settingsWindow.transform;
+        view.sliderMusicVolume = Ui.Slider(window, "Music Volume");
+        view.musicVolumeDisplay = Ui.Text(window, "Music Volume Value");
+        view.sliderSFXVolume = Ui.Slider(window, "Effects Volume");
+        view.SFXVolumeDisplay = Ui.Text(window, "Effects Volume Value");
+        view.sliderAISpeed = Ui.Slider(window, "AI Speed");
+        view.AISpeedDisplay = Ui.Text(window, "AI Speed Value");
+        return view;
+    }
+
+    static GameObject HelpWindow(Transform canvas)
+    {
+        return Ui.Window(canvas, "Help Window", "Help");
+    }
+
+    static GameObject FeedbackWindow(Transform canvas)
+    {
+        GameObject window = Ui.Window(canvas, "Feedback Window", "Feedback");
+        Ui.Button(window.transform, "Survey 1", "Take Survey 1").gameObject.AddComponent<SurveyButton>().surveyNum = 0;
+        Ui.Button(window.transform, "Survey 2", "Take Survey 2").gameObject.AddComponent<SurveyButton>().surveyNum = 1;
+        return window;
+    }
+
+    static GameObject CreateProfileWindow(Transform canvas)
+    {
+        return Ui.Window(canvas, "Create Profile Window", "Create Profile");
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The build's scene list: one builder per scene, under the names the game loads, in build order
+/// (GameSplashBoot is build index 0 and the splash intro index 1, which LaunchGame loads).
+/// </summary>
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.ClearScenes();
+        Engine.RegisterScene("GameSplashBoot", SplashScenes.Boot);
+        Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.SplashIntro), SplashScenes.Intro);
+        Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.SplashOutro), SplashScenes.Outro);
+        Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.MainMenu), MainMenuScene.Build);
+    }
+}

@@ -1,0 +1,156 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A card on the table: its catalogue data, score, timers, attached cards and the events other
+/// cards' effects listen to. Cards attached to this one are kept inside it as inactive children.
+/// </summary>
+public class Card : MonoBehaviour
+{
+    /// <summary>
+    /// The player whose zones hold the card.
+    /// </summary>
+    public Player owner;
+    public CardName nameEnum;
+    public CardType cardType;
+    public CardSubtype cardSubtype;
+    /// <summary>
+    /// The zone the card is in now; Discard once a discard has landed.
+    /// </summary>
+    public ZoneType currentZone;
+    /// <summary>
+    /// The zone the card goes to when played.
+    /// </summary>
+    public ZoneType playableZoneType;
+    /// <summary>
+    /// The card needs a target selection when played.
+    /// </summary>
+    public bool requiresChoice;
+    public bool delayedEffect;
+    public bool triggeredEffect;
+    public bool optionalEffect;
+    /// <summary>
+    /// The optional effect has been used.
+    /// </summary>
+    public bool activatedOptionalEffect;
+
+    /// <summary>
+    /// The face art.
+    /// </summary>
+    public Image image;
+    /// <summary>
+    /// The card back drawn over the face; enabled means the face is hidden.
+    /// </summary>
+    public Image cardHidingImage;
+    /// <summary>
+    /// The glow shown around the card.
+    /// </summary>
+    public Image highlight;
+    public TextMeshProUGUI scoreText;
+
+    /// <summary>
+    /// The catalogue score.
+    /// </summary>
+    public int baseScoreValue;
+    public int scoreModifierValue;
+    /// <summary>
+    /// Rounds left in play; -1 means no round limit.
+    /// </summary>
+    public int roundsRemaining;
+    public bool disabled;
+
+    /// <summary>
+    /// Raised with this card when it leaves play. A plain field: effects may replace its handlers.
+    /// </summary>
+    public System.Action<Card> onRemovedFromPlay;
+    /// <summary>
+    /// Raised with this card and the attachment on every attach or detach. A plain field: effects
+    /// may replace its handlers.
+    /// </summary>
+    public System.Action<Card, Card> onAttachmentsChanged;
+    /// <summary>
+    /// Raised with this card when it is detached from the card it was attached to.
+    /// </summary>
+    public event System.Action<Card> onDetached;
+    /// <summary>
+    /// Raised with this card's object when it is clicked.
+    /// </summary>
+    public event System.Action<GameObject> onCardClicked;
+
+    public void Initialize(int baseScore, int baseLifeTime, CardName name, CardType type, CardSubtype subtype, bool requiresChoice, ZoneType currentZone, ZoneType playableZoneType, bool delayedEffect, bool triggeredEffect, bool optionalEffect)
+    {
+    }
+
+    public int GetScoreValue()
+    {
+        return 0;
+    }
+
+    /// <summary>
+    /// Sets the current score. The callers do not say what the flag means; true is passed only
+    /// where a Data Disposal Policy zeroes a Dumpster Dive.
+    /// </summary>
+    public void SetScoreValue(int value, bool isFixed = false)
+    {
+    }
+
+    /// <summary>
+    /// Adds delta to the current score. The flag is as in SetScoreValue.
+    /// </summary>
+    public void ModifyScoreValue(int delta, bool isFixed = false)
+    {
+    }
+
+    public void SetScoreDisplay(bool isVisible)
+    {
+    }
+
+    public void ModifyRoundsRemaining(int rounds)
+    {
+    }
+
+    /// <summary>
+    /// Adds rounds to the card's disabled timer.
+    /// </summary>
+    public void ModifyDisabledTimer(int rounds)
+    {
+    }
+
+    /// <summary>
+    /// Disables the card with no timer until it is called with false.
+    /// </summary>
+    public void PermanentDisable(bool isDisabled)
+    {
+    }
+
+    public void AttachCard(GameObject attachment)
+    {
+    }
+
+    public void DetachCard(GameObject attachment)
+    {
+    }
+
+    /// <summary>
+    /// The live list of attached cards: DetachCard shrinks it.
+    /// </summary>
+    public List<Card> GetAttachedCards()
+    {
+        return new List<Card>();
+    }
+
+    /// <summary>
+    /// The attached card of that name, or null.
+    /// </summary>
+    public Card GetAttachedCardByName(CardName name)
+    {
+        return null;
+    }
+
+    public int CountAttachedCardsOfType(CardType type, CardSubtype subtype)
+    {
+        return 0;
+    }
+}

@@ -1,0 +1,130 @@
+// Stand-in for the engine, written for this project: not the real engine. Web requests sent for
+// real with HttpClient on a background task; the frame loop sees the result once isDone is true.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+    public interface IMultipartFormSection
+    {
+        string sectionName { get; }
+        byte[] sectionData { get; }
+    }
+
+    public class MultipartFormDataSection : IMultipartFormSection
+    {
+        private readonly string name;
+        private readonly byte[] data;
+        public MultipartFormDataSection(string name, string data) : this(name, Encoding.UTF8.GetBytes(data ?? "")) { }
+        public MultipartFormDataSection(string name, byte[] data) { this.name = name; this.data = data ?? Array.Empty<byte>(); }
+        public string sectionName => name;
+        public byte[] sectionData => data;
+    }
+
+    public class DownloadHandler
+    {
+        private byte[] m_Data;
+        private string m_Text;
+        internal void Set(byte[] bytes) { m_Data = bytes; m_Text = Encoding.UTF8.GetString(bytes); }
+        public byte[] data => m_Data;
+        public string text => m_Text;
+    }
+
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
+        public UnityWebRequest webRequest { get; }
+    }
+
+    public class UnityWebRequest
+    {
+        internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        private readonly List<IMultipartFormSection> sections;
+        private string m_Error;
+        private volatile bool m_Done;
+
+        private UnityWebRequest(string url, List<IMultipartFormSection> sections) { this.url = url; this.sections = sections; }
+
+        public string url { get; }
+        public DownloadHandler downloadHandler { get; } = new DownloadHandler();
+        public bool isDone => m_Done;
+        /// <summary>Null on success, else what went wrong.</summary>
+        public string error => m_Done ? m_Error : null;
+
+        public static UnityWebRequest Post(string uri, List<IMultipartFormSection> multipartFormSections) =>
+            new UnityWebRequest(uri, multipartFormSections ?? new List<IMultipartFormSection>());
+
+        /// <summary>Sends a multipart/form-data POST in the background.</summary>
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            var op = new UnityWebRequestAsyncOperation(this);
+            var parts = sections.ToArray();
+            Engine.WebStarted();
+            Task.Run(async () =>
+            {
+                try
+                {
+                    using var content = new MultipartFormDataContent();
+                    foreach (IMultipartFormSection s in parts) content.Add(new ByteArrayContent(s.sectionData), s.sectionName);
+                    using HttpResponseMessage response = await client.PostAsync(url, content);
+                    downloadHandler.Set(await response.Content.ReadAsByteArrayAsync());
+                    if (!response.IsSuccessStatusCode) m_Error = $"HTTP/1.1 {(int)response.StatusCode} {response.ReasonPhrase}";
+                }
+                catch (Exception e)
+                {
+                    downloadHandler.Set(Array.Empty<byte>());
+                    m_Error = "Cannot connect to destination host: " + e.Message;
+                }
+                m_Done = true;
+                op.done = true;
+                Engine.WebFinished();
+            });
+            return op;
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
+    }
+
+    /// <summary>A form POST sent in the background; yielding it waits until it is done.</summary>
+    public class WWW : CustomYieldInstruction
+    {
+        private volatile bool m_Done;
+        private string m_Text = "", m_Error;
+
+        public WWW(string url, WWWForm form)
+        {
+            this.url = url;
+            var fields = form?.fields.ToArray() ?? Array.Empty<KeyValuePair<string, string>>();
+            Engine.WebStarted();
+            Task.Run(async () =>
+            {
+                try
+                {
+                    using var content = new FormUrlEncodedContent(fields);
+                    using HttpResponseMessage response = await Networking.UnityWebRequest.client.PostAsync(url, content);
+                    m_Text = await response.Content.ReadAsStringAsync();
+                    if (!response.IsSuccessStatusCode) m_Error = $"{(int)response.StatusCode} {response.ReasonPhrase}";
+                }
+                catch (Exception e) { m_Text = ""; m_Error = "Cannot connect to destination host: " + e.Message; }
+                m_Done = true;
+                Engine.WebFinished();
+            });
+        }
+
+        public string url { get; }
+        public bool isDone => m_Done;
+        public string error => m_Done ? m_Error : null;
+        public string text => m_Done ? m_Text : "";
+        public override bool keepWaiting => !m_Done;
+    }
+}
