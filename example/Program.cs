@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The host: what the engine's player does. It registers the scenes, starts at the first one and
@@ -17,6 +18,13 @@ public static class Program
         Scenes.Register();
         Console.WriteLine("Type 'help' for the actions.");
         Engine.LoadFirstScene();
+        // "--scene NAME" starts straight into that scene, with the boot scene's lasting objects.
+        int scene = Array.IndexOf(args, "--scene");
+        if (scene >= 0 && scene + 1 < args.Length)
+        {
+            SceneManager.LoadScene(args[scene + 1]);
+            Engine.Frame();
+        }
 
         Stopwatch clock = Stopwatch.StartNew();
         double ran = 0;

@@ -2,7 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// The build's scene list: one builder per scene, under the names the game loads, in build order
-/// (GameSplashBoot is build index 0 and the splash intro index 1, which LaunchGame loads).
+/// (GameSplashBoot is build index 0 and the splash intro index 1, which LaunchGame loads). The
+/// order: GameSplashBoot, GameSplashIntro, GameSplashOutro, MainMenu, Gameplay, DeckBuilder,
+/// Tutorial, then the scenes of single tools and variants (LaunchGame, IntroVideo, AdTester,
+/// CardEvaluator, TutorialLesson).
 /// </summary>
 public static class Scenes
 {
