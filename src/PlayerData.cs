@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// A player's profile: name, colour, avatar, the profile document and the counters. The name is
 /// at once the display name, the profile file's key and the server username. Each Update* adds
-/// its amount to its counter at once, so on a new object it also sets the starting value.
+/// its amount to its counter at once, so on a new object it also sets the starting value, and
+/// saves it when the data is the signed-in player's.
 /// </summary>
 public class PlayerData
 {
@@ -20,7 +21,14 @@ public class PlayerData
     public System.DateTime date;
 
     public string avatarFilename;
-    public Sprite avatar;
+
+    /// <summary>
+    /// The sprite of avatarFilename under Images/Avatars/.
+    /// </summary>
+    public Sprite avatar
+    {
+        get { return Resources.Load<Sprite>("Images/Avatars/" + avatarFilename); }
+    }
 
     public int gamesWon;
     public int gamesLost;
@@ -36,7 +44,25 @@ public class PlayerData
     public int totalEarnings;
     public int currentBalance;
     public int cardsPurchased;
-    public int cardsOwned;
+
+    /// <summary>
+    /// The cards owned, counted from the document's Shop.
+    /// </summary>
+    public int cardsOwned
+    {
+        get
+        {
+            int owned = 0;
+            if (xml != null)
+            {
+                foreach (XmlNode card in xml.SelectNodes("/Player/Shop/*"))
+                {
+                    owned += int.Parse(card.InnerText);
+                }
+            }
+            return owned;
+        }
+    }
 
     /// <summary>
     /// Rounds per game played; 0 before the first game.
@@ -57,36 +83,43 @@ public class PlayerData
     public void UpdateGamesWon(int amount)
     {
         gamesWon += amount;
+        Save(PlayerAttribute.Wins);
     }
 
     public void UpdateGamesLost(int amount)
     {
         gamesLost += amount;
+        Save(PlayerAttribute.Losses);
     }
 
     public void UpdateGamesTied(int amount)
     {
         gamesTied += amount;
+        Save(PlayerAttribute.Ties);
     }
 
     public void UpdateGamesForfeit(int amount)
     {
         gamesForfeit += amount;
+        Save(PlayerAttribute.Forfeits);
     }
 
     public void UpdateGamesPlayed(int amount)
     {
         gamesPlayed += amount;
+        Save(PlayerAttribute.GamesPlayed);
     }
 
     public void UpdateRoundsPlayed(int amount)
     {
         accumulatedRoundsPlayed += amount;
+        Save(PlayerAttribute.RoundsPlayed);
     }
 
     public void UpdateAccumulatedScore(int amount)
     {
         accumulatedTotalScore += amount;
+        Save(PlayerAttribute.AccumulatedScore);
     }
 
     /// <summary>
@@ -95,14 +128,29 @@ public class PlayerData
     public void UpdateCurrency(int amount)
     {
         currentBalance += amount;
+        Save(PlayerAttribute.Currency);
         if (amount > 0)
         {
             totalEarnings += amount;
+            Save(PlayerAttribute.TotalCurrencyEarned);
         }
     }
 
     public void UpdateCardsPurchased(int amount)
     {
         cardsPurchased += amount;
+        Save(PlayerAttribute.CardsPurchased);
+    }
+
+    /// <summary>
+    /// Saves the changed attribute when this is the signed-in player's data; other data (the AI's,
+    /// or a login's before sign-in) changes in memory only.
+    /// </summary>
+    private void Save(PlayerAttribute attribute)
+    {
+        if (ProfileManager.instance != null && ProfileManager.instance.GetCurrentPlayer() == this)
+        {
+            ProfileWriter.UpdatePlayerProfile(this, attribute);
+        }
     }
 }

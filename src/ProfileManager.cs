@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -32,24 +33,34 @@ public class ProfileManager : MonoBehaviour
 
     private PlayerData currentPlayer;
 
+    private Dictionary<string, PlayerData> players = new Dictionary<string, PlayerData>();
+
     void Awake()
     {
         if (instance == null || instance == this)
         {
             instance = this;
             DontDestroyOnLoad(this);
-            return;
+        }
+        else
+        {
+            // A later scene's copy: its windows belong to the scene now showing, so the persisting
+            // instance takes them over.
+            instance.profileView = profileView;
+            instance.createProfileWindow = createProfileWindow;
+            if (instance.GetComponent<Save>() == null && GetComponent<Save>() != null)
+            {
+                instance.gameObject.AddComponent<Save>();
+            }
+            Destroy(gameObject);
         }
 
-        // A later scene's copy: its windows belong to the scene now showing, so the persisting
-        // instance takes them over.
-        instance.profileView = profileView;
-        instance.createProfileWindow = createProfileWindow;
-        if (instance.GetComponent<Save>() == null && GetComponent<Save>() != null)
+        // The scene's header shows whoever is still signed in, and its sign-out button signs out.
+        if (profileView != null)
         {
-            instance.gameObject.AddComponent<Save>();
+            profileView.signOutButton.onClick.AddListener(instance.SignOut);
+            profileView.UpdateProfileDisplay(instance.currentPlayer);
         }
-        Destroy(gameObject);
     }
 
     /// <summary>
@@ -75,18 +86,28 @@ public class ProfileManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Makes the data the signed-in player.
+    /// Makes the data the signed-in player, shows it in the header and raises onProfileSignedIn.
     /// </summary>
     public void OnProfileSignIn(PlayerData data)
     {
         Active.currentPlayer = data;
+        if (Active.profileView != null)
+        {
+            Active.profileView.UpdateProfileDisplay(data);
+        }
+        if (onProfileSignedIn != null)
+        {
+            onProfileSignedIn(data.name);
+        }
     }
 
     /// <summary>
-    /// Signs in the profile saved on this machine.
+    /// Signs in the profile saved on this machine, creating it on first use. After rebuilding a
+    /// damaged profile the reader gives null, having signed in the rebuilt one; that one is shown.
     /// </summary>
     public void OnOfflineProfileSignIn()
     {
+        OnProfileSignIn(CTD.ProfileReader.LoadLocalProfile() ?? GetCurrentPlayer());
     }
 
     /// <summary>
@@ -94,5 +115,21 @@ public class ProfileManager : MonoBehaviour
     /// </summary>
     public void AddPlayer(string name, PlayerData data)
     {
+        Active.players[name] = data;
+    }
+
+    /// <summary>
+    /// Signs the player out of the game and the online account, clears the header and raises
+    /// onProfileSignedOut.
+    /// </summary>
+    private void SignOut()
+    {
+        currentPlayer = null;
+        DBManager.LogOut();
+        profileView.UpdateProfileDisplay(null);
+        if (onProfileSignedOut != null)
+        {
+            onProfileSignedOut();
+        }
     }
 }
