@@ -1,11 +1,164 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Xml;
+using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ProfileTests
 {
+    static bool Shown(string name) => GameObject.Find(name) != null;
+
+    static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
+
+    static void ReloadMenu()
+    {
+        SceneManager.LoadScene("GameSplashOutro");
+        Assert.True(Engine.RunUntil(() => Shown("Start Game") && Game.Scene == "GameSplashOutro", 15));
+        Host.Click("Start Game");
+        Assert.True(Engine.RunUntil(() => Game.Scene == "MainMenu", 1));
+        Engine.RunSeconds(0.2f);
+    }
+
+    [Fact]
+    public void MenuShowsTheSignedOutButtonsAndOpensItsWindows()
+    {
+        Game.ToMainMenu();
+        foreach (string hidden in new[] { "Start Game", "Deck Builder", "Help", "Bonus" })
+        {
+            Assert.False(Shown(hidden), hidden);
+        }
+        foreach (string window in new[] { "Credits", "Create Profile", "Settings", "Version Notes", "Feedback" })
+        {
+            Host.Do("click " + window);
+            Assert.True(Shown(window + " Window"), window);
+        }
+        StringWriter console = new StringWriter();
+        TextWriter standard = System.Console.Out;
+        System.Console.SetOut(console);
+        Host.Do("click Take Survey 2");
+        System.Console.SetOut(standard);
+        Assert.Contains("Application.OpenURL: https://", console.ToString());
+        Host.Do("click Version Notes");
+        Host.Do("click Feedback");
+        Assert.False(Shown("Version Notes Window") || Shown("Feedback Window"));
+        Host.Do("click Quit");
+        Assert.True(Engine.QuitRequested);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PlayOfflineCreatesSignsInKeepsAndSignsOutTheLocalProfile()
+    {
+        Game.ToMainMenu();
+        Host.Click("Play Offline");
+        Engine.RunSeconds(0.2f);
+        PlayerData local = ProfileManager.instance.GetCurrentPlayer();
+        Assert.Equal("LocalPlayer", Text("Profile Name"));
+        Assert.Equal((Color)ProfileWriter.defaultPlayerColor, GameObject.Find("Profile Name").GetComponent<TextMeshProUGUI>().color);
+        Assert.Equal("0", Text("Coins"));
+        Assert.True(Shown("Start Game") && Shown("Deck Builder") && !Shown("Play Offline"));
+        Assert.Equal(new List<string> { "StarterDeck" }, XML.GetDeckNames(XML.LoadPlayerXML("LocalPlayer")));
+        Host.Click("View Stats");
+        Assert.Equal("0", Text("Games Played"));
+        Assert.StartsWith("53 / ", Text("Cards Owned"));
+
+        local.UpdateCurrency(250);
+        ReloadMenu();
+        Assert.Equal("250", Text("Coins"));
+        Assert.True(Shown("Start Game"));
+
+        Host.Click("Sign Out");
+        Engine.RunSeconds(0.2f);
+        Assert.False(ProfileManager.instance.IsPlayerSignedIn());
+        Assert.True(CTD.Settings.instance.isPlayingOnline);
+        Assert.Equal("[No Player Profile Loaded]", Text("Profile Name"));
+        Assert.True(Shown("Play Offline") && !Shown("Start Game") && !Shown("Deck Builder"));
+
+        Host.Click("Play Offline");
+        Engine.RunSeconds(0.2f);
+        Assert.NotSame(local, ProfileManager.instance.GetCurrentPlayer());
+        Assert.Equal("250", Text("Coins"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DamagedLocalProfileIsRebuiltWithItsCountersAndABonus()
+    {
+        Game.ToMainMenu();
+        File.WriteAllText(XMLUtility.GetPathForXMLFile("LocalPlayer"), "<Player><Name>Somebody</Name><Color>00FF00FF</Color>" +
+            "<Wins>4</Wins><Ties>1</Ties><Currency>300</Currency><GamesPlayed>10</GamesPlayed><RoundsPlayed>37</RoundsPlayed>" +
+            "<AccumulatedScore>250</AccumulatedScore><TotalCurrencyEarned>1200</TotalCurrencyEarned><Shop /></Player>");
+        Host.Click("Play Offline");
+        Engine.RunSeconds(0.2f);
+        Assert.Equal("LocalPlayer", Text("Profile Name"));
+        Assert.Equal("6200", Text("Coins"));
+        PlayerData saved = XML.GetPlayerData("LocalPlayer");
+        Assert.Equal(new[] { 10, 4, 1, 5, 37, 250, 6200 }, new[] { saved.gamesPlayed, saved.gamesWon, saved.gamesTied, saved.gamesLost,
+            saved.accumulatedRoundsPlayed, saved.accumulatedTotalScore, saved.currentBalance });
+        Assert.Equal(CardFactory.baseDeck, XML.GetDeckFromXML(saved.xml, "StarterDeck"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SettingsSlidersChangeSettingsAndLabelsAndHoldAcrossSceneLoads()
+    {
+        Game.ToMainMenu();
+        Host.Click("Settings");
+        Host.Do("slide Music Volume 0.55");
+        Host.Do("slide Effects Volume 0");
+        Host.Do("slide AI Speed 2");
+        Assert.Equal(new[] { "55", "0", "Fast" }, new[] { Text("Music Volume Value").Substring(0, 2).Trim(), Text("Effects Volume Value").Substring(0, 1), Text("AI Speed Value") });
+        ReloadMenu();
+        Host.Click("Settings");
+        Assert.Equal(0.55f, CTD.Settings.instance.volumeBGM);
+        Assert.Equal(0f, CTD.Settings.instance.volumeSFX);
+        Assert.Equal(GameSpeed.Fast, CTD.Settings.instance.AISpeed);
+        Assert.Equal(new[] { 0.55f, 0f, 2f }, new[] { Host.Find<UnityEngine.UI.Slider>("Music Volume").value, Host.Find<UnityEngine.UI.Slider>("Effects Volume").value, Host.Find<UnityEngine.UI.Slider>("AI Speed").value });
+        Assert.Equal("Fast", Text("AI Speed Value"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ProfileWriterCallsChangeTheSignedInOfflineProfilesFile()
+    {
+        Game.ToMainMenu();
+        Host.Click("Play Offline");
+        PlayerData local = ProfileManager.instance.GetCurrentPlayer();
+        ProfileWriter.UpdatePlayerDeck(new Dictionary<CardName, int> { { CardName.Phishing, 2 } }, "Mine");
+        Assert.Equal(2, XML.GetDeckFromXML(XML.LoadPlayerXML("LocalPlayer"), "Mine")[CardName.Phishing]);
+        ProfileWriter.InsertPlayerShopData(CardName.Firewall);
+        ProfileWriter.DeletePlayerDeck("Mine");
+        Assert.Equal(53, XML.GetPlayerData("LocalPlayer").cardsOwned);
+        Assert.Contains("Mine", XML.GetDeckNames(XML.LoadPlayerXML("LocalPlayer")));
+        ProfileWriter.UpdatePlayerShopData(CardName.Phishing, 4);
+        local.gamesForfeit = 3;
+        ProfileWriter.UpdatePlayerProfile(local, PlayerAttribute.Forfeits);
+        PlayerData saved = XML.GetPlayerData("LocalPlayer");
+        Assert.Equal(3, saved.gamesForfeit);
+        Assert.Equal(55, saved.cardsOwned);
+        Assert.Equal("0", saved.xml.SelectSingleNode("/Player/Shop/Firewall").InnerText);
+        Assert.DoesNotContain("Mine", XML.GetDeckNames(saved.xml));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void OnlyTheSignedInPlayersChangesAreSaved()
+    {
+        Game.ToMainMenu();
+        Host.Click("Play Offline");
+        PlayerData bot = CTD.ProfileReader.GetAIProfileData("~AttackerBot");
+        bot.UpdateGamesWon(1);
+        PlayerData copy = XML.GetPlayerData("LocalPlayer");
+        copy.UpdateCurrency(50);
+        Assert.Equal(0, XML.GetPlayerData("LocalPlayer").currentBalance);
+        Assert.Equal(0, XML.GetPlayerData("~AttackerBot").gamesWon);
+        Assert.Null(XML.LoadPlayerXML("AttackerBot"));
+        ProfileManager.instance.GetCurrentPlayer().UpdateGamesWon(2);
+        Assert.Equal(2, XML.GetPlayerData("LocalPlayer").gamesWon);
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void ProfileDocumentRoundTripsAndGivesCommaFreeServerSections()
     {

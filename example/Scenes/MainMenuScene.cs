@@ -74,18 +74,22 @@ public static class MainMenuScene
         return view;
     }
 
-    /// <summary>The settings sliders; SettingsView sits on an active object so Settings finds it.</summary>
+    /// <summary>
+    /// The settings sliders; SettingsView sits on an active object so Settings finds it. The labels
+    /// start with what the sliders' starting value 0 means, as laid out in the editor: a slider set
+    /// to the value it already holds raises no change.
+    /// </summary>
     public static SettingsView SettingsWindow(Transform canvas)
     {
         SettingsView view = Ui.Add<SettingsView>(canvas, "Settings View");
         view.settingsWindow = Ui.Window(view.transform, "Settings Window", "Settings");
         Transform window = view.settingsWindow.transform;
         view.sliderMusicVolume = Ui.Slider(window, "Music Volume");
-        view.musicVolumeDisplay = Ui.Text(window, "Music Volume Value");
+        view.musicVolumeDisplay = Ui.Text(window, "Music Volume Value", 0f.ToString("P0"));
         view.sliderSFXVolume = Ui.Slider(window, "Effects Volume");
-        view.SFXVolumeDisplay = Ui.Text(window, "Effects Volume Value");
+        view.SFXVolumeDisplay = Ui.Text(window, "Effects Volume Value", 0f.ToString("P0"));
         view.sliderAISpeed = Ui.Slider(window, "AI Speed");
-        view.AISpeedDisplay = Ui.Text(window, "AI Speed Value");
+        view.AISpeedDisplay = Ui.Text(window, "AI Speed Value", GameSpeed.Slow.ToString());
         return view;
     }
 
