@@ -31,7 +31,7 @@ public class Login : MonoBehaviour
         // wait for this to finish
         yield return www.SendWebRequest();
 
-        if (www.downloadHandler.text != null)
+        if (www.downloadHandler.text.Contains("~"))
         {
             Debug.Log("User downloaded successfully");
             Debug.Log("data: " + www.downloadHandler.text);
@@ -72,12 +72,13 @@ public class Login : MonoBehaviour
             XML.CreateLocalPlayerOnLogin(newData, decks, playerstore);
 
             ProfileManager.instance.AddPlayer(username.text, newData);
-    
+            CTD.ProfileReader.onAccountLoginSucceeded?.Invoke(newData);
 
         }
         else
         {
             Debug.Log("User login failed. Error #" + www.downloadHandler.text);
+            CTD.ProfileReader.onAccountLoginFailed?.Invoke(username.text);
         }
     }
 

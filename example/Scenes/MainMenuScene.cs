@@ -33,6 +33,7 @@ public static class MainMenuScene
         menu.versionNotesButton = Ui.Button(buttons, "Version Notes", "Version Notes");
         menu.feedbackButton = Ui.Button(buttons, "Feedback", "Feedback");
         menu.quitButton = Ui.Button(buttons, "Quit", "Quit");
+        SignInWindow(canvas, menu.signInButton);
 
         menu.profileManager = profileManager;
         menu.settingsView = SettingsWindow(canvas);
@@ -102,8 +103,55 @@ public static class MainMenuScene
         return window;
     }
 
+    /// <summary>
+    /// The registration window: Registration checks its fields on each change and posts them on
+    /// Register; the palette's picked colour tints the chosen colour image it sends.
+    /// </summary>
     static GameObject CreateProfileWindow(Transform canvas)
     {
-        return Ui.Window(canvas, "Create Profile Window", "Create Profile");
+        GameObject window = Ui.Window(canvas, "Create Profile Window", "Create Profile");
+        Registration registration = window.AddComponent<Registration>();
+        registration.username = Ui.Field(window.transform, "Username");
+        registration.password = Ui.Field(window.transform, "Password");
+        registration.verifyPassword = Ui.Field(window.transform, "Verify Password");
+        foreach (TMP_InputField field in new[] { registration.username, registration.password, registration.verifyPassword })
+        {
+            field.onValueChanged.AddListener(text => registration.VerifyInputs());
+        }
+        ColorPicker picker = Ui.Add<ColorPicker>(window.transform, "Color Palette");
+        picker.colorPalette = picker.gameObject.AddComponent<Image>();
+        picker.colorPalette.sprite = Resources.Load<Sprite>("Images/ColorPalette");
+        picker.paletteSelectionIndicator = Ui.Image(picker.transform, "Selection Indicator");
+        registration.chosenColor = Ui.Image(window.transform, "Chosen Color");
+        picker.onColorChanged = color => registration.chosenColor.color = color;
+        registration.submitButton = Ui.Button(window.transform, "Register", "Register");
+        registration.submitButton.interactable = false;
+        registration.submitButton.onClick.AddListener(registration.CallRegister);
+        return window;
+    }
+
+    /// <summary>
+    /// The online sign-in window that the menu's sign-in button opens: Login checks its fields on
+    /// each change and signs in with them; ProfileOnlineLoginView shows how it went.
+    /// </summary>
+    static void SignInWindow(Transform canvas, Button signInButton)
+    {
+        ProfileOnlineLoginView view = Ui.Add<ProfileOnlineLoginView>(canvas, "Online Login View");
+        view.viewObject = Ui.Obj(view.transform, "Sign In Window", false);
+        Transform window = view.viewObject.transform;
+        Ui.Text(window, "Title", "Sign In");
+        Login login = view.viewObject.AddComponent<Login>();
+        view.usernameInput = Ui.Field(window, "Username").gameObject.AddComponent<ValidatedInputField>();
+        view.passwordInput = Ui.Field(window, "Password").gameObject.AddComponent<ValidatedInputField>();
+        view.usernameInput.inputField = login.username = view.usernameInput.GetComponent<TMP_InputField>();
+        view.passwordInput.inputField = login.password = view.passwordInput.GetComponent<TMP_InputField>();
+        login.username.onValueChanged.AddListener(text => login.VerifyInputs());
+        login.password.onValueChanged.AddListener(text => login.VerifyInputs());
+        view.errorText = Ui.Text(window, "Message");
+        view.signIn = login.submitButton = Ui.Button(window, "Log In", "Log In");
+        view.signIn.interactable = false;
+        view.signIn.onClick.AddListener(login.CallLogin);
+        view.closeWindow = Ui.Button(window, "Close", "Close");
+        signInButton.onClick.AddListener(() => view.SetLoginWindowActive(true));
     }
 }
