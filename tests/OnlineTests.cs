@@ -10,7 +10,23 @@ using Xunit;
 /// </summary>
 public class OnlineTests
 {
-    static readonly GameServer server = GameServer.Start();
+    static readonly GameServer server = StartServer();
+
+    /// <summary>Starts the stand-in, waiting while another test run on this machine holds port 80.</summary>
+    static GameServer StartServer()
+    {
+        for (int attempt = 0; ; attempt++)
+        {
+            try
+            {
+                return GameServer.Start();
+            }
+            catch (System.AggregateException) when (attempt < 120)
+            {
+                System.Threading.Thread.Sleep(1000);
+            }
+        }
+    }
 
     public OnlineTests()
     {
@@ -117,18 +133,10 @@ public class OnlineTests
         player.UpdateGamesTied(3);
         player.UpdateGamesForfeit(4);
         player.UpdateCurrency(250);
-        player.totalEarnings = 300;
-        player.gamesPlayed = 10;
-        player.accumulatedRoundsPlayed = 20;
-        player.accumulatedTotalScore = 90;
+        player.UpdateGamesPlayed(10);
+        player.UpdateRoundsPlayed(20);
+        player.UpdateAccumulatedScore(90);
         player.UpdateCardsPurchased(5);
-        var attributes = new[] { PlayerAttribute.Wins, PlayerAttribute.Losses, PlayerAttribute.Ties, PlayerAttribute.Forfeits,
-            PlayerAttribute.Currency, PlayerAttribute.TotalCurrencyEarned, PlayerAttribute.GamesPlayed, PlayerAttribute.RoundsPlayed,
-            PlayerAttribute.AccumulatedScore, PlayerAttribute.CardsPurchased };
-        foreach (PlayerAttribute attribute in attributes)
-        {
-            ProfileWriter.UpdatePlayerProfile(player, attribute);
-        }
         ProfileWriter.UpdatePlayerDeck(new Dictionary<CardName, int>(), "Second");
         Assert.True(Engine.RunUntil(() => server.Accounts["alice1"]["playerdecks"].Contains("Second"), 3));
 
@@ -136,7 +144,7 @@ public class OnlineTests
         Assert.Equal("", SignIn("alice1", "secret1"));
         PlayerData back = ProfileManager.instance.GetCurrentPlayer();
         Assert.NotSame(player, back);
-        Assert.Equal(new[] { 1, 2, 3, 4, 250, 300, 10, 20, 90, 5 }, new[] { back.gamesWon, back.gamesLost, back.gamesTied,
+        Assert.Equal(new[] { 1, 2, 3, 4, 250, 250, 10, 20, 90, 5 }, new[] { back.gamesWon, back.gamesLost, back.gamesTied,
             back.gamesForfeit, back.currentBalance, back.totalEarnings, back.gamesPlayed, back.accumulatedRoundsPlayed,
             back.accumulatedTotalScore, back.cardsPurchased });
         Assert.Contains("Second", XML.GetDeckNames(back.xml));

@@ -5,6 +5,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -45,6 +47,7 @@ public class GameServer
         WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
         builder.Logging.ClearProviders();
         builder.WebHost.UseUrls(url);
+        builder.WebHost.UseSockets(options => options.CreateBoundListenSocket = Listen);
         server.app = builder.Build();
         server.app.Run(async context =>
         {
@@ -59,6 +62,18 @@ public class GameServer
         server.app.StartAsync().Wait();
         System.Console.WriteLine("Game server stand-in serving at " + url);
         return server;
+    }
+
+    /// <summary>
+    /// A listening socket with SO_REUSEADDR alone, so that the port can be bound again while the
+    /// last run's connections wait out their close.
+    /// </summary>
+    static Socket Listen(EndPoint endpoint)
+    {
+        Socket socket = new Socket(endpoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+        socket.SetRawSocketOption(1, 2, System.BitConverter.GetBytes(1)); // SOL_SOCKET, SO_REUSEADDR on Linux
+        socket.Bind(endpoint);
+        return socket;
     }
 
     public void Stop()
