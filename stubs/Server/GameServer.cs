@@ -76,11 +76,6 @@ public class GameServer
         return socket;
     }
 
-    public void Stop()
-    {
-        app.StopAsync().Wait();
-    }
-
     /// <summary>
     /// A page's answer to a posted form: "0" or the page's data on success, an error number
     /// otherwise, null for no such page.
