@@ -126,12 +126,13 @@ public static class Host
 
     /// <summary>
     /// Drags a card the way a hand does: begin the drag on the card, move over the zone, drag,
-    /// and let go; the pointer then leaves nothing behind.
+    /// and let go; the pointer then leaves nothing behind. A card whose dragging is switched off
+    /// does not move.
     /// </summary>
     static void Drag(string rest)
     {
         int space = rest.LastIndexOf(' ');
-        GameObject card = FindObject(rest.Substring(0, space), go => go.GetComponent<IBeginDragHandler>() != null);
+        GameObject card = FindObject(rest.Substring(0, space), go => go.GetComponents<IBeginDragHandler>().Any(handler => ((Behaviour)handler).enabled));
         GameObject zone = FindObject(rest.Substring(space + 1), go => go.GetComponent<IPointerEnterHandler>() != null);
         PointerEventData pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerDrag = card };
         foreach (IBeginDragHandler handler in card.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(pointer);
@@ -140,10 +141,14 @@ public static class Host
         foreach (IEndDragHandler handler in card.GetComponents<IEndDragHandler>()) handler.OnEndDrag(pointer);
     }
 
-    /// <summary>Pointer over the card, the mouse down, and the card's own click.</summary>
+    /// <summary>
+    /// Pointer over the card, the mouse down, and the card's own click. A face-down card is named
+    /// as show names it.
+    /// </summary>
     static void ClickCard(string name)
     {
-        GameObject card = FindObject(name, go => go.GetComponent<Card>() != null);
+        Match faceDown = Regex.Match(name, "^" + FaceDown + "#(\\d+)$", RegexOptions.IgnoreCase);
+        GameObject card = faceDown.Success ? FaceDownCards()[int.Parse(faceDown.Groups[1].Value) - 1] : FindObject(name, go => go.GetComponent<Card>() != null);
         Engine.PointerOver = card;
         Engine.PressMouseButton(0);
         Button button = card.GetComponent<Button>();
@@ -193,6 +198,17 @@ public static class Host
     static bool ShowObject(GameObject go, int depth, StringBuilder text)
     {
         string indent = new string(' ', depth * 2);
+        Player player = go.GetComponent<Player>();
+        if (player != null)
+        {
+            text.AppendLine(indent + ShowPlayer(player, indent + "  "));
+            return true;
+        }
+        CardViewerUI viewer = go.GetComponent<CardViewerUI>();
+        if (viewer != null && !viewer.viewerAnimator.GetBool("Visible"))
+        {
+            return false;
+        }
         string line = Describe(go);
         if (line != null)
         {
@@ -224,12 +240,24 @@ public static class Host
         Card card = go.GetComponent<Card>();
         if (card != null)
         {
-            return "[card] " + go.name + " (" + card.GetScoreValue() + ")";
+            return "[card] " + ShowCard(card);
         }
         Button button = go.GetComponent<Button>();
         if (button != null)
         {
-            return "[button] " + Label(button) + (button.interactable ? "" : " (not interactable)");
+            // A button resting in its pressed colour is drawn as the selected one.
+            bool selected = button.colors.normalColor.Equals(button.colors.pressedColor);
+            return "[button] " + Label(button) + (button.interactable ? "" : " (not interactable)") + (selected ? " (selected)" : "");
+        }
+        IndicatorLight light = go.GetComponent<IndicatorLight>();
+        if (light != null)
+        {
+            return "[light] " + go.name + (light.lightSprite.color.Equals(light.enabledColor) ? " on" : " off");
+        }
+        Image image = go.GetComponent<Image>();
+        if (image != null && image.sprite != null && image.sprite.name.StartsWith(CardArt))
+        {
+            return "[card image] " + image.sprite.name.Substring(CardArt.Length);
         }
         Slider slider = go.GetComponent<Slider>();
         if (slider != null)
@@ -249,6 +277,53 @@ public static class Host
             return go.name + ": " + Plain(words).Replace("\n", "\n" + new string(' ', go.name.Length + 2));
         }
         return null;
+    }
+
+    /// <summary>The resource folder of card faces and backs.</summary>
+    const string CardArt = "CardImages/";
+
+    /// <summary>
+    /// A player's zones as they lie on the table: the hand (face down where the engine draws the
+    /// card back), the cards in play, and the deck and discard pile by count.
+    /// </summary>
+    static string ShowPlayer(Player player, string indent)
+    {
+        bool playing = GameControl.Instance != null && GameControl.Instance.currentPlayer == player;
+        StringBuilder text = new StringBuilder("[player] " + (player.playerName ?? player.name) + (playing ? " (playing)" : ""));
+        foreach (var zone in new[] { ("hand", player.hand), ("assets", player.assets), ("defenses", player.defenses), ("attacks", player.attacks) })
+        {
+            IEnumerable<string> cards = zone.Item2.Select(go => ShowCard(go.GetComponent<Card>()));
+            text.Append("\n" + indent + zone.Item1 + ": " + (zone.Item2.Count == 0 ? "-" : string.Join(", ", cards)));
+        }
+        text.Append("\n" + indent + "deck: " + player.deck.Count + ", discard: " + player.discard.Count);
+        return text.ToString();
+    }
+
+    /// <summary>A card's label, score and state; a face-down card shows only its back.</summary>
+    static string ShowCard(Card card)
+    {
+        if (card.cardHidingImage.enabled)
+        {
+            return CardLabel(card);
+        }
+        Card host = card.transform.parent != null ? card.transform.parent.GetComponent<Card>() : null;
+        return card.name + " (" + card.GetScoreValue() + ")" + (card.disabled ? " disabled" : "") +
+            (card.highlight.gameObject.activeSelf ? " glowing" : "") + (host != null ? " on " + host.name : "");
+    }
+
+    const string FaceDown = "face down";
+
+    /// <summary>A face-down card is shown as "face down#n", n counting as FaceDownCards does.</summary>
+    static string CardLabel(Card card)
+    {
+        return FaceDown + "#" + (FaceDownCards().IndexOf(card.gameObject) + 1);
+    }
+
+    /// <summary>The face-down cards on the screen: the players' hands in order, then any others.</summary>
+    static List<GameObject> FaceDownCards()
+    {
+        IEnumerable<GameObject> hands = Engine.Objects.Select(go => go.GetComponent<Player>()).Where(p => p != null).SelectMany(p => p.hand);
+        return hands.Concat(Engine.Objects).Distinct().Where(go => go.activeInHierarchy && go.GetComponent<Card>() != null && go.GetComponent<Card>().cardHidingImage.enabled).ToList();
     }
 
     static string Label(Button button)

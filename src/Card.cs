@@ -79,13 +79,51 @@ public class Card : MonoBehaviour
     /// </summary>
     public event System.Action<GameObject> onCardClicked;
 
-    public void Initialize(int baseScore, int baseLifeTime, CardName name, CardType type, CardSubtype subtype, bool requiresChoice, ZoneType currentZone, ZoneType playableZoneType, bool delayedEffect, bool triggeredEffect, bool optionalEffect)
+    /// <summary>
+    /// The current score, before the modifier.
+    /// </summary>
+    private int scoreValue;
+    /// <summary>
+    /// Rounds left until a disabled card is enabled again.
+    /// </summary>
+    private int disabledTimer;
+    private bool permanentlyDisabled;
+    private List<Card> attachedCards = new List<Card>();
+
+    /// <summary>
+    /// The card's button raises onCardClicked.
+    /// </summary>
+    void Awake()
     {
+        GetComponent<Button>().onClick.AddListener(() => onCardClicked?.Invoke(gameObject));
     }
 
+    /// <summary>
+    /// Stores the catalogue data; the score starts at the base score and the rounds remaining at
+    /// the lifetime.
+    /// </summary>
+    public void Initialize(int baseScore, int baseLifeTime, CardName name, CardType type, CardSubtype subtype, bool requiresChoice, ZoneType currentZone, ZoneType playableZoneType, bool delayedEffect, bool triggeredEffect, bool optionalEffect)
+    {
+        baseScoreValue = baseScore;
+        roundsRemaining = baseLifeTime;
+        nameEnum = name;
+        cardType = type;
+        cardSubtype = subtype;
+        this.requiresChoice = requiresChoice;
+        this.currentZone = currentZone;
+        this.playableZoneType = playableZoneType;
+        this.delayedEffect = delayedEffect;
+        this.triggeredEffect = triggeredEffect;
+        this.optionalEffect = optionalEffect;
+        SetScoreValue(baseScore);
+    }
+
+    /// <summary>
+    /// The value the card scores: its score plus the modifier, and nothing while it is disabled.
+    /// </summary>
     public int GetScoreValue()
     {
-        return 0;
+        return disabled ? 0 : scoreValue + scoreModifierValue;
     }
 
     /// <summary>
@@ -94,6 +132,8 @@ public class Card : MonoBehaviour
     /// </summary>
     public void SetScoreValue(int value, bool isFixed = false)
     {
+        scoreValue = value;
+        UpdateScoreText();
     }
 
     /// <summary>
@@ -101,21 +141,32 @@ public class Card : MonoBehaviour
     /// </summary>
     public void ModifyScoreValue(int delta, bool isFixed = false)
     {
+        SetScoreValue(scoreValue + delta, isFixed);
     }
 
     public void SetScoreDisplay(bool isVisible)
     {
+        scoreText.gameObject.SetActive(isVisible);
+    }
+
+    private void UpdateScoreText()
+    {
+        scoreText.text = GetScoreValue().ToString();
     }
 
     public void ModifyRoundsRemaining(int rounds)
     {
+        roundsRemaining += rounds;
     }
 
     /// <summary>
-    /// Adds rounds to the card's disabled timer.
+    /// Adds rounds to the card's disabled timer, which never goes below zero; the card is disabled
+    /// while the timer runs.
     /// </summary>
     public void ModifyDisabledTimer(int rounds)
     {
+        disabledTimer = Mathf.Max(0, disabledTimer + rounds);
+        UpdateDisabled();
     }
 
     /// <summary>
@@ -123,14 +174,36 @@ public class Card : MonoBehaviour
     /// </summary>
     public void PermanentDisable(bool isDisabled)
     {
+        permanentlyDisabled = isDisabled;
+        UpdateDisabled();
     }
 
+    private void UpdateDisabled()
+    {
+        disabled = permanentlyDisabled || disabledTimer > 0;
+        UpdateScoreText();
+    }
+
+    /// <summary>
+    /// Keeps the attachment inside this card, inactive.
+    /// </summary>
     public void AttachCard(GameObject attachment)
     {
+        Card card = attachment.GetComponent<Card>();
+        attachedCards.Add(card);
+        attachment.transform.SetParent(transform, false);
+        attachment.SetActive(false);
+        onAttachmentsChanged?.Invoke(this, card);
     }
 
     public void DetachCard(GameObject attachment)
     {
+        Card card = attachment.GetComponent<Card>();
+        if (attachedCards.Remove(card))
+        {
+            onAttachmentsChanged?.Invoke(this, card);
+            card.onDetached?.Invoke(card);
+        }
     }
 
     /// <summary>
@@ -138,7 +211,7 @@ public class Card : MonoBehaviour
     /// </summary>
     public List<Card> GetAttachedCards()
     {
-        return new List<Card>();
+        return attachedCards;
     }
 
     /// <summary>
@@ -146,11 +219,11 @@ public class Card : MonoBehaviour
     /// </summary>
     public Card GetAttachedCardByName(CardName name)
     {
-        return null;
+        return attachedCards.Find(card => card.nameEnum == name);
     }
 
     public int CountAttachedCardsOfType(CardType type, CardSubtype subtype)
     {
-        return 0;
+        return attachedCards.FindAll(card => card.cardType == type && card.cardSubtype == subtype).Count;
     }
 }

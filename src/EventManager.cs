@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine.Events;
 
 /// <summary>
@@ -6,8 +7,19 @@ using UnityEngine.Events;
 /// </summary>
 public static class EventManager
 {
+    private static readonly Dictionary<Card, UnityEvent> events = new Dictionary<Card, UnityEvent>();
+
+    /// <summary>
+    /// Subscribes the listener to the card's event; a repeat call subscribes it again.
+    /// </summary>
     public static void StartListening(Card card, UnityAction listener)
     {
+        UnityEvent cardEvent;
+        if (!events.TryGetValue(card, out cardEvent))
+        {
+            cardEvent = events[card] = new UnityEvent();
+        }
+        cardEvent.AddListener(listener);
     }
 
     /// <summary>
@@ -15,13 +27,24 @@ public static class EventManager
     /// </summary>
     public static void StopListening(Card card, UnityAction listener)
     {
+        UnityEvent cardEvent;
+        if (events.TryGetValue(card, out cardEvent))
+        {
+            cardEvent.RemoveListener(listener);
+        }
     }
 
     /// <summary>
-    /// Invokes the card's listeners before its first yield.
+    /// Invokes the card's listeners at the call, so it works both as a coroutine and as a plain
+    /// call; the routine it returns has nothing left to do.
     /// </summary>
     public static IEnumerator TriggerEvent(Card card)
     {
-        yield break;
+        UnityEvent cardEvent;
+        if (events.TryGetValue(card, out cardEvent))
+        {
+            cardEvent.Invoke();
+        }
+        return new object[0].GetEnumerator();
     }
 }

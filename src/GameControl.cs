@@ -242,10 +242,11 @@ public class GameControl : MonoBehaviour
         GameData.gameplayRoundCount++;
         UI.LogGameAction("***** ***** ***** ***** *****");
         UI.LogGameAction("STARTING ROUND " + GameData.gameplayRoundCount.ToString());
+        CardTriggers.instance.ActivateDelayed(DelayLocation.beginningOfRound);
     }
     /// <summary>
     /// Order matters: pending choices finish, then discard down to the hand limit one card at a
-    /// time, then draw, then after-drawing effects, then end the turn.
+    /// time, then before-drawing effects, then draw, then after-drawing effects, then end the turn.
     /// </summary>
     public IEnumerator EndTurn()
     {
@@ -316,6 +317,7 @@ public class GameControl : MonoBehaviour
         {
             yield return null;
         }
+        CardTriggers.instance.ActivateDelayed(DelayLocation.beforeDrawing);
         StartCoroutine(currentPlayer.DrawCards(cardDrawAmount));
 
         // Waits one animation step per drawn card, e.g. 3 cards at 0.2 s wait 0.6 s.

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// One seat at the table: the player's zones, turn state and the moves that take cards between
@@ -21,15 +22,18 @@ public class Player : MonoBehaviour
     /// The object deck cards are kept under, inactive and face down.
     /// </summary>
     public GameObject deckObject;
+    /// <summary>
+    /// The objects that hold the cards of the other zones.
+    /// </summary>
+    public Transform handZone, assetZone, defenseZone, attackZone, discardZone;
 
     public string playerName;
     public Color playerColor;
     public PlayerData playerData;
     public string playerDeckName;
-    public bool isSimulated;
-    public int initialHandSize;
-    public int endTurnHandSizeLimit;
-    public int endTurnDrawCount;
+    public int initialHandSize = 7;
+    public int endTurnHandSizeLimit = 7;
+    public int endTurnDrawCount = 3;
 
     public bool loseNextTurn;
     public bool hasPendingPowerOutage;
@@ -53,40 +57,102 @@ public class Player : MonoBehaviour
     /// </summary>
     public System.Action<Card> onCardRemovedFromPlay;
 
-    public void Initialize(PlayerData data)
-    {
-    }
+    private bool handDraggable = true;
+    private bool handRaycastable = true;
+    private bool handVisible;
+    private int drawsRunning;
 
-    public void Reset()
+    /// <summary>
+    /// The seat is played by the AI while a PlayerSimulator is on it.
+    /// </summary>
+    public bool isSimulated
     {
-    }
-
-    public bool HasPlayedCardType(CardType type)
-    {
-        return false;
+        get { return GetComponent<PlayerSimulator>() != null; }
     }
 
     /// <summary>
-    /// Draws n cards from the top of the deck, one animation step each.
+    /// Takes the profile's name and colour; only a human's hand is face up.
+    /// </summary>
+    public void Initialize(PlayerData data)
+    {
+        playerData = data;
+        playerName = data.name;
+        playerColor = data.color;
+        SetHandVisibility(!isSimulated);
+    }
+
+    /// <summary>
+    /// Removes every card and clears the turn state and the effects' handlers of the last game.
+    /// </summary>
+    public void Reset()
+    {
+        foreach (List<GameObject> zone in new[] { hand, deck, discard, assets, attacks, defenses })
+        {
+            zone.ForEach(Destroy);
+            zone.Clear();
+        }
+        loseNextTurn = hasPendingPowerOutage = drawingCard = false;
+        drawsRunning = 0;
+        lastPlayedCard = null;
+        onCardPutIntoPlay = null;
+        onCardRemovedFromPlay = null;
+    }
+
+    /// <summary>
+    /// Whether the card this player played last is of that type.
+    /// </summary>
+    public bool HasPlayedCardType(CardType type)
+    {
+        return lastPlayedCard != null && lastPlayedCard.GetComponent<Card>().cardType == type;
+    }
+
+    /// <summary>
+    /// Draws n cards from the top of the deck, one animation step each; the first is taken at once.
     /// </summary>
     public IEnumerator DrawCards(int n)
     {
-        yield break;
-    }
-
-    public void DrawCard()
-    {
+        drawsRunning++;
+        drawingCard = true;
+        for (int i = 0; i < n && DrawCard(); i++)
+        {
+            if (GameData.cardDrawAnimationSpeed > 0)
+            {
+                yield return new WaitForSeconds(GameData.cardDrawAnimationSpeed);
+            }
+        }
+        drawingCard = --drawsRunning > 0;
     }
 
     /// <summary>
-    /// Starts drawing the opening hand.
+    /// Draws the top card now; from an empty deck it raises onPlayerCannotDraw and returns false.
+    /// </summary>
+    public bool DrawCard()
+    {
+        if (deck.Count == 0)
+        {
+            onPlayerCannotDraw?.Invoke(this);
+            return false;
+        }
+        UpdateCardLocation(deck[0], ZoneType.Hand, false);
+        SoundController.instance.PlaySFX(AudioType.CardDraw);
+        return true;
+    }
+
+    /// <summary>
+    /// Starts drawing the opening hand, as much of it as the deck holds.
     /// </summary>
     public void DrawInitialHand()
     {
+        StartCoroutine(DrawCards(Mathf.Min(initialHandSize, deck.Count)));
     }
 
     public void ShuffleDeck()
     {
+        for (int i = deck.Count - 1; i > 0; i--)
+        {
+            int j = Random.Range(0, i + 1);
+            (deck[i], deck[j]) = (deck[j], deck[i]);
+        }
     }
 
     /// <summary>
@@ -94,6 +160,14 @@ public class Player : MonoBehaviour
     /// </summary>
     public void PlaceFromDeck(ZoneType zone, CardName[] names)
     {
+        foreach (CardName name in names)
+        {
+            GameObject card = deck.Find(c => c.GetComponent<Card>().nameEnum == name);
+            if (card != null)
+            {
+                UpdateCardLocation(card, zone, false);
+            }
+        }
     }
 
     /// <summary>
@@ -101,26 +175,137 @@ public class Player : MonoBehaviour
     /// </summary>
     public void LoadNewCardIntoDeck(GameObject card)
     {
+        card.GetComponent<Card>().owner = this;
+        UpdateCardLocation(card, ZoneType.Deck, false);
     }
 
     public void ReturnToDeck(GameObject card, DeckPosition position)
     {
+        UpdateCardLocation(card, ZoneType.Deck, false);
+        if (position == DeckPosition.top)
+        {
+            deck.Remove(card);
+            deck.Insert(0, card);
+        }
     }
 
     /// <summary>
-    /// Moves the card from whatever holds it to the discard pile.
+    /// Moves the card from whatever holds it to the discard pile, with the cards attached to it; a
+    /// card already discarded stays where it is.
     /// </summary>
     public void Discard(GameObject card, bool animate)
     {
+        if (discard.Contains(card))
+        {
+            return;
+        }
+        Card attachedTo = card.transform.parent.GetComponent<Card>();
+        if (attachedTo != null)
+        {
+            attachedTo.DetachCard(card);
+        }
+        UpdateCardLocation(card, ZoneType.Discard, animate);
+        foreach (Card attachment in card.GetComponent<Card>().GetAttachedCards().ToArray())
+        {
+            attachment.owner.Discard(attachment.gameObject, animate);
+        }
+        SoundController.instance.PlaySFX(AudioType.CardDiscarded);
     }
 
+    /// <summary>
+    /// Moves the card into the zone's list and object, and raises the play events after the lists
+    /// have changed. A card in the hand is dragged back to it; only a human's hand shows its faces.
+    /// </summary>
     public void UpdateCardLocation(GameObject card, ZoneType zone, bool animate)
     {
+        Card cardData = card.GetComponent<Card>();
+        bool wasInPlay = IsPlayZone(cardData.currentZone);
+        foreach (List<GameObject> list in new[] { hand, deck, discard, assets, attacks, defenses })
+        {
+            list.Remove(card);
+        }
+        GetListForZoneType(zone).Add(card);
+        cardData.currentZone = zone;
+
+        Draggable draggable = card.GetComponent<Draggable>();
+        draggable.ResizeLayoutElementForZone(zone);
+        draggable.enabled = zone == ZoneType.Hand && handDraggable && !isSimulated;
+        card.GetComponent<CanvasGroup>().blocksRaycasts = zone != ZoneType.Hand || handRaycastable;
+        cardData.highlight.gameObject.SetActive(false);
+        switch (zone)
+        {
+            case ZoneType.Deck:
+                card.transform.SetParent(deckObject.transform, false);
+                card.SetActive(false);
+                cardData.cardHidingImage.enabled = true;
+                break;
+            case ZoneType.Discard:
+                card.transform.SetParent(discardZone, false);
+                break;
+            case ZoneType.Hand:
+                card.transform.SetParent(handZone, false);
+                draggable.originTransform = handZone;
+                card.SetActive(true);
+                cardData.cardHidingImage.enabled = !handVisible;
+                break;
+            default:
+                card.transform.SetParent(GetZoneObject(zone), false);
+                card.SetActive(true);
+                cardData.cardHidingImage.enabled = false;
+                break;
+        }
+        UIManager.Instance.tabletopUI.UpdateDeckCount(this);
+        if (animate && GameData.cardDrawAnimationSpeed > 0)
+        {
+            StartCoroutine(AnimateMovement());
+        }
+
+        if (!wasInPlay && IsPlayZone(zone))
+        {
+            onCardPutIntoPlay?.Invoke(cardData);
+        }
+        else if (wasInPlay && !IsPlayZone(zone))
+        {
+            cardData.onRemovedFromPlay?.Invoke(cardData);
+            onCardRemovedFromPlay?.Invoke(cardData);
+        }
     }
 
+    /// <summary>
+    /// A moved card takes one draw step to land; GameControl waits for it.
+    /// </summary>
+    private IEnumerator AnimateMovement()
+    {
+        GameControl.Instance.animatingMovement = true;
+        yield return new WaitForSeconds(GameData.cardDrawAnimationSpeed);
+        GameControl.Instance.animatingMovement = false;
+    }
+
+    private static bool IsPlayZone(ZoneType zone)
+    {
+        return zone == ZoneType.Asset || zone == ZoneType.Defense || zone == ZoneType.Attack;
+    }
+
+    private Transform GetZoneObject(ZoneType zone)
+    {
+        return zone == ZoneType.Asset ? assetZone : zone == ZoneType.Defense ? defenseZone : attackZone;
+    }
+
+    /// <summary>
+    /// The zone's live list, or null for a zone that holds no cards.
+    /// </summary>
     public List<GameObject> GetListForZoneType(ZoneType zone)
     {
-        return new List<GameObject>();
+        switch (zone)
+        {
+            case ZoneType.Hand: return hand;
+            case ZoneType.Deck: return deck;
+            case ZoneType.Discard: return discard;
+            case ZoneType.Asset: return assets;
+            case ZoneType.Defense: return defenses;
+            case ZoneType.Attack: return attacks;
+            default: return null;
+        }
     }
 
     /// <summary>
@@ -128,7 +313,7 @@ public class Player : MonoBehaviour
     /// </summary>
     public List<GameObject> GetPlayableZoneDataForCard(CardName name)
     {
-        return new List<GameObject>();
+        return GetListForZoneType(CardFactory.GetCardData(name).playableZoneType);
     }
 
     /// <summary>
@@ -136,7 +321,18 @@ public class Player : MonoBehaviour
     /// </summary>
     public List<GameObject> GetCardsOfSubType(CardSubtype subtype)
     {
-        return new List<GameObject>();
+        return GetCardsInPlay().FindAll(card => card.GetComponent<Card>().cardSubtype == subtype);
+    }
+
+    /// <summary>
+    /// A new list of the cards in assets, attacks and defenses.
+    /// </summary>
+    private List<GameObject> GetCardsInPlay()
+    {
+        List<GameObject> cards = new List<GameObject>(assets);
+        cards.AddRange(attacks);
+        cards.AddRange(defenses);
+        return cards;
     }
 
     /// <summary>
@@ -144,7 +340,7 @@ public class Player : MonoBehaviour
     /// </summary>
     public List<GameObject> GetCardsOfTypeInZone(ZoneType zone)
     {
-        return new List<GameObject>();
+        return new List<GameObject>(GetListForZoneType(zone));
     }
 
     /// <summary>
@@ -152,7 +348,7 @@ public class Player : MonoBehaviour
     /// </summary>
     public List<GameObject> GetCardsOfTypeAndSubtypeInZone(ZoneType zone, CardType type, params CardSubtype[] subtypes)
     {
-        return new List<GameObject>();
+        return GetListForZoneType(zone).FindAll(card => card.GetComponent<Card>().cardType == type && System.Array.IndexOf(subtypes, card.GetComponent<Card>().cardSubtype) >= 0);
     }
 
     /// <summary>
@@ -160,7 +356,7 @@ public class Player : MonoBehaviour
     /// </summary>
     public int GetCountOfCardTypeInZone(ZoneType zone, CardType type, CardSubtype? subtype = null)
     {
-        return 0;
+        return GetListForZoneType(zone).FindAll(card => card.GetComponent<Card>().cardType == type && (subtype == null || card.GetComponent<Card>().cardSubtype == subtype)).Count;
     }
 
     /// <summary>
@@ -168,7 +364,12 @@ public class Player : MonoBehaviour
     /// </summary>
     public int GetValueOfCardsInZone(ZoneType zone)
     {
-        return 0;
+        int value = 0;
+        foreach (GameObject card in GetListForZoneType(zone))
+        {
+            value += card.GetComponent<Card>().GetScoreValue();
+        }
+        return value;
     }
 
     /// <summary>
@@ -176,7 +377,7 @@ public class Player : MonoBehaviour
     /// </summary>
     public bool HasCardInPlay(CardName name)
     {
-        return false;
+        return GetCardsInPlay().Exists(card => card.GetComponent<Card>().nameEnum == name);
     }
 
     /// <summary>
@@ -184,25 +385,56 @@ public class Player : MonoBehaviour
     /// </summary>
     public GameObject GetCardObjectInPlay(CardName name, ZoneType zone)
     {
-        return null;
-    }
-
-    public void SetHandDraggable(bool isDraggable)
-    {
-    }
-
-    public void SetHandRaycastable(bool isRaycastable)
-    {
-    }
-
-    public void SetHandVisibility(bool isVisible)
-    {
+        return GetListForZoneType(zone).Find(card => card.GetComponent<Card>().nameEnum == name);
     }
 
     /// <summary>
-    /// Counts down the in-play cards' lifetimes and disabled timers at the start of a round.
+    /// Whether the hand cards can be dragged; a simulated player's never are by hand.
+    /// </summary>
+    public void SetHandDraggable(bool isDraggable)
+    {
+        handDraggable = isDraggable;
+        hand.ForEach(card => card.GetComponent<Draggable>().enabled = isDraggable && !isSimulated);
+    }
+
+    /// <summary>
+    /// Whether the hand cards can be clicked or dragged at all.
+    /// </summary>
+    public void SetHandRaycastable(bool isRaycastable)
+    {
+        handRaycastable = isRaycastable;
+        hand.ForEach(card => card.GetComponent<CanvasGroup>().blocksRaycasts = isRaycastable);
+    }
+
+    /// <summary>
+    /// Shows the faces of the hand cards, or hides them behind the card back.
+    /// </summary>
+    public void SetHandVisibility(bool isVisible)
+    {
+        handVisible = isVisible;
+        hand.ForEach(card => card.GetComponent<Card>().cardHidingImage.enabled = !isVisible);
+    }
+
+    /// <summary>
+    /// Counts down the in-play cards' lifetimes and disabled timers at the start of a round: a card
+    /// whose lifetime runs out is discarded, one whose disabled timer runs out is enabled again.
+    /// A lifetime of 0 or -1 has no limit.
     /// </summary>
     public void UpdateCardTimers()
     {
+        foreach (GameObject cardObject in GetCardsInPlay())
+        {
+            Card card = cardObject.GetComponent<Card>();
+            if (!IsPlayZone(card.currentZone))
+            {
+                continue;
+            }
+            if (card.roundsRemaining > 0 && --card.roundsRemaining == 0)
+            {
+                Discard(cardObject, true);
+                continue;
+            }
+            card.ModifyDisabledTimer(-1);
+        }
     }
 }

@@ -23,25 +23,33 @@ public class UIManager : MonoBehaviour
     public TabletopUI tabletopUI;
     public CardViewerUI cardViewerUI;
 
+    /// <summary>
+    /// The end turn button is the only thing that starts GameControl.EndTurn for the human.
+    /// </summary>
     void Awake()
     {
         Instance = this;
+        endTurnButton.onClick.AddListener(() => GameControl.Instance.StartCoroutine(GameControl.Instance.EndTurn()));
     }
 
     public void Initialize()
     {
+        tabletopUI.Initialize();
     }
 
     public void UpdateScore(int playerScore, int enemyScore)
     {
+        tabletopUI.scoreUI.UpdateScore(playerScore, enemyScore);
     }
 
     public void UpdatePlayerTurnDisplay(Player player)
     {
+        tabletopUI.UpdateTurnIndicators(player);
     }
 
     public void UpdateCardsPlayed(int count)
     {
+        tabletopUI.UpdateNumberOfCardsPlayed(count);
     }
 
     /// <summary>
@@ -49,6 +57,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void LogGameAction(string message)
     {
+        MessageLog.text += message + "\n";
     }
 
     /// <summary>
@@ -56,12 +65,15 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void InfoChannel(Card card)
     {
+        tabletopUI.UpdateCenterConsoleMessage(GameControl.Instance.GetPlayerColorizedString(card.owner) + " put " + card.name + " into play.");
     }
 
     /// <summary>
-    /// Opens the card viewer for the clicked card.
+    /// Opens the card viewer for the clicked card, face down while the card is.
     /// </summary>
     public void HandleCardClicked(GameObject card)
     {
+        Card clicked = card.GetComponent<Card>();
+        cardViewerUI.ViewCard(clicked, clicked.cardHidingImage.enabled);
     }
 }

@@ -79,7 +79,12 @@ public static class MainMenuScene
     {
         SettingsView view = Ui.Add<SettingsView>(canvas, "Settings View");
         view.settingsWindow = Ui.Window(view.transform, "Settings Window", "Settings");
-        Transform window = view.settingsWindow.transform;
+        return Sliders(view, view.settingsWindow.transform);
+    }
+
+    /// <summary>The view's sliders and their labels, in the window.</summary>
+    public static SettingsView Sliders(SettingsView view, Transform window)
+    {
         view.sliderMusicVolume = Ui.Slider(window, "Music Volume");
         view.musicVolumeDisplay = Ui.Text(window, "Music Volume Value");
         view.sliderSFXVolume = Ui.Slider(window, "Effects Volume");
