@@ -255,9 +255,9 @@ public static class Host
             return "[light] " + go.name + (light.lightSprite.color.Equals(light.enabledColor) ? " on" : " off");
         }
         Image image = go.GetComponent<Image>();
-        if (image != null && image.sprite != null && image.sprite.name.StartsWith(CardArt))
+        if (image != null && image.sprite != null)
         {
-            return "[card image] " + image.sprite.name.Substring(CardArt.Length);
+            return "[image] " + go.name + ": " + image.sprite.name + (image.color.Equals(Color.white) ? "" : " #" + ColorUtility.ToHtmlStringRGBA(image.color));
         }
         Slider slider = go.GetComponent<Slider>();
         if (slider != null)
@@ -279,9 +279,6 @@ public static class Host
         return null;
     }
 
-    /// <summary>The resource folder of card faces and backs.</summary>
-    const string CardArt = "CardImages/";
-
     /// <summary>
     /// A player's zones as they lie on the table: the hand (face down where the engine draws the
     /// card back), the cards in play, and the deck and discard pile by count.
@@ -302,13 +299,13 @@ public static class Host
     /// <summary>A card's label, score and state; a face-down card shows only its back.</summary>
     static string ShowCard(Card card)
     {
+        string glow = card.highlight.gameObject.activeSelf ? " glowing" : "";
         if (card.cardHidingImage.enabled)
         {
-            return CardLabel(card);
+            return CardLabel(card) + glow;
         }
         Card host = card.transform.parent != null ? card.transform.parent.GetComponent<Card>() : null;
-        return card.name + " (" + card.GetScoreValue() + ")" + (card.disabled ? " disabled" : "") +
-            (card.highlight.gameObject.activeSelf ? " glowing" : "") + (host != null ? " on " + host.name : "");
+        return card.name + " (" + card.GetScoreValue() + ")" + (card.disabled ? " disabled" : "") + glow + (host != null ? " on " + host.name : "");
     }
 
     const string FaceDown = "face down";
