@@ -25,17 +25,14 @@ public static class GameData
     /// </summary>
     public static int randomSeed;
     /// <summary>
-    /// Seconds per card drawn, and for a card moved with animation to land.
+    /// Seconds per card drawn, for a card moved with animation to land, and between the AI's
+    /// plays.
     /// </summary>
     public static float cardDrawAnimationSpeed;
     /// <summary>
     /// Seconds the end-of-round window shows before a simulated game moves on.
     /// </summary>
     public static float endOfRoundUIDisplayDelay;
-    /// <summary>
-    /// Seconds the AI waits before each of its actions.
-    /// </summary>
-    public static float aiActionDelay;
 
     /// <summary>
     /// Sets the timings for the speed; Instant waits nothing.
@@ -45,24 +42,23 @@ public static class GameData
         switch (speed)
         {
             case GameSpeed.Slow:
-                SetTimings(0.4f, 4f, 2f);
+                SetTimings(0.4f, 4f);
                 break;
             case GameSpeed.Normal:
-                SetTimings(0.2f, 2f, 1f);
+                SetTimings(0.2f, 2f);
                 break;
             case GameSpeed.Fast:
-                SetTimings(0.1f, 1f, 0.5f);
+                SetTimings(0.1f, 1f);
                 break;
             default:
-                SetTimings(0f, 0f, 0f);
+                SetTimings(0f, 0f);
                 break;
         }
     }
 
-    private static void SetTimings(float drawAnimation, float endOfRoundDelay, float aiDelay)
+    private static void SetTimings(float drawAnimation, float endOfRoundDelay)
     {
         cardDrawAnimationSpeed = drawAnimation;
         endOfRoundUIDisplayDelay = endOfRoundDelay;
-        aiActionDelay = aiDelay;
     }
 }
