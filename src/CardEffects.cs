@@ -93,7 +93,7 @@ public class CardEffects : MonoBehaviour
         }
     }
 
-    private bool IsSelectedCardValid(Card selectedCard, Card cardPlayed, bool alternate = false)
+    public bool IsSelectedCardValid(Card selectedCard, Card cardPlayed, bool alternate = false)
     {
         CardName selectedCardName = selectedCard.nameEnum;
         CardName cardPlayedName = cardPlayed.nameEnum;

@@ -57,12 +57,13 @@ public class GameControl : MonoBehaviour
         Load(deckFileName, player);
     }
     /// <summary>
-    /// Simulated players' XML is looked up by name with a "~" prefix. A missing deck logs and
-    /// leaves the deck unloaded, and the game proceeds with it.
+    /// The AI opponent's XML is looked up by name with a "~" prefix, the profile player's by its
+    /// own name even when a simulation plays its side. A missing deck logs and leaves the deck
+    /// unloaded, and the game proceeds with it.
     /// </summary>
     public void Load(string deckName, Player player)
     {
-        if (player.isSimulated)
+        if (player.isSimulated && player != playerOwner)
         {
             player.playerData.xml = XML.LoadPlayerXML("~" + player.playerData.name);
         }

@@ -526,7 +526,7 @@ namespace UnityEngine
             co.owner.routines.Remove(co);
         }
 
-        private static void StopAll(MonoBehaviour mb)
+        internal static void StopAll(MonoBehaviour mb)
         {
             foreach (Coroutine co in mb.routines) co.done = true;
             mb.routines.Clear();

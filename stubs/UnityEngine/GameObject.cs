@@ -155,6 +155,8 @@ namespace UnityEngine
                 if (co.methodName == methodName) Engine.EndCoroutine(co);
         }
 
+        public void StopAllCoroutines() => Engine.StopAll(this);
+
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
