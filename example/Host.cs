@@ -132,7 +132,11 @@ public static class Host
     static void Drag(string rest)
     {
         int space = rest.LastIndexOf(' ');
-        GameObject card = FindObject(rest.Substring(0, space), go => go.GetComponents<IBeginDragHandler>().Any(handler => ((Behaviour)handler).enabled));
+        GameObject card = FindCard(rest.Substring(0, space));
+        if (!card.GetComponents<IBeginDragHandler>().Any(handler => ((Behaviour)handler).enabled))
+        {
+            throw new InvalidOperationException("'" + rest.Substring(0, space) + "' cannot be dragged now.");
+        }
         GameObject zone = FindObject(rest.Substring(space + 1), go => go.GetComponent<IPointerEnterHandler>() != null);
         PointerEventData pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerDrag = card };
         foreach (IBeginDragHandler handler in card.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(pointer);
@@ -142,13 +146,24 @@ public static class Host
     }
 
     /// <summary>
-    /// Pointer over the card, the mouse down, and the card's own click. A face-down card is named
-    /// as show names it.
+    /// A card on the screen by the name show gives it: its own name (with #n among cards of that
+    /// name), or "face down#n". The cards of a discard pile lie under it.
     /// </summary>
-    static void ClickCard(string name)
+    static GameObject FindCard(string name)
     {
         Match faceDown = Regex.Match(name, "^" + FaceDown + "#(\\d+)$", RegexOptions.IgnoreCase);
-        GameObject card = faceDown.Success ? FaceDownCards()[int.Parse(faceDown.Groups[1].Value) - 1] : FindObject(name, go => go.GetComponent<Card>() != null);
+        return faceDown.Success ? FaceDownCards()[int.Parse(faceDown.Groups[1].Value) - 1] : FindObject(name, IsCardOnScreen);
+    }
+
+    static bool IsCardOnScreen(GameObject go)
+    {
+        return go.GetComponent<Card>() != null && go.GetComponent<Card>().currentZone != ZoneType.Discard;
+    }
+
+    /// <summary>Pointer over the card, the mouse down, and the card's own click.</summary>
+    static void ClickCard(string name)
+    {
+        GameObject card = FindCard(name);
         Engine.PointerOver = card;
         Engine.PressMouseButton(0);
         Button button = card.GetComponent<Button>();
@@ -296,7 +311,10 @@ public static class Host
         return text.ToString();
     }
 
-    /// <summary>A card's label, score and state; a face-down card shows only its back.</summary>
+    /// <summary>
+    /// A card's name (as the card and drag actions find it), score and state; a face-down card
+    /// shows only its back.
+    /// </summary>
     static string ShowCard(Card card)
     {
         string glow = card.highlight.gameObject.activeSelf ? " glowing" : "";
@@ -305,7 +323,15 @@ public static class Host
             return CardLabel(card) + glow;
         }
         Card host = card.transform.parent != null ? card.transform.parent.GetComponent<Card>() : null;
-        return card.name + " (" + card.GetScoreValue() + ")" + (card.disabled ? " disabled" : "") + glow + (host != null ? " on " + host.name : "");
+        return ScreenName(card) + " (" + card.GetScoreValue() + ")" + (card.disabled ? " disabled" : "") + glow + (host != null ? " on " + ScreenName(host) : "");
+    }
+
+    /// <summary>The card's name, with #n when more cards of that name are on the screen.</summary>
+    static string ScreenName(Card card)
+    {
+        List<GameObject> same = Engine.Objects.Where(go => go.activeInHierarchy && go.name == card.name && IsCardOnScreen(go)).ToList();
+        int index = same.IndexOf(card.gameObject);
+        return same.Count > 1 && index >= 0 ? card.name + "#" + (index + 1) : card.name;
     }
 
     const string FaceDown = "face down";
