@@ -86,7 +86,7 @@ public static class Host
                 Drag(rest);
                 break;
             case "card":
-                ClickCard(rest);
+                ClickCard(FindCard(rest));
                 break;
             case "point":
                 Point(rest);
@@ -161,9 +161,8 @@ public static class Host
     }
 
     /// <summary>Pointer over the card, the mouse down, and the card's own click.</summary>
-    static void ClickCard(string name)
+    public static void ClickCard(GameObject card)
     {
-        GameObject card = FindCard(name);
         Engine.PointerOver = card;
         Engine.PressMouseButton(0);
         Button button = card.GetComponent<Button>();
