@@ -140,7 +140,7 @@ public class EndOfRoundUI : MonoBehaviour
         }
 
         string log = "***** Game Over *****";
-        string printMe = "Winner is: " +GameControl.Instance.GetPlayerColorizedString( winner ) + " || P1 score: " + player1Score + ", P2 score: " + player2Score + " || Delta: " + Mathf.Abs( player1Score - player2Score );
+        string printMe = "Winner is: " + ( winner == null ? "nobody, a tie" : GameControl.Instance.GetPlayerColorizedString( winner ) ) + " || P1 score: " + player1Score + ", P2 score: " + player2Score + " || Delta: " + Mathf.Abs( player1Score - player2Score );
 
         if ( winner == playerOne )
         {

@@ -15,20 +15,23 @@ public class GameTests
     /// <summary>A user's click, with the moment after it.</summary>
     static void Click(string button) => Assert.Equal("", Host.Do("click " + button));
 
-    /// <summary>Offline sign-in, Start Game: the setup screen.</summary>
-    static void ToSetup()
+    /// <summary>Offline sign-in (unless the menu shows a signed-in player), Start Game: the setup screen.</summary>
+    static void ToSetup(bool signIn = true)
     {
-        Game.ToMainMenu();
-        Click("Play Offline");
+        if (signIn)
+        {
+            Game.ToMainMenu();
+            Click("Play Offline");
+        }
         Click("Start Game");
         Assert.True(Engine.RunUntil(() => Game.Scene == "Gameplay" && Shown("Setup"), 5));
         Engine.RunSeconds(0.2f);
     }
 
     /// <summary>From the setup screen's Start to the first turn.</summary>
-    static GameControl StartGame()
+    static GameControl StartGame(bool signIn = true)
     {
-        ToSetup();
+        ToSetup(signIn);
         Click("Start");
         Assert.True(Engine.RunUntil(() => GameControl.Instance.hasGameStarted, 10));
         Engine.RunSeconds(0.2f);
@@ -53,9 +56,11 @@ public class GameTests
         Engine.RunSeconds(0.2f);
     }
 
+    /// <summary>Ends the round now and confirms its window once it shows.</summary>
     static void EndRoundAndConfirm(GameControl game)
     {
         game.EndOfRound();
+        Engine.Frame();
         Click("Continue");
     }
 
@@ -186,6 +191,144 @@ public class GameTests
         Assert.Equal(10000, XML.GetPlayerData(XML.LoadPlayerXML("LocalPlayer")).currentBalance);
         Host.Do("key BackQuote");
         Assert.False(Shown("Cheat Input"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void CardsArePlayableAndGlowOnlyAsTheRulesAllow()
+    {
+        GameControl game = StartGame();
+        Player human = game.playerOwner, ai = game.enemyOwner;
+        Card attack = Give(human, CardName.Spyware), outage = Give(human, CardName.PowerOutage), training = Give(human, CardName.PhishingTraining);
+        string Refusal(Card card) => Rules.GetPlayabilityFailureMessage(card.gameObject);
+
+        GlowEffect.Instance.UpdatePlayableCardHighlights();
+        Assert.True(attack.highlight.gameObject.activeSelf);
+        Assert.False(training.highlight.gameObject.activeSelf);
+        Assert.Equal("PhishingTraining has no valid target.", Refusal(training));
+        Give(ai, CardName.SpearPhishing, ZoneType.Attack);
+        Assert.Equal("", Refusal(training));
+        Assert.Equal("Only cards in your hand can be played.", Refusal(human.assets[0].GetComponent<Card>()));
+
+        game.WaitingForChoice = true;
+        Assert.Equal("A choice must be made first.", Refusal(outage));
+        game.WaitingForChoice = false;
+        GameData.cardCounter = 3;
+        Assert.Equal("You have already played 3 non-Event cards this turn.", Refusal(attack));
+        Assert.True(Rules.CheckPlayability(outage.gameObject));
+
+        game.ChangeTurn();
+        Assert.Equal("Only Event cards can be played on your opponent's turn.", Refusal(attack));
+        Assert.True(Rules.CheckPlayability(outage.gameObject));
+        game.EndOfRound();
+        Assert.Equal("No cards can be played during scoring.", Refusal(outage));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void RoundPointsAreOwnAssetsAndDefensesAndTheOpponentsAttacks()
+    {
+        GameControl game = StartGame();
+        Player human = game.playerOwner, ai = game.enemyOwner;
+        human.assets[0].GetComponent<Card>().ModifyDisabledTimer(1);
+        Give(human, CardName.Firewall, ZoneType.Defense);
+        Card depth = Give(human, CardName.DefenseInDepth);
+        Host.Do("drag DefenseInDepth Defenses");
+        Assert.Equal(2, depth.GetScoreValue());
+        Give(human, CardName.Spyware, ZoneType.Attack);
+        Give(ai, CardName.ZeroDayExploit, ZoneType.Attack);
+
+        game.EndOfRound();
+        Engine.Frame();
+        // Disabled Desktop Computer 0, ISP Connection 1, Firewall 0, Defense in Depth 2, the
+        // opponent's Zero Day Exploit -5; the opponent's two assets 2 and Spyware -1.
+        Assert.Equal(("-2", "1"), (Text("Player Points"), Text("Opponent Points")));
+        Click("Continue");
+        Assert.Equal((-2, 1), (GameData.playerScore, GameData.enemyScore));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void CardTimersExpireAndReenableCardsAsRoundsPass()
+    {
+        GameControl game = StartGame();
+        Player human = game.playerOwner;
+        Card desktop = human.assets[0].GetComponent<Card>(), isp = human.assets[1].GetComponent<Card>();
+        Card spyware = Give(human, CardName.Spyware, ZoneType.Attack);
+        int removed = 0;
+        spyware.onRemovedFromPlay += card => removed++;
+        desktop.ModifyDisabledTimer(1);
+        isp.PermanentDisable(true);
+
+        human.UpdateCardTimers();
+        Assert.Equal((1, ZoneType.Attack), (spyware.roundsRemaining, spyware.currentZone));
+        Assert.False(desktop.disabled);
+        Assert.True(isp.disabled);
+        human.UpdateCardTimers();
+        Assert.Equal((ZoneType.Discard, 1), (spyware.currentZone, removed));
+        Assert.Equal(ZoneType.Asset, desktop.currentZone);
+        human.Discard(spyware.gameObject, true);
+        Assert.Equal((1, 1), (removed, human.discard.Count));
+        isp.PermanentDisable(false);
+        Assert.Equal(1, isp.GetScoreValue());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TriggeredAndDelayedCardsFireWhereTheirRulesSay()
+    {
+        GameControl game = StartGame();
+        Player human = game.playerOwner, ai = game.enemyOwner;
+        Card footprint = Give(human, CardName.FootPrinting), spyware = Give(human, CardName.Spyware);
+        Host.Do("drag FootPrinting Attacks");
+        Host.Do("drag Spyware Attacks");
+        Assert.Contains(footprint, spyware.GetAttachedCards());
+        Assert.Equal(-2, spyware.GetScoreValue());
+
+        Card monitoring = Give(human, CardName.AdvancedThreatMonitoring, ZoneType.Defense), intelligence = Give(human, CardName.IntelligenceDrivenDefense, ZoneType.Defense);
+        Card enemyAttack = Give(ai, CardName.Spyware, ZoneType.Attack), enemyAsset = ai.assets[0].GetComponent<Card>();
+        Assert.True(Rules.CheckTriggered(monitoring, enemyAttack) && Rules.CheckTriggered(intelligence, enemyAttack));
+        Assert.False(Rules.CheckTriggered(monitoring, spyware) || Rules.CheckTriggered(footprint, enemyAttack) || Rules.CheckTriggered(monitoring, enemyAsset));
+
+        // Ping of Death fires before its owner's opponent draws: the AI discards one card first.
+        Give(human, CardName.PingofDeath);
+        Host.Do("drag PingofDeath Attacks");
+        Choose(enemyAsset);
+        ai.GetComponent<PlayerSimulator>().pauseAI = true;
+        Click("End Turn");
+        Assert.True(Engine.RunUntil(() => game.currentPlayer == ai, 5));
+        int hand = ai.hand.Count, discarded = ai.discard.Count;
+        game.StartCoroutine(game.EndTurn());
+        Assert.True(Engine.RunUntil(() => Shown("End Of Round Window"), 10));
+        Assert.Equal((hand - 1 + 3, discarded + 1), (ai.hand.Count, ai.discard.Count));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void GamesEndOnlyAheadOfThirtyInATieOrWhenADeckRunsOut()
+    {
+        GameControl game = StartGame();
+        game.enemyOwner.GetComponent<PlayerSimulator>().pauseAI = true;
+        GameData.playerScore = GameData.enemyScore = 40;
+        EndRoundAndConfirm(game);
+        Assert.False(Shown("End Of Round Window"));
+        Assert.Equal(42, GameData.playerScore);
+        GameData.gameplayRoundCount = 501;
+        EndRoundAndConfirm(game);
+        Assert.Equal("Game Over", Text("Header"));
+        Assert.Equal((1, 0, 0, 100), (Profile.gamesTied, Profile.gamesWon, Profile.gamesLost, Profile.currentBalance));
+        Click("Continue");
+
+        // A player who cannot draw loses.
+        game = StartGame(false);
+        Player ai = game.enemyOwner;
+        ai.GetComponent<PlayerSimulator>().pauseAI = true;
+        EndRoundAndConfirm(game);
+        ai.deck.ToArray().ToList().ForEach(card => ai.Discard(card, false));
+        game.StartCoroutine(game.EndTurn());
+        Assert.True(Engine.RunUntil(() => Text("Header") == "Game Over", 5));
+        Assert.Contains("Player Header: WINNER: LocalPlayer", Host.Show());
+        Assert.Equal((1, 2, 350), (Profile.gamesWon, Profile.gamesPlayed, Profile.currentBalance));
         Assert.Empty(Engine.Errors);
     }
 }

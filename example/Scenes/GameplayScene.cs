@@ -159,17 +159,13 @@ public static class GameplayScene
         return viewer;
     }
 
-    /// <summary>
-    /// The window carries EndOfRoundUI itself, hidden until the first round ends, so it takes the
-    /// players' names when it first shows.
-    /// </summary>
     static EndOfRoundUI EndOfRound(Transform canvas)
     {
-        EndOfRoundUI endOfRound = Ui.Add<EndOfRoundUI>(canvas, "End Of Round Window", false);
-        endOfRound.window = endOfRound.gameObject;
-        Transform t = endOfRound.transform;
-        endOfRound.raycastBlocker = Ui.Image(t, "Raycast Blocker");
+        EndOfRoundUI endOfRound = Ui.Add<EndOfRoundUI>(canvas, "End Of Round");
+        endOfRound.raycastBlocker = Ui.Image(endOfRound.transform, "Raycast Blocker");
         endOfRound.raycastBlocker.enabled = false;
+        endOfRound.window = Ui.Obj(endOfRound.transform, "End Of Round Window", false);
+        Transform t = endOfRound.window.transform;
         endOfRound.endOfRoundHeader = Ui.Text(t, "Header");
         endOfRound.playerHeader = Ui.Text(t, "Player Header");
         endOfRound.playerScoreText = Ui.Text(t, "Player Points");
