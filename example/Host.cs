@@ -28,7 +28,8 @@ public static class Host
         "  point <object> [x y]      press the mouse on an object (at a screen point) and release\n" +
         "  wait <seconds>            let game time pass\n" +
         "  quit                      end the run\n" +
-        "A name may end in #n for the n-th of several with that name.";
+        "A name may end in #n for the n-th of several with that name; cards go by the names show\n" +
+        "gives them (face down#n for a card seen from the back).";
 
     /// <summary>Game time that passes after each action, so its effects show.</summary>
     const float Settle = 0.2f;
