@@ -22,8 +22,8 @@ public class PlayerSimulator : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays cards, one each step at the game speed's pace, while the rules allow one, then ends
-    /// the turn.
+    /// Plays cards, one each step at the game speed's pace, while the rules allow one (they also
+    /// ask that a card needing a target has one), then ends the turn.
     /// </summary>
     private IEnumerator PlayTurn()
     {
@@ -32,7 +32,7 @@ public class PlayerSimulator : MonoBehaviour
         {
             yield return new WaitForSeconds(GameData.cardDrawAnimationSpeed);
             yield return new WaitWhile(() => pauseAI || player.drawingCard);
-            GameObject cardObject = Pick(player.hand.FindAll(CanPlay), true);
+            GameObject cardObject = Pick(player.hand.FindAll(Rules.CheckPlayability), true);
             if (cardObject == null)
             {
                 break;
@@ -40,15 +40,6 @@ public class PlayerSimulator : MonoBehaviour
             Play(cardObject);
         }
         GameControl.Instance.StartCoroutine(GameControl.Instance.EndTurn());
-    }
-
-    /// <summary>
-    /// The rules allow the card now, and a card that needs a target has one.
-    /// </summary>
-    private bool CanPlay(GameObject cardObject)
-    {
-        Card card = cardObject.GetComponent<Card>();
-        return Rules.CheckPlayability(cardObject) && (!NeedsTarget(card) || AISelection(cardObject) != null);
     }
 
     private bool NeedsTarget(Card card)
@@ -113,13 +104,7 @@ public class PlayerSimulator : MonoBehaviour
             personnel.RemoveAll(cardObject => cardObject.GetComponent<Card>().cardType == CardType.Attack);
             return Pick(personnel, true);
         }
-        TargetRestriction restriction = CardFactory.GetCardSelectionRestriction(card.nameEnum);
-        if (restriction == null)
-        {
-            return null;
-        }
-        Player targetPlayer = restriction.isSelfTargeting ? card.owner : opponent;
-        return Pick(targetPlayer.GetListForZoneType(restriction.zone).FindAll(cardObject => control.cardEffects.IsSelectedCardValid(cardObject.GetComponent<Card>(), card)), true);
+        return Pick(Rules.GetValidTargets(card).ConvertAll(target => target.gameObject), true);
     }
 
     /// <summary>

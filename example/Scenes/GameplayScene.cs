@@ -28,6 +28,13 @@ public static class GameplayScene
 
         SimulationControl simulation = Ui.Add<SimulationControl>(canvas, "Simulation");
         simulation.simulationStatWindow = Ui.Window(canvas, "Simulation Window", "Simulation");
+        simulation.simulationStatText = Ui.Text(simulation.simulationStatWindow.transform, "Stats");
+        simulation.setup = setup;
+        // The number of games Simulate plays, a setting of the host (see the README).
+        if (int.TryParse(System.Environment.GetEnvironmentVariable("GAME_SIMULATION_RUNS"), out int runs))
+        {
+            SimulationControl.numSimulationsToRun = runs;
+        }
 
         CheaterUI cheater = Ui.Add<CheaterUI>(canvas, "Cheats");
         cheater.cheatInputObject = Ui.Obj(cheater.transform, "Cheat Input", false);
