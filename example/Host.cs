@@ -28,7 +28,8 @@ public static class Host
         "  point <object> [x y]      press the mouse on an object (at a screen point) and release\n" +
         "  wait <seconds>            let game time pass\n" +
         "  quit                      end the run\n" +
-        "A name may end in #n for the n-th of several with that name.";
+        "A name may end in #n for the n-th of several with that name; cards go by the names show\n" +
+        "gives them (face down#n for a card seen from the back).";
 
     /// <summary>Game time that passes after each action, so its effects show.</summary>
     const float Settle = 0.2f;
@@ -86,7 +87,7 @@ public static class Host
                 Drag(rest);
                 break;
             case "card":
-                ClickCard(rest);
+                ClickCard(FindCard(rest));
                 break;
             case "point":
                 Point(rest);
@@ -126,12 +127,17 @@ public static class Host
 
     /// <summary>
     /// Drags a card the way a hand does: begin the drag on the card, move over the zone, drag,
-    /// and let go; the pointer then leaves nothing behind.
+    /// and let go; the pointer then leaves nothing behind. A card whose dragging is switched off
+    /// does not move.
     /// </summary>
     static void Drag(string rest)
     {
         int space = rest.LastIndexOf(' ');
-        GameObject card = FindObject(rest.Substring(0, space), go => go.GetComponent<IBeginDragHandler>() != null);
+        GameObject card = FindCard(rest.Substring(0, space));
+        if (!card.GetComponents<IBeginDragHandler>().Any(handler => ((Behaviour)handler).enabled))
+        {
+            throw new InvalidOperationException("'" + rest.Substring(0, space) + "' cannot be dragged now.");
+        }
         GameObject zone = FindObject(rest.Substring(space + 1), go => go.GetComponent<IPointerEnterHandler>() != null);
         PointerEventData pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerDrag = card };
         foreach (IBeginDragHandler handler in card.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(pointer);
@@ -140,10 +146,24 @@ public static class Host
         foreach (IEndDragHandler handler in card.GetComponents<IEndDragHandler>()) handler.OnEndDrag(pointer);
     }
 
-    /// <summary>Pointer over the card, the mouse down, and the card's own click.</summary>
-    static void ClickCard(string name)
+    /// <summary>
+    /// A card on the screen by the name show gives it: its own name (with #n among cards of that
+    /// name), or "face down#n". The cards of a discard pile lie under it.
+    /// </summary>
+    static GameObject FindCard(string name)
     {
-        GameObject card = FindObject(name, go => go.GetComponent<Card>() != null);
+        Match faceDown = Regex.Match(name, "^" + FaceDown + "#(\\d+)$", RegexOptions.IgnoreCase);
+        return faceDown.Success ? FaceDownCards()[int.Parse(faceDown.Groups[1].Value) - 1] : FindObject(name, IsCardOnScreen);
+    }
+
+    static bool IsCardOnScreen(GameObject go)
+    {
+        return go.GetComponent<Card>() != null && go.GetComponent<Card>().currentZone != ZoneType.Discard;
+    }
+
+    /// <summary>Pointer over the card, the mouse down, and the card's own click.</summary>
+    public static void ClickCard(GameObject card)
+    {
         Engine.PointerOver = card;
         Engine.PressMouseButton(0);
         Button button = card.GetComponent<Button>();
@@ -193,6 +213,17 @@ public static class Host
     static bool ShowObject(GameObject go, int depth, StringBuilder text)
     {
         string indent = new string(' ', depth * 2);
+        Player player = go.GetComponent<Player>();
+        if (player != null)
+        {
+            text.AppendLine(indent + ShowPlayer(player, indent + "  "));
+            return true;
+        }
+        CardViewerUI viewer = go.GetComponent<CardViewerUI>();
+        if (viewer != null && !viewer.viewerAnimator.GetBool("Visible"))
+        {
+            return false;
+        }
         string line = Describe(go);
         if (line != null)
         {
@@ -224,12 +255,24 @@ public static class Host
         Card card = go.GetComponent<Card>();
         if (card != null)
         {
-            return "[card] " + go.name + " (" + card.GetScoreValue() + ")";
+            return "[card] " + ShowCard(card);
         }
         Button button = go.GetComponent<Button>();
         if (button != null)
         {
-            return "[button] " + Label(button) + (button.interactable ? "" : " (not interactable)");
+            // A button resting in its pressed colour is drawn as the selected one.
+            bool selected = button.colors.normalColor.Equals(button.colors.pressedColor);
+            return "[button] " + Label(button) + (button.interactable ? "" : " (not interactable)") + (selected ? " (selected)" : "");
+        }
+        IndicatorLight light = go.GetComponent<IndicatorLight>();
+        if (light != null)
+        {
+            return "[light] " + go.name + (light.lightSprite.color.Equals(light.enabledColor) ? " on" : " off");
+        }
+        Image image = go.GetComponent<Image>();
+        if (image != null && image.sprite != null)
+        {
+            return "[image] " + go.name + ": " + image.sprite.name + (image.color.Equals(Color.white) ? "" : " #" + ColorUtility.ToHtmlStringRGBA(image.color));
         }
         Slider slider = go.GetComponent<Slider>();
         if (slider != null)
@@ -249,6 +292,61 @@ public static class Host
             return go.name + ": " + Plain(words).Replace("\n", "\n" + new string(' ', go.name.Length + 2));
         }
         return null;
+    }
+
+    /// <summary>
+    /// A player's zones as they lie on the table: the hand (face down where the engine draws the
+    /// card back), the cards in play, and the deck and discard pile by count.
+    /// </summary>
+    static string ShowPlayer(Player player, string indent)
+    {
+        bool playing = GameControl.Instance != null && GameControl.Instance.currentPlayer == player;
+        StringBuilder text = new StringBuilder("[player] " + (player.playerName ?? player.name) + (playing ? " (playing)" : ""));
+        foreach (var zone in new[] { ("hand", player.hand), ("assets", player.assets), ("defenses", player.defenses), ("attacks", player.attacks) })
+        {
+            IEnumerable<string> cards = zone.Item2.Select(go => ShowCard(go.GetComponent<Card>()));
+            text.Append("\n" + indent + zone.Item1 + ": " + (zone.Item2.Count == 0 ? "-" : string.Join(", ", cards)));
+        }
+        text.Append("\n" + indent + "deck: " + player.deck.Count + ", discard: " + player.discard.Count);
+        return text.ToString();
+    }
+
+    /// <summary>
+    /// A card's name (as the card and drag actions find it), score and state; a face-down card
+    /// shows only its back.
+    /// </summary>
+    static string ShowCard(Card card)
+    {
+        string glow = card.highlight.gameObject.activeSelf ? " glowing" : "";
+        if (card.cardHidingImage.enabled)
+        {
+            return CardLabel(card) + glow;
+        }
+        Card host = card.transform.parent != null ? card.transform.parent.GetComponent<Card>() : null;
+        return ScreenName(card) + " (" + card.GetScoreValue() + ")" + (card.disabled ? " disabled" : "") + glow + (host != null ? " on " + ScreenName(host) : "");
+    }
+
+    /// <summary>The card's name, with #n when more cards of that name are on the screen.</summary>
+    static string ScreenName(Card card)
+    {
+        List<GameObject> same = Engine.Objects.Where(go => go.activeInHierarchy && go.name == card.name && IsCardOnScreen(go)).ToList();
+        int index = same.IndexOf(card.gameObject);
+        return same.Count > 1 && index >= 0 ? card.name + "#" + (index + 1) : card.name;
+    }
+
+    const string FaceDown = "face down";
+
+    /// <summary>A face-down card is shown as "face down#n", n counting as FaceDownCards does.</summary>
+    static string CardLabel(Card card)
+    {
+        return FaceDown + "#" + (FaceDownCards().IndexOf(card.gameObject) + 1);
+    }
+
+    /// <summary>The face-down cards on the screen: the players' hands in order, then any others.</summary>
+    static List<GameObject> FaceDownCards()
+    {
+        IEnumerable<GameObject> hands = Engine.Objects.Select(go => go.GetComponent<Player>()).Where(p => p != null).SelectMany(p => p.hand);
+        return hands.Concat(Engine.Objects).Distinct().Where(go => go.activeInHierarchy && go.GetComponent<Card>() != null && go.GetComponent<Card>().cardHidingImage.enabled).ToList();
     }
 
     static string Label(Button button)
