@@ -6,17 +6,17 @@ using Xunit;
 
 public class GameTests
 {
-    static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
+    internal static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
 
-    static bool Shown(string name) => GameObject.Find(name) != null;
+    internal static bool Shown(string name) => GameObject.Find(name) != null;
 
-    static PlayerData Profile => ProfileManager.instance.GetCurrentPlayer();
+    internal static PlayerData Profile => ProfileManager.instance.GetCurrentPlayer();
 
     /// <summary>A user's click, with the moment after it.</summary>
-    static void Click(string button) => Assert.Equal("", Host.Do("click " + button));
+    internal static void Click(string button) => Assert.Equal("", Host.Do("click " + button));
 
     /// <summary>Offline sign-in, Start Game: the setup screen.</summary>
-    static void ToSetup()
+    internal static void ToSetup()
     {
         Game.ToMainMenu();
         Click("Play Offline");
@@ -26,7 +26,7 @@ public class GameTests
     }
 
     /// <summary>From the setup screen's Start to the first turn.</summary>
-    static GameControl StartGame()
+    internal static GameControl StartGame()
     {
         ToSetup();
         Click("Start");
@@ -36,7 +36,7 @@ public class GameTests
     }
 
     /// <summary>A new card of that name for the player, put into the zone as the game's moves do.</summary>
-    static Card Give(Player player, CardName name, ZoneType zone = ZoneType.Hand)
+    internal static Card Give(Player player, CardName name, ZoneType zone = ZoneType.Hand)
     {
         GameObject card = CardFactory.Instance.CreateCard(name);
         card.GetComponent<Card>().onCardClicked += UIManager.Instance.HandleCardClicked;
@@ -46,7 +46,7 @@ public class GameTests
         return card.GetComponent<Card>();
     }
 
-    static void Choose(Card card)
+    internal static void Choose(Card card)
     {
         Host.ClickCard(card.gameObject);
         Click("Choose");
