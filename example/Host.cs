@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.Video;
 
 /// <summary>
 /// A user's hands and eyes: the actions read from standard input, one a line, and what the
@@ -18,7 +19,7 @@ public static class Host
 {
     public const string Help =
         "Actions, one a line:\n" +
-        "  show                      what the screen shows: active windows, texts, buttons, cards\n" +
+        "  show                      what the screen shows: active windows, texts, buttons, cards, images; sounds and videos playing\n" +
         "  click <button>            click a button by its name or label\n" +
         "  type <field> <text>       type into an input field (the rest of the line)\n" +
         "  slide <slider> <value>    move a slider\n" +
@@ -187,6 +188,18 @@ public static class Host
         {
             ShowObject(root, 0, text);
         }
+        // What a user hears, and the videos playing.
+        foreach (GameObject go in Engine.Objects.Where(go => go.activeInHierarchy))
+        {
+            foreach (AudioSource sound in go.GetComponents<AudioSource>().Where(s => s.isPlaying))
+            {
+                text.AppendLine("[sound] " + sound.clip.name + " at volume " + sound.volume.ToString("0.##", CultureInfo.InvariantCulture));
+            }
+            foreach (VideoPlayer video in go.GetComponents<VideoPlayer>().Where(v => v.enabled && v.isPlaying))
+            {
+                text.AppendLine("[video] " + (video.clip != null ? video.clip.name : video.url));
+            }
+        }
         return text.ToString().TrimEnd();
     }
 
@@ -229,7 +242,7 @@ public static class Host
         Button button = go.GetComponent<Button>();
         if (button != null)
         {
-            return "[button] " + Label(button) + (button.interactable ? "" : " (not interactable)");
+            return "[button] " + Label(button) + Picture(go) + (button.interactable ? "" : " (not interactable)");
         }
         Slider slider = go.GetComponent<Slider>();
         if (slider != null)
@@ -248,7 +261,14 @@ public static class Host
         {
             return go.name + ": " + Plain(words).Replace("\n", "\n" + new string(' ', go.name.Length + 2));
         }
-        return null;
+        return Picture(go).Length > 0 ? "[image] " + go.name + Picture(go) : null;
+    }
+
+    /// <summary>The picture an image shows, named after its asset (the art is missing).</summary>
+    static string Picture(GameObject go)
+    {
+        Image image = go.GetComponent<Image>();
+        return image != null && image.sprite != null ? " showing " + image.sprite.name : "";
     }
 
     static string Label(Button button)

@@ -16,5 +16,9 @@ public static class Scenes
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.SplashIntro), SplashScenes.Intro);
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.SplashOutro), SplashScenes.Outro);
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.MainMenu), MainMenuScene.Build);
+        Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.DeckBuilder), ToolScenes.DeckBuilder);
+        Engine.RegisterScene("LaunchGame", ToolScenes.LaunchGame);
+        Engine.RegisterScene("IntroVideo", ToolScenes.IntroVideo);
+        Engine.RegisterScene("AdTester", ToolScenes.AdTester);
     }
 }
