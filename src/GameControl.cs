@@ -57,12 +57,13 @@ public class GameControl : MonoBehaviour
         Load(deckFileName, player);
     }
     /// <summary>
-    /// Simulated players' XML is looked up by name with a "~" prefix. A missing deck logs and
-    /// leaves the deck unloaded, and the game proceeds with it.
+    /// The AI opponent's XML is looked up by name with a "~" prefix, the profile player's by its
+    /// own name even when a simulation plays its side. A missing deck logs and leaves the deck
+    /// unloaded, and the game proceeds with it.
     /// </summary>
     public void Load(string deckName, Player player)
     {
-        if (player.isSimulated)
+        if (player.isSimulated && player != playerOwner)
         {
             player.playerData.xml = XML.LoadPlayerXML("~" + player.playerData.name);
         }
@@ -242,10 +243,11 @@ public class GameControl : MonoBehaviour
         GameData.gameplayRoundCount++;
         UI.LogGameAction("***** ***** ***** ***** *****");
         UI.LogGameAction("STARTING ROUND " + GameData.gameplayRoundCount.ToString());
+        CardTriggers.instance.ActivateDelayed(DelayLocation.beginningOfRound);
     }
     /// <summary>
     /// Order matters: pending choices finish, then discard down to the hand limit one card at a
-    /// time, then draw, then after-drawing effects, then end the turn.
+    /// time, then before-drawing effects, then draw, then after-drawing effects, then end the turn.
     /// </summary>
     public IEnumerator EndTurn()
     {
@@ -316,6 +318,7 @@ public class GameControl : MonoBehaviour
         {
             yield return null;
         }
+        CardTriggers.instance.ActivateDelayed(DelayLocation.beforeDrawing);
         StartCoroutine(currentPlayer.DrawCards(cardDrawAmount));
 
         // Waits one animation step per drawn card, e.g. 3 cards at 0.2 s wait 0.6 s.

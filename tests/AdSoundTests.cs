@@ -57,7 +57,7 @@ public class AdSoundTests
 
         Assert.Equal(6, XMLAdvertising.GetAdEntries().Count);
         Assert.Contains("Selected ad: RENDANOR_Ad-Promo2 || Displayed: 5 / 5 ( 1)", log.ToString());
-        Assert.Contains("[image] Large Ad showing AdImages/RENDANOR_Ad-Promo", Host.Show());
+        Assert.Contains("[image] Large Ad: AdImages/RENDANOR_Ad-Promo", Host.Show());
         Assert.Empty(Engine.Errors);
     }
 
