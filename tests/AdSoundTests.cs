@@ -6,8 +6,44 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
+/// <summary>Sound across the scenes, the ads and their catalogue, and the scenes outside the main flow.</summary>
 public class AdSoundTests
 {
+    /// <summary>What the game writes to the console while it acts.</summary>
+    static string Logged(Action act)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
+    /// <summary>A new catalogue of image ads, each linking to an address named after it.</summary>
+    static void WriteAds(params (AdImageType kind, string name, int weight)[] ads)
+    {
+        XMLAdvertising.CreateAdXML();
+        foreach (var ad in ads)
+        {
+            XMLAdvertising.CreateAdEntry(new AdData(ad.kind, ad.name, ad.weight, DateTime.Now, DateTime.Now, 0, "http://ads.example/" + ad.name));
+        }
+    }
+
+    /// <summary>From the main menu, signed in offline, to the Setup screen.</summary>
+    static void ToSetup()
+    {
+        Host.Do("click Play Offline");
+        Host.Do("click Start Game");
+        Assert.True(Engine.RunUntil(() => Game.Scene == "Gameplay", 1));
+    }
+
     [Fact]
     public void LaunchButtonAndIntroVideoSceneEachReachTheirNextScene()
     {
@@ -27,14 +63,71 @@ public class AdSoundTests
     }
 
     [Fact]
-    public void MusicChangesWithTheSceneAndFollowsTheMusicSlider()
+    public void MusicFollowsTheSceneAndSliderAndAPlayedCardSoundsAtTheEffectsVolume()
     {
         Game.ToMainMenu();
         Engine.RunSeconds(1);
         Assert.Contains("[sound] Audio/Move_Ya at volume 0.3", Host.Show());
         Host.Click("Settings");
         Host.Do("slide Music Volume 0.8");
+        Host.Do("slide Effects Volume 0.4");
         Assert.Contains("[sound] Audio/Move_Ya at volume 0.8", Host.Show());
+
+        ToSetup();
+        UnityEngine.Random.InitState(3);
+        Host.Do("click Start");
+        Engine.RunSeconds(3);
+        Assert.Contains("[sound] Audio/Beat_your_Competition at volume 0.8", Host.Show());
+        Engine.RunSeconds(1);
+        Card card = GameControl.Instance.playerOwner.hand.Select(c => c.GetComponent<Card>()).First(c => c.highlight.gameObject.activeSelf && !c.requiresChoice);
+        Host.Do("drag " + card.name + " Assets");
+        Assert.Contains("[sound] Audio/draw4 at volume 0.4", Host.Show());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SlotsShowAdsOfTheirKindRedrawnEachRoundAndViewsAndClicksReachTheServer()
+    {
+        GameServer server = Game.Server;
+        Game.ToMainMenu();
+        WriteAds((AdImageType.GameBoardLarge, "L1", 1), (AdImageType.GameBoardLarge, "L2", 1), (AdImageType.GameBoardMedium, "M1", 1),
+            (AdImageType.GameBoardLogo, "G1", 1), (AdImageType.SetupLogo, "S1", 1));
+        string log = Logged(() =>
+        {
+            ToSetup();
+            Host.Do("click Setup Logo Ad");
+        });
+        Assert.Contains("Application.OpenURL: http://ads.example/S1", log);
+        string screen = Host.Show();
+        Assert.Contains("[button] Setup Logo Ad showing AdImages/S1", screen);
+        Assert.Matches("Large Ad showing AdImages/L[12]", screen);
+        Assert.Contains("[button] Medium Ad showing AdImages/M1", screen);
+        Assert.Contains("[button] Logo Ad showing AdImages/G1", screen);
+
+        Host.Do("click Start");
+        Engine.RunSeconds(3);
+        Host.Click("End Turn");
+        Assert.True(Engine.RunUntil(() => GameObject.Find("End Of Round Window") != null, 60));
+        Host.Do("click Continue");
+        // The board's slots are drawn and viewed again; the hidden Setup slot is not.
+        Assert.True(Engine.RunUntil(() => server.AdViews.GetValueOrDefault("M1") == 2 && server.AdViews.GetValueOrDefault("G1") == 2
+            && server.AdViews.GetValueOrDefault("L1") + server.AdViews.GetValueOrDefault("L2") == 2, 3));
+        Assert.Equal((1, 1), (server.AdViews["S1"], server.AdClicks["S1"]));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DeckBuilderShowsTheLoadingScreenAndPlaysItsMusic()
+    {
+        Game.ToMainMenu();
+        Host.Do("click Play Offline");
+        Host.Click("Deck Builder");
+        Assert.NotNull(GameObject.Find("Loading Screen"));
+        Assert.True(Engine.RunUntil(() => Game.Scene == "DeckBuilder", 0.1f));
+        Engine.RunSeconds(1);
+        Assert.Contains("[sound] Audio/Fly_High at volume 0.3", Host.Show());
+        Host.Do("click Main Menu");
+        Assert.Equal("MainMenu", Game.Scene);
         Assert.Empty(Engine.Errors);
     }
 
@@ -42,21 +135,14 @@ public class AdSoundTests
     public void AdTesterWritesTheCatalogueAndLogsEachDrawWithItsShare()
     {
         Game.Start();
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = Logged(() =>
         {
             SceneManager.LoadScene("AdTester");
             Engine.RunSeconds(1);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
 
         Assert.Equal(6, XMLAdvertising.GetAdEntries().Count);
-        Assert.Contains("Selected ad: RENDANOR_Ad-Promo2 || Displayed: 5 / 5 ( 1)", log.ToString());
+        Assert.Contains("Selected ad: RENDANOR_Ad-Promo2 || Displayed: 5 / 5 ( 1)", log);
         Assert.Contains("[image] Large Ad: AdImages/RENDANOR_Ad-Promo", Host.Show());
         Assert.Empty(Engine.Errors);
     }
@@ -86,14 +172,9 @@ public class AdSoundTests
     public void EachSlotDrawsOnlyAdsOfItsKindByWeight()
     {
         Game.Start();
-        DateTime now = DateTime.Now;
-        XMLAdvertising.CreateAdXML();
-        XMLAdvertising.CreateAdEntry(new AdData(AdImageType.GameBoardLarge, "Heavy", 3, now, now, 0, "http://a.example"));
-        XMLAdvertising.CreateAdEntry(new AdData(AdImageType.GameBoardLarge, "Light", 1, now, now, 0, ""));
-        XMLAdvertising.CreateAdEntry(new AdData(AdVideoType.CommercialMedium, "Video", 9, now, now, 0));
-        XMLAdvertising.CreateAdEntry(new AdData(AdImageType.GameBoardMedium, "Medium", 1, now, now, 0, ""));
-        XMLAdvertising.CreateAdEntry(new AdData(AdImageType.SetupLogo, "Setup", 1, now, now, 0, ""));
-        XMLAdvertising.CreateAdEntry(new AdData(AdImageType.GameBoardLogo, "Logo", 1, now, now, 0, ""));
+        WriteAds((AdImageType.GameBoardLarge, "Heavy", 3), (AdImageType.GameBoardLarge, "Light", 1), (AdImageType.GameBoardMedium, "Medium", 1),
+            (AdImageType.SetupLogo, "Setup", 1), (AdImageType.GameBoardLogo, "Logo", 1));
+        XMLAdvertising.CreateAdEntry(new AdData(AdVideoType.CommercialMedium, "Video", 9, DateTime.Now, DateTime.Now, 0));
         // Inactive slots report no views.
         Func<string, List<ClickableAd>> slot = name => new List<ClickableAd> { Ui.Add<ClickableAd>(null, name, false) };
         AdManager manager = Ui.Add<AdManager>(null, "Ads");

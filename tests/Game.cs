@@ -14,6 +14,10 @@ public static class Game
 {
     public static string Scene => SceneManager.GetActiveScene().name;
 
+    /// <summary>The server stand-in on this machine's port 80, started once for every test that needs it.</summary>
+    public static GameServer Server => server ??= GameServer.Start();
+    static GameServer server;
+
     public static void Start()
     {
         Engine.Reset();

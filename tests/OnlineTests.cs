@@ -10,7 +10,7 @@ using Xunit;
 /// </summary>
 public class OnlineTests
 {
-    static readonly GameServer server = GameServer.Start();
+    static readonly GameServer server = Game.Server;
 
     public OnlineTests()
     {
