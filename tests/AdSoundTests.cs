@@ -88,7 +88,7 @@ public class AdSoundTests
     [Fact]
     public void SlotsShowAdsOfTheirKindRedrawnEachRoundAndViewsAndClicksReachTheServer()
     {
-        GameServer server = Game.Server;
+        GameServer server = OnlineTests.server;
         Game.ToMainMenu();
         WriteAds((AdImageType.GameBoardLarge, "L1", 1), (AdImageType.GameBoardLarge, "L2", 1), (AdImageType.GameBoardMedium, "M1", 1),
             (AdImageType.GameBoardLogo, "G1", 1), (AdImageType.SetupLogo, "S1", 1));
