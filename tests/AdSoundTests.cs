@@ -104,6 +104,7 @@ public class AdSoundTests
         Assert.Contains("[button] Medium Ad showing AdImages/M1", screen);
         Assert.Contains("[button] Logo Ad showing AdImages/G1", screen);
 
+        UnityEngine.Random.InitState(3);
         Host.Do("click Start");
         Engine.RunSeconds(3);
         Host.Click("End Turn");
