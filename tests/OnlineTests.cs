@@ -10,7 +10,8 @@ using Xunit;
 /// </summary>
 public class OnlineTests
 {
-    static readonly GameServer server = StartServer();
+    /// <summary>The one stand-in of this test run, also for the ad tests.</summary>
+    internal static readonly GameServer server = StartServer();
 
     /// <summary>Starts the stand-in, waiting while another test run on this machine holds port 80.</summary>
     static GameServer StartServer()
