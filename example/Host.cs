@@ -248,7 +248,8 @@ public static class Host
         {
             return go.name + ": " + Plain(words).Replace("\n", "\n" + new string(' ', go.name.Length + 2));
         }
-        return null;
+        Image image = go.GetComponent<Image>();
+        return image != null && image.sprite != null ? go.name + ": [image] " + image.sprite.name : null;
     }
 
     static string Label(Button button)

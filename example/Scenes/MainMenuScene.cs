@@ -91,7 +91,7 @@ public static class MainMenuScene
 
     static GameObject HelpWindow(Transform canvas)
     {
-        return Ui.Window(canvas, "Help Window", "Help");
+        return TutorialScenes.HelpWindow(canvas, true);
     }
 
     static GameObject FeedbackWindow(Transform canvas)

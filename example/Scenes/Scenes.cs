@@ -16,5 +16,6 @@ public static class Scenes
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.SplashIntro), SplashScenes.Intro);
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.SplashOutro), SplashScenes.Outro);
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.MainMenu), MainMenuScene.Build);
+        Engine.RegisterScene("CardEvaluator", TutorialScenes.CardEvaluator);
     }
 }
