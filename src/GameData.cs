@@ -25,7 +25,8 @@ public static class GameData
     /// </summary>
     public static int randomSeed;
     /// <summary>
-    /// Seconds per card drawn.
+    /// Seconds per card drawn, for a card moved with animation to land, and between the AI's
+    /// plays.
     /// </summary>
     public static float cardDrawAnimationSpeed;
     /// <summary>
@@ -34,9 +35,30 @@ public static class GameData
     public static float endOfRoundUIDisplayDelay;
 
     /// <summary>
-    /// Sets the timings for the speed.
+    /// Sets the timings for the speed; Instant waits nothing.
     /// </summary>
     public static void SetGameSpeed(GameSpeed speed)
     {
+        switch (speed)
+        {
+            case GameSpeed.Slow:
+                SetTimings(0.4f, 4f);
+                break;
+            case GameSpeed.Normal:
+                SetTimings(0.2f, 2f);
+                break;
+            case GameSpeed.Fast:
+                SetTimings(0.1f, 1f);
+                break;
+            default:
+                SetTimings(0f, 0f);
+                break;
+        }
+    }
+
+    private static void SetTimings(float drawAnimation, float endOfRoundDelay)
+    {
+        cardDrawAnimationSpeed = drawAnimation;
+        endOfRoundUIDisplayDelay = endOfRoundDelay;
     }
 }
