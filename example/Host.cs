@@ -257,7 +257,8 @@ public static class Host
         Image image = go.GetComponent<Image>();
         if (image != null && image.sprite != null)
         {
-            return "[image] " + go.name + ": " + image.sprite.name + (image.color.Equals(Color.white) ? "" : " #" + ColorUtility.ToHtmlStringRGBA(image.color));
+            Vector2 at = ((RectTransform)go.transform).anchoredPosition;
+            return "[image] " + go.name + ": " + image.sprite.name + (image.color.Equals(Color.white) ? "" : " #" + ColorUtility.ToHtmlStringRGBA(image.color)) + (at.Equals(Vector2.zero) ? "" : " at " + at);
         }
         Slider slider = go.GetComponent<Slider>();
         if (slider != null)
@@ -287,10 +288,12 @@ public static class Host
     {
         bool playing = GameControl.Instance != null && GameControl.Instance.currentPlayer == player;
         StringBuilder text = new StringBuilder("[player] " + (player.playerName ?? player.name) + (playing ? " (playing)" : ""));
-        foreach (var zone in new[] { ("hand", player.hand), ("assets", player.assets), ("defenses", player.defenses), ("attacks", player.attacks) })
+        foreach (var zone in new[] { ("hand", player.hand, player.handZone), ("assets", player.assets, player.assetZone), ("defenses", player.defenses, player.defenseZone), ("attacks", player.attacks, player.attackZone) })
         {
-            IEnumerable<string> cards = zone.Item2.Select(go => ShowCard(go.GetComponent<Card>()));
-            text.Append("\n" + indent + zone.Item1 + ": " + (zone.Item2.Count == 0 ? "-" : string.Join(", ", cards)));
+            // The cards the player holds, and any others lying in the zone.
+            List<GameObject> lying = zone.Item2.Concat(zone.Item3.Cast<Transform>().Select(t => t.gameObject).Where(go => go.GetComponent<Card>() != null)).Distinct().ToList();
+            IEnumerable<string> cards = lying.Select(go => ShowCard(go.GetComponent<Card>()));
+            text.Append("\n" + indent + zone.Item1 + ": " + (lying.Count == 0 ? "-" : string.Join(", ", cards)));
         }
         text.Append("\n" + indent + "deck: " + player.deck.Count + ", discard: " + player.discard.Count);
         return text.ToString();

@@ -18,6 +18,14 @@ public static class Program
         Scenes.Register();
         Console.WriteLine("Type 'help' for the actions.");
         Engine.LoadFirstScene();
+        // "--lesson TYPE" names the lesson that the TutorialLesson scene sets up; lessons are
+        // played by a signed-in player, so the local profile signs in as Play Offline does.
+        int lesson = Array.IndexOf(args, "--lesson");
+        if (lesson >= 0 && lesson + 1 < args.Length)
+        {
+            TutorialScenes.Lesson = args[lesson + 1];
+            new GameObject("ProfileManager").AddComponent<ProfileManager>().OnOfflineProfileSignIn();
+        }
         // "--scene NAME" starts straight into that scene, with the boot scene's lasting objects.
         int scene = Array.IndexOf(args, "--scene");
         if (scene >= 0 && scene + 1 < args.Length)

@@ -207,8 +207,17 @@ public class TutorialSetup : MonoBehaviour
         gameControl.enemyOwner.hand.Clear();
     }
 
+    /// <summary>
+    /// Makes the card whose image file name is the given one and puts it into the place's zone,
+    /// for the player whose seat holds that place.
+    /// </summary>
     private void SendCard(string card, Transform location)
     {
+        CardName name = System.Array.Find((CardName[])System.Enum.GetValues(typeof(CardName)), n => EnumHelper.GetCardFilename(n) == card);
+        Player owner = location.parent.GetComponent<Player>();
+        GameObject newCard = CardFactory.Instance.CreateCard(name);
+        owner.LoadNewCardIntoDeck(newCard);
+        owner.UpdateCardLocation(newCard, location.GetComponent<DropZone>().zoneType, false);
     }
 
     /// <summary>

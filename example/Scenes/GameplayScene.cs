@@ -226,8 +226,7 @@ public static class GameplayScene
         menu.logWindow = Ui.Window(t, "Log Window", "Log");
         messageLog.transform.SetParent(menu.logWindow.transform, false);
         messageLog.gameObject.SetActive(true);
-        menu.helpWindow = Ui.Window(t, "Help Window", "Help");
-        Ui.Text(menu.helpWindow.transform, "Text", "Drag cards from your hand onto the board: up to three non-Event cards on your turn, Events on either turn. The first player with 30 points at the end of a round wins.");
+        menu.helpWindow = TutorialScenes.HelpWindow(t, false);
 
         GameObject settings = Ui.Window(t, "Settings Window", "Settings");
         SettingsView view = MainMenuScene.Sliders(settings.AddComponent<SettingsView>(), settings.transform);

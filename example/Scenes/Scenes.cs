@@ -17,6 +17,8 @@ public static class Scenes
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.SplashOutro), SplashScenes.Outro);
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.MainMenu), MainMenuScene.Build);
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.Gameplay), GameplayScene.Build);
+        Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.Tutorial), TutorialScenes.Tutorial);
         Engine.RegisterScene("CardEvaluator", TutorialScenes.CardEvaluator);
+        Engine.RegisterScene("TutorialLesson", TutorialScenes.TutorialLesson);
     }
 }
