@@ -18,8 +18,11 @@ public static class Scenes
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.MainMenu), MainMenuScene.Build);
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.Gameplay), GameplayScene.Build);
         Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.DeckBuilder), ToolScenes.DeckBuilder);
+        Engine.RegisterScene(EnumHelper.GetSceneNameFromEnum(SceneType.Tutorial), TutorialScenes.Tutorial);
         Engine.RegisterScene("LaunchGame", ToolScenes.LaunchGame);
         Engine.RegisterScene("IntroVideo", ToolScenes.IntroVideo);
         Engine.RegisterScene("AdTester", ToolScenes.AdTester);
+        Engine.RegisterScene("CardEvaluator", TutorialScenes.CardEvaluator);
+        Engine.RegisterScene("TutorialLesson", TutorialScenes.TutorialLesson);
     }
 }
