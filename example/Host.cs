@@ -134,7 +134,9 @@ public static class Host
     static void Drag(string rest)
     {
         int space = rest.LastIndexOf(' ');
-        GameObject card = FindCard(rest.Substring(0, space));
+        string name = rest.Substring(0, space);
+        // Without a number, the card of that name in a hand is the one a hand drags.
+        GameObject card = name.Contains("#") ? FindCard(name) : FindObject(name, go => IsCardOnScreen(go) && go.GetComponent<Card>().currentZone == ZoneType.Hand);
         if (!card.GetComponents<IBeginDragHandler>().Any(handler => ((Behaviour)handler).enabled))
         {
             throw new InvalidOperationException("'" + rest.Substring(0, space) + "' cannot be dragged now.");

@@ -78,7 +78,8 @@ public class AdSoundTests
         Host.Do("click Start");
         Engine.RunSeconds(3);
         Assert.Contains("[sound] Audio/Beat_your_Competition at volume 0.8", Host.Show());
-        Engine.RunSeconds(1);
+        // The one effects speaker is free again once the opening hand's draw sounds have played.
+        Engine.RunSeconds(3);
         Card card = GameControl.Instance.playerOwner.hand.Select(c => c.GetComponent<Card>()).First(c => c.highlight.gameObject.activeSelf && !c.requiresChoice);
         Host.Do("drag " + card.name + " Assets");
         Assert.Contains("[sound] Audio/draw4 at volume 0.4", Host.Show());

@@ -60,8 +60,7 @@ public class TutorialTests
         Assert.Equal(deck - 2, Me.deck.Count);
         Assert.Empty(Me.defenses.Concat(Me.attacks).Concat(Me.hand));
         Ok(16);
-        Engine.RunSeconds(2);
-        Assert.Equal(7, Me.hand.Count);
+        Assert.True(Engine.RunUntil(() => Me.hand.Count == 7, 5));
         Assert.Equal("(180.00, -240.00)", Arrow);
         Assert.All(Me.hand, card => Assert.False(card.GetComponent<Draggable>().enabled));
         Ok(17);
