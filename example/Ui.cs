@@ -1,3 +1,4 @@
+// Host example, written for this project: stands in for the engine's player and the scenes built in its editor.
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
