@@ -319,6 +319,11 @@ public class GameControl : MonoBehaviour
             yield return null;
         }
         CardTriggers.instance.ActivateDelayed(DelayLocation.beforeDrawing);
+        // A before-drawing effect may open a selection that must finish before the draw.
+        while (WaitingForChoice)
+        {
+            yield return null;
+        }
         StartCoroutine(currentPlayer.DrawCards(cardDrawAmount));
 
         // Waits one animation step per drawn card, e.g. 3 cards at 0.2 s wait 0.6 s.
@@ -340,7 +345,11 @@ public class GameControl : MonoBehaviour
         }
 
         //update things based on card draws as needed
-        OnTurnEnded();
+        // A draw from an empty deck ends the game; then no round closes and no turn follows.
+        if (hasGameStarted)
+        {
+            OnTurnEnded();
+        }
     }
 
     /// <summary>
@@ -480,6 +489,7 @@ public class GameControl : MonoBehaviour
         // Unsubscribes so a later empty deck cannot end the game a second time.
         enemyOwner.onPlayerCannotDraw -= HandlePlayerCannotDraw;
         playerOwner.onPlayerCannotDraw -= HandlePlayerCannotDraw;
+        hasGameStarted = false;
         UI.endOfRoundUI.DisplayEndOfGame(winner);
     }
     public void AdvanceToNextRound()

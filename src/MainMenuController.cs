@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -119,6 +120,17 @@ public class MainMenuController : MonoBehaviour
             ProfileManager.instance.profileView.signOutButton.gameObject.SetActive( false );
         }
         bonusWindow.SetActive( true );
+        StartCoroutine( ShowHeaderButtonsOnBonusWindowClosed() );
+    }
+
+    private IEnumerator ShowHeaderButtonsOnBonusWindowClosed()
+    {
+        yield return new WaitWhile( () => bonusWindow.activeSelf );
+        if(ProfileManager.instance != null)
+        {
+            ProfileManager.instance.profileView.viewStatsButton.gameObject.SetActive( true );
+            ProfileManager.instance.profileView.signOutButton.gameObject.SetActive( true );
+        }
     }
 
     private void HideFooter()

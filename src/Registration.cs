@@ -12,7 +12,15 @@ public class Registration : MonoBehaviour
 
     public TMP_InputField username, password, verifyPassword;
     public Image chosenColor;
+    public ColorPicker colorPicker;
     public Button submitButton;
+
+    void Start()
+    {
+        // The chosen colour shows, and registers, the colour the palette holds.
+        chosenColor.color = colorPicker.currentColor;
+        colorPicker.onColorChanged += color => chosenColor.color = color;
+    }
 
     public void CallRegister()
     {

@@ -216,6 +216,7 @@ public class TutorialSetup : MonoBehaviour
         CardName name = System.Array.Find((CardName[])System.Enum.GetValues(typeof(CardName)), n => EnumHelper.GetCardFilename(n) == card);
         Player owner = location.parent.GetComponent<Player>();
         GameObject newCard = CardFactory.Instance.CreateCard(name);
+        newCard.GetComponent<Card>().onCardClicked += uiManager.HandleCardClicked;
         owner.LoadNewCardIntoDeck(newCard);
         owner.UpdateCardLocation(newCard, location.GetComponent<DropZone>().zoneType, false);
     }

@@ -305,6 +305,27 @@ public class GameTests
     }
 
     [Fact]
+    public void ABeforeDrawingChoiceIsMadeBeforeTheTurnsDraw()
+    {
+        GameControl game = StartGame();
+        Player human = game.playerOwner;
+        game.enemyOwner.GetComponent<PlayerSimulator>().pauseAI = true;
+        Card manager = Give(human, CardName.SecurityManager);
+        Host.Do("drag SecurityManager Assets");
+        Host.ClickCard(manager.gameObject);
+        Click("Use Effect");
+        int deck = human.deck.Count;
+        Click("End Turn");
+        Engine.RunSeconds(2);
+        Assert.Equal("Select a card from your hand to exchange.", Text("Center Console"));
+        Assert.Equal(deck, human.deck.Count);
+        Choose(human.hand[0].GetComponent<Card>());
+        Assert.True(Engine.RunUntil(() => game.currentPlayer != human, 5));
+        Assert.Equal(deck - 3, human.deck.Count);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void GamesEndOnlyAheadOfThirtyInATieOrWhenADeckRunsOut()
     {
         GameControl game = StartGame();
@@ -327,6 +348,10 @@ public class GameTests
         ai.deck.ToArray().ToList().ForEach(card => ai.Discard(card, false));
         game.StartCoroutine(game.EndTurn());
         Assert.True(Engine.RunUntil(() => Text("Header") == "Game Over", 5));
+        // The turn that ended the game neither closes the round nor starts another turn.
+        Engine.RunSeconds(5);
+        Assert.Equal("Game Over", Text("Header"));
+        Assert.Equal(ai, game.currentPlayer);
         Assert.Contains("Player Header: WINNER: LocalPlayer", Host.Show());
         Assert.Equal((1, 2, 350), (Profile.gamesWon, Profile.gamesPlayed, Profile.currentBalance));
         Assert.Empty(Engine.Errors);

@@ -71,10 +71,11 @@ public class OnlineTests
         Host.Do("type Verify Password secret2");
         Assert.False(submit.interactable);
         Host.Do("type Verify Password secret1");
-        Host.Do("point Color Palette");
+        Color picked = Host.Find<ColorPicker>("Color Palette").currentColor;
         Host.Do("click Register");
         Assert.True(Engine.RunUntil(() => GameObject.Find("Create Profile Window") == null, 3));
-        Assert.Equal(Color.white.ToString(), server.Accounts["alice1"]["color"]);
+        Assert.NotEqual(Color.white, picked);
+        Assert.Equal(picked.ToString(), server.Accounts["alice1"]["color"]);
         Assert.Contains("alice1", XML.GetPlayerNames());
 
         Assert.Equal("", SignIn("alice1", "secret1"));
@@ -82,7 +83,7 @@ public class OnlineTests
         string screen = Host.Show();
         Assert.Contains("Profile Name: alice1", screen);
         Assert.Contains("[button] Start Game", screen);
-        Assert.Equal(Color.white, Host.Find<TextMeshProUGUI>("Profile Name").color);
+        Assert.Equal(picked.ToString(), Host.Find<TextMeshProUGUI>("Profile Name").color.ToString());
         Assert.Empty(Engine.Errors);
     }
 

@@ -62,6 +62,11 @@ public class ProfileTests
         Host.Click("View Stats");
         Assert.Equal("0", Text("Games Played"));
         Assert.StartsWith("53 / ", Text("Cards Owned"));
+        Host.Click("Bonus");
+        Assert.True(Shown("Bonus Window") && !Shown("View Stats") && !Shown("Sign Out"));
+        Host.Click("Close");
+        Engine.Frame();
+        Assert.True(Shown("View Stats") && Shown("Sign Out"));
 
         local.UpdateCurrency(250);
         ReloadMenu();

@@ -103,6 +103,8 @@ public class TutorialTests
             Assert.NotNull(GameObject.Find(lesson[1]));
         }
         Assert.Equal(AIType.Defender, GameControl.Instance.enemyOwner.GetComponent<PlayerSimulator>().behaviorType);
+        Host.Do("card Phishing");
+        Assert.Contains("Card Image: CardImages/Phishing", Host.Show());
         Assert.Empty(Engine.Errors);
     }
 

@@ -114,8 +114,8 @@ public static class MainMenuScene
     }
 
     /// <summary>
-    /// The registration window: Registration checks its fields on each change and posts them on
-    /// Register; the palette's picked colour tints the chosen colour image it sends.
+    /// The registration window: Registration checks its fields on each change and posts them, with
+    /// the colour its palette holds, on Register.
     /// </summary>
     static GameObject CreateProfileWindow(Transform canvas)
     {
@@ -133,7 +133,7 @@ public static class MainMenuScene
         picker.colorPalette.sprite = Resources.Load<Sprite>("Images/ColorPalette");
         picker.paletteSelectionIndicator = Ui.Image(picker.transform, "Selection Indicator");
         registration.chosenColor = Ui.Image(window.transform, "Chosen Color");
-        picker.onColorChanged = color => registration.chosenColor.color = color;
+        registration.colorPicker = picker;
         registration.submitButton = Ui.Button(window.transform, "Register", "Register");
         registration.submitButton.interactable = false;
         registration.submitButton.onClick.AddListener(registration.CallRegister);

@@ -32,12 +32,6 @@ public static class SplashScenes
     {
         GameObject window = Ui.Window(parent, "Bonus Window", "Bonus");
         Ui.Text(window.transform, "Info", "Watch an ad to earn bonus coins.");
-        // The menu hides the header's buttons while the bonus window shows; closing brings them back.
-        window.transform.Find("Close").GetComponent<Button>().onClick.AddListener(() =>
-        {
-            ProfileManager.instance.profileView.viewStatsButton.gameObject.SetActive(true);
-            ProfileManager.instance.profileView.signOutButton.gameObject.SetActive(true);
-        });
         return window;
     }
 
