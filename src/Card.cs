@@ -127,8 +127,7 @@ public class Card : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the current score. The callers do not say what the flag means; true is passed only
-    /// where a Data Disposal Policy zeroes a Dumpster Dive.
+    /// Sets the current score and shows it.
     /// </summary>
     public void SetScoreValue(int value, bool isFixed = false)
     {
@@ -137,7 +136,7 @@ public class Card : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds delta to the current score. The flag is as in SetScoreValue.
+    /// Adds delta to the current score.
     /// </summary>
     public void ModifyScoreValue(int delta, bool isFixed = false)
     {

@@ -60,7 +60,6 @@ public class PlayerSimulator : MonoBehaviour
         draggable.ConfirmDrop(cardObject, true);
         card.owner.lastPlayedCard = cardObject;
         CardTriggers.instance.ActivateTrigger(card);
-        card.owner.HasPlayedCardType(card.cardType);
         if (card.triggeredEffect)
         {
             CardTriggers.instance.SetTriggerListener(card, draggable.triggerListener);

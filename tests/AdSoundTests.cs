@@ -128,8 +128,6 @@ public class AdSoundTests
         Assert.True(Engine.RunUntil(() => Game.Scene == "DeckBuilder", 0.1f));
         Engine.RunSeconds(1);
         Assert.Contains("[sound] Audio/Fly_High at volume 0.3", Host.Show());
-        Host.Do("click Main Menu");
-        Assert.Equal("MainMenu", Game.Scene);
         Assert.Empty(Engine.Errors);
     }
 

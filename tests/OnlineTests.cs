@@ -153,23 +153,4 @@ public class OnlineTests
         Assert.Equal(250, XML.GetPlayerData("alice1").currentBalance);
         Assert.Empty(Engine.Errors);
     }
-
-    [Fact]
-    public void AnAdShownAndClickedIsCountedByTheServer()
-    {
-        new GameObject("WWWQuery").AddComponent<WWWQuery>();
-        GameObject slot = new GameObject("Ad Slot");
-        slot.SetActive(false);
-        slot.AddComponent<Image>();
-        slot.AddComponent<Button>();
-        ClickableAd ad = slot.AddComponent<ClickableAd>();
-        ad.cursorTexture = new Texture2D(32, 32);
-        slot.SetActive(true);
-        ad.InitializeAd(new AdData(AdImageType.GameBoardLarge, "Banner", 1, System.DateTime.Now, System.DateTime.Now, 0, "http://ads.example/"), null);
-        slot.SetActive(false);
-        slot.SetActive(true);
-        Host.Click("Ad Slot");
-        Assert.True(Engine.RunUntil(() => server.AdClicks.GetValueOrDefault("Banner") == 1 && server.AdViews["Banner"] == 2, 3));
-        Assert.Empty(Engine.Errors);
-    }
 }

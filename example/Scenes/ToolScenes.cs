@@ -1,6 +1,5 @@
 // Host example, written for this project: stands in for the engine's player and the scenes built in its editor.
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Video;
 
@@ -41,13 +40,11 @@ public static class ToolScenes
         tester.mediumImage = Ui.Image(canvas, "Medium Ad");
     }
 
-    /// <summary>The deck builder: its settings and a way back to the main menu.</summary>
+    /// <summary>The deck builder: its settings and its title.</summary>
     public static void DeckBuilder()
     {
         Ui.Add<CTD.Settings>(null, "Settings");
         Transform canvas = Ui.Canvas();
         Ui.Text(canvas, "Title", "Deck Builder");
-        Ui.Button(canvas, "Main Menu", "Main Menu").onClick.AddListener(
-            () => SceneManager.LoadScene(EnumHelper.GetSceneNameFromEnum(SceneType.MainMenu)));
     }
 }
