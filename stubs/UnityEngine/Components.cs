@@ -12,12 +12,8 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        [SerializeField] private float m_Alpha = 1f;
         [SerializeField] private bool m_BlocksRaycasts = true;
-        [SerializeField] private bool m_Interactable = true;
-        public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
         public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
     }
 
     public sealed class Camera : Behaviour { }
@@ -33,9 +29,7 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        private bool playing;
-        public void Play() => playing = true;
-        public bool isPlaying => playing;
+        public void Play() { }
     }
 
     /// <summary>Plays nothing; isPlaying lasts the clip's length of unscaled game time unless looping.</summary>
@@ -53,7 +47,6 @@ namespace UnityEngine
 
         public void Play() { playing = true; startedAt = Engine.unscaledTime; }
         public void Pause() => playing = false;
-        public void Stop() => playing = false;
 
         public bool isPlaying =>
             playing && m_Clip != null && (m_Loop || Engine.unscaledTime - startedAt < m_Clip.length - 1e-6);

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time => (float)Engine.scaledTime;
         public static float deltaTime => Engine.FrameStep * Engine.timeScale;
         public static float timeScale
         {
@@ -27,7 +26,7 @@ namespace UnityEngine
         public static Vector3 mousePosition => Engine.MousePosition;
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {

@@ -52,6 +52,5 @@ namespace UnityEngine
     {
         internal volatile bool done;
         public bool isDone => done;
-        public float progress => done ? 1f : 0f;
     }
 }

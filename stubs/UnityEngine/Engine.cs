@@ -166,7 +166,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parentT == null && !go.ddol) DestroyTree(go);
             Compact();
-            activeScene = new Scene(scenes[index].name, index);
+            activeScene = new Scene(scenes[index].name);
             building = true;
             try { scenes[index].build(); }
             catch (Exception e) { LogException(e); }

@@ -15,7 +15,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0 }
 
         public PointerEventData(EventSystem eventSystem) { }
 
@@ -34,10 +34,7 @@ namespace UnityEngine.EventSystems
         /// <summary>The event system most recently enabled.</summary>
         public static EventSystem current { get; set; }
 
-        private GameObject m_Selected;
-
-        public GameObject currentSelectedGameObject => m_Selected;
-        public void SetSelectedGameObject(GameObject selected) => m_Selected = selected;
+        public void SetSelectedGameObject(GameObject selected) { }
 
         /// <summary>Adds Engine.PointerOver when it is set and active in the hierarchy.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)

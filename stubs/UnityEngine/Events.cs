@@ -37,9 +37,4 @@ namespace UnityEngine.Events
     {
         public void Invoke(T0 arg0) => Raise(a => a(arg0));
     }
-
-    public class UnityEvent<T0, T1> : UnityEventBase<UnityAction<T0, T1>>
-    {
-        public void Invoke(T0 arg0, T1 arg1) => Raise(a => a(arg0, arg1));
-    }
 }

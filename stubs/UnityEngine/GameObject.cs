@@ -15,8 +15,6 @@ namespace UnityEngine
         internal bool ddol;
         private readonly RectTransform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -48,7 +46,6 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component => (T)Engine.AddComponent(this, typeof(T));
-        public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType);
 
         public T GetComponent<T>()
         {
@@ -109,7 +106,6 @@ namespace UnityEngine
         internal override void SetName(string value) { if ((object)m_GameObject != null) m_GameObject.name = value; }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
     }
 

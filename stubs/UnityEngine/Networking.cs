@@ -35,24 +35,18 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
-        public UnityWebRequest webRequest { get; }
+        internal UnityWebRequestAsyncOperation() { }
     }
 
     public class UnityWebRequest
     {
         internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         private readonly List<IMultipartFormSection> sections;
-        private string m_Error;
-        private volatile bool m_Done;
 
         private UnityWebRequest(string url, List<IMultipartFormSection> sections) { this.url = url; this.sections = sections; }
 
         public string url { get; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
-        public bool isDone => m_Done;
-        /// <summary>Null on success, else what went wrong.</summary>
-        public string error => m_Done ? m_Error : null;
 
         public static UnityWebRequest Post(string uri, List<IMultipartFormSection> multipartFormSections) =>
             new UnityWebRequest(uri, multipartFormSections ?? new List<IMultipartFormSection>());
@@ -60,7 +54,7 @@ namespace UnityEngine.Networking
         /// <summary>Sends a multipart/form-data POST in the background.</summary>
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation(this);
+            var op = new UnityWebRequestAsyncOperation();
             var parts = sections.ToArray();
             Engine.WebStarted();
             Task.Run(async () =>
@@ -71,14 +65,11 @@ namespace UnityEngine.Networking
                     foreach (IMultipartFormSection s in parts) content.Add(new ByteArrayContent(s.sectionData), s.sectionName);
                     using HttpResponseMessage response = await client.PostAsync(url, content);
                     downloadHandler.Set(await response.Content.ReadAsByteArrayAsync());
-                    if (!response.IsSuccessStatusCode) m_Error = $"HTTP/1.1 {(int)response.StatusCode} {response.ReasonPhrase}";
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     downloadHandler.Set(Array.Empty<byte>());
-                    m_Error = "Cannot connect to destination host: " + e.Message;
                 }
-                m_Done = true;
                 op.done = true;
                 Engine.WebFinished();
             });
@@ -103,7 +94,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             var fields = form?.fields.ToArray() ?? Array.Empty<KeyValuePair<string, string>>();
             Engine.WebStarted();
             Task.Run(async () =>
@@ -121,7 +111,6 @@ namespace UnityEngine
             });
         }
 
-        public string url { get; }
         public bool isDone => m_Done;
         public string error => m_Done ? m_Error : null;
         public string text => m_Done ? m_Text : "";

@@ -52,7 +52,6 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectOfType(typeof(T)) as T;
 

@@ -8,13 +8,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         private readonly string m_Name;
-        private readonly int m_BuildIndex;
-        internal Scene(string name, int buildIndex) { m_Name = name; m_BuildIndex = buildIndex; }
+        internal Scene(string name) { m_Name = name; }
         public string name => m_Name;
-        public int buildIndex => m_BuildIndex;
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {

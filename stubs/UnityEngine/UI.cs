@@ -46,18 +46,12 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
+        public Color normalColor, pressedColor;
 
         public static ColorBlock defaultColorBlock => new ColorBlock
         {
             normalColor = new Color(1f, 1f, 1f, 1f),
-            highlightedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f),
             pressedColor = new Color(0.78431374f, 0.78431374f, 0.78431374f, 1f),
-            selectedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f),
-            disabledColor = new Color(0.78431374f, 0.78431374f, 0.78431374f, 0.5019608f),
-            colorMultiplier = 1f,
-            fadeDuration = 0.1f,
         };
     }
 

@@ -20,7 +20,6 @@ namespace UnityEngine.Video
         public string url { get => m_Url; set => m_Url = value ?? ""; }
 
         public void Play() { playing = true; startedAt = Engine.unscaledTime; }
-        public void Stop() => playing = false;
 
         /// <summary>True after Play for the clip's length, or 3 s when only a url is set.</summary>
         public bool isPlaying
