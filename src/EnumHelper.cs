@@ -20,17 +20,18 @@ public static class EnumHelper
         { CardName.PingofDeath, "Ping of Death" }
     };
 
+    /// <summary>
+    /// The member name, with "Game" before the splash scenes' names.
+    /// </summary>
     public static string GetSceneNameFromEnum(SceneType scene)
     {
         switch (scene)
         {
-            case SceneType.MainMenu: return "MainMenu";
-            case SceneType.Gameplay: return "Gameplay";
-            case SceneType.DeckBuilder: return "DeckBuilder";
-            case SceneType.Tutorial: return "Tutorial";
-            case SceneType.SplashIntro: return "GameSplashIntro";
-            case SceneType.SplashOutro: return "GameSplashOutro";
-            default: return scene.ToString();
+            case SceneType.SplashIntro:
+            case SceneType.SplashOutro:
+                return "Game" + scene;
+            default:
+                return scene.ToString();
         }
     }
 
