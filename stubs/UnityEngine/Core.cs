@@ -95,7 +95,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             Type type = typeof(T);
-            if (type.IsAbstract || typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type)
+            if (type.IsAbstract || typeof(Component).IsAssignableFrom(type)
                 || type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
                     | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
                 return null;

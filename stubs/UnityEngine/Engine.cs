@@ -34,7 +34,6 @@ namespace UnityEngine
         private static int pendingLoad = -1;
         private static int webPending;
         private static readonly AutoResetEvent webSignal = new AutoResetEvent(false);
-        private static int seqCounter;
         internal static bool building;
         internal static int frameCount;
         internal static double unscaledTime, scaledTime;
@@ -75,7 +74,6 @@ namespace UnityEngine
             scaledTime += FrameStep * timeScale;
             (keysNow, keysPending) = (keysPending, keysNow);
             (mouseNow, mousePending) = (mousePending, mouseNow);
-            keysPending.Clear(); mousePending.Clear();
 
             RunStarts();
             RunUpdates();
@@ -87,11 +85,7 @@ namespace UnityEngine
             if (pendingLoad >= 0) LoadNow(pendingLoad);
         }
 
-        public static void RunSeconds(float seconds)
-        {
-            int frames = (int)Math.Ceiling(seconds / FrameStep - 1e-4);
-            for (int i = 0; i < frames; i++) Frame();
-        }
+        public static void RunSeconds(float seconds) => RunUntil(() => false, seconds);
 
         public static bool RunUntil(Func<bool> done, float maxSeconds)
         {
@@ -106,8 +100,7 @@ namespace UnityEngine
 
         public static void MarkAsPrefab(GameObject go)
         {
-            Transform t = go.transform;
-            if (t.parentT != null) { t.parentT.children.Remove(t); t.parentT = null; }
+            Attach(go.transform, null);
             LeaveScene(go);
         }
 
@@ -136,8 +129,17 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => keysPending.Add(key);
         public static void PressMouseButton(int button) => mousePending.Add(button);
 
-        internal static void WebStarted() => Interlocked.Increment(ref webPending);
-        internal static void WebFinished() { Interlocked.Decrement(ref webPending); webSignal.Set(); }
+        /// <summary>Runs a web request's sending on another thread; frames wait for it as Frame says.</summary>
+        internal static void SendInBackground(Func<System.Threading.Tasks.Task> send)
+        {
+            Interlocked.Increment(ref webPending);
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                await send();
+                Interlocked.Decrement(ref webPending);
+                webSignal.Set();
+            });
+        }
 
         internal static bool KeyDown(KeyCode key) => keysNow.Contains(key);
         internal static bool MouseDown(int button) => mouseNow.Contains(button);
@@ -171,9 +173,7 @@ namespace UnityEngine
             try { scenes[index].build(); }
             catch (Exception e) { LogException(e); }
             finally { building = false; }
-            var pass = components.ToArray();
-            Array.Sort(pass, (a, b) => a.seq.CompareTo(b.seq));
-            foreach (Component c in pass) Activate(c);
+            foreach (Component c in components.ToArray()) Activate(c);
             SceneManager.RaiseSceneLoaded(activeScene);
             foreach (AsyncOperation op in ops) op.done = true;
         }
@@ -190,7 +190,6 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = go;
-            c.seq = ++seqCounter;
             go.components.Add(c);
             if (go.inScene) components.Add(c);
             return c;
@@ -216,7 +215,7 @@ namespace UnityEngine
         {
             bool now = go.activeInHierarchy;
             if (building || !go.inScene || go.destroyed || wasActive == now) return;
-            if (now) ActivateTree(go); else DeactivateTree(go);
+            SetTreeActive(go, now);
         }
 
         internal static void Reparent(Transform t, Transform parent)
@@ -225,9 +224,7 @@ namespace UnityEngine
             for (Transform p = parent; p != null; p = p.parentT)
                 if (p == t) { Debug.LogError("A transform cannot be parented to itself or its children"); return; }
             bool was = t.gameObject.activeInHierarchy;
-            t.parentT?.children.Remove(t);
-            t.parentT = parent;
-            parent?.children.Add(t);
+            Attach(t, parent);
             if (parent != null && !parent.gameObject.inScene && t.gameObject.inScene) { LeaveScene(t.gameObject); return; }
             ActiveChanged(t.gameObject, was);
         }
@@ -236,22 +233,23 @@ namespace UnityEngine
         {
             GameObject go = b.m_GameObject;
             if (building || b.destroyed || (object)go == null || !go.inScene || !go.activeInHierarchy) return;
-            if (b.isEnabled) Activate(b);
-            else if (b.enabledState) { b.enabledState = false; Call(b, "OnDisable"); }
+            if (b.enabled) Activate(b);
+            else Disable(b);
         }
 
-        private static void ActivateTree(GameObject go)
+        private static void Attach(Transform t, Transform parent)
         {
-            foreach (Component c in go.components.ToArray()) Activate(c);
-            foreach (Transform child in go.transform.children.ToArray())
-                if (child.gameObject.m_Active) ActivateTree(child.gameObject);
+            t.parentT?.children.Remove(t);
+            t.parentT = parent;
+            parent?.children.Add(t);
         }
 
-        private static void DeactivateTree(GameObject go)
+        private static void SetTreeActive(GameObject go, bool active)
         {
-            foreach (Component c in go.components.ToArray()) Deactivate(c);
+            foreach (Component c in go.components.ToArray())
+                if (active) Activate(c); else Deactivate(c);
             foreach (Transform child in go.transform.children.ToArray())
-                if (child.gameObject.m_Active) DeactivateTree(child.gameObject);
+                if (child.gameObject.m_Active) SetTreeActive(child.gameObject, active);
         }
 
         /// <summary>Awake once, then OnEnable if enabled, and Start queued for before the next Update.</summary>
@@ -264,7 +262,7 @@ namespace UnityEngine
                 Call(c, "Awake");
                 if (c.destroyed || !c.m_GameObject.activeInHierarchy) return;
             }
-            if (!b.isEnabled || c.enabledState) return;
+            if (!b.enabled || c.enabledState) return;
             c.enabledState = true;
             Call(c, "OnEnable");
             if (!c.started && !c.startQueued) { c.startQueued = true; startQueue.Add(c); }
@@ -272,8 +270,13 @@ namespace UnityEngine
 
         private static void Deactivate(Component c)
         {
-            if (c.enabledState) { c.enabledState = false; Call(c, "OnDisable"); }
+            Disable(c);
             if (c is MonoBehaviour mb) StopAll(mb);
+        }
+
+        private static void Disable(Component c)
+        {
+            if (c.enabledState) { c.enabledState = false; Call(c, "OnDisable"); }
         }
 
         // ---- destruction ----------------------------------------------------------------------
@@ -314,16 +317,14 @@ namespace UnityEngine
             if (go.destroyed) return;
             foreach (Component c in go.components.ToArray()) DestroyComponent(c);
             foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
-            Transform t = go.transform;
-            t.parentT?.children.Remove(t);
-            t.parentT = null;
+            Attach(go.transform, null);
             go.destroyed = true;
         }
 
         private static void DestroyComponent(Component c)
         {
             if (c.destroyed) return;
-            if (c.enabledState) { c.enabledState = false; Call(c, "OnDisable"); }
+            Disable(c);
             if (c.awoken) Call(c, "OnDestroy");
             c.destroyed = true;
             if (c is MonoBehaviour mb) StopAll(mb);
@@ -331,7 +332,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----------------------------------------------------------------------
 
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.m_GameObject;
@@ -347,8 +348,7 @@ namespace UnityEngine
             GameObject root = CloneTree(src, map, pairs);
             root.name = src.name + "(Clone)";
             foreach (var (from, to) in pairs) CopyFields(from, to, map);
-            if (parent != null) { root.transform.parentT = parent; parent.children.Add(root.transform); }
-            if (!building && root.inScene && root.activeInHierarchy) ActivateTree(root);
+            if (!building && root.m_Active) SetTreeActive(root, true);
             return map[original];
         }
 
@@ -364,9 +364,7 @@ namespace UnityEngine
             }
             foreach (Transform child in src.transform.children)
             {
-                Transform ct = CloneTree(child.gameObject, map, pairs).transform;
-                ct.parentT = go.transform;
-                go.transform.children.Add(ct);
+                Attach(CloneTree(child.gameObject, map, pairs).transform, go.transform);
             }
             return go;
         }
@@ -407,7 +405,7 @@ namespace UnityEngine
                     var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) arr.SetValue(CopyValue(a.GetValue(i), map), i);
                     return arr;
-                case IList l when !(v is string):
+                case IList l:
                     var list = (IList)Activator.CreateInstance(v.GetType());
                     foreach (object e in l) list.Add(CopyValue(e, map));
                     return list;
@@ -435,7 +433,7 @@ namespace UnityEngine
                 object r = m.Invoke(c, null);
                 if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, null);
             }
-            catch (TargetInvocationException e) { LogException(e.InnerException ?? e); }
+            catch (TargetInvocationException e) { LogException(e); }
         }
 
         internal static void LogException(Exception e)
@@ -450,8 +448,8 @@ namespace UnityEngine
             startQueue = new List<Component>();
             foreach (Component c in due)
             {
-                if (c.destroyed || c.started || !c.m_GameObject.inScene) { c.startQueued = false; continue; }
-                if (c.m_GameObject.activeInHierarchy && ((Behaviour)c).isEnabled)
+                if (c.destroyed || !c.m_GameObject.inScene) { c.startQueued = false; continue; }
+                if (c.m_GameObject.activeInHierarchy && ((Behaviour)c).enabled)
                 {
                     c.started = true;
                     c.startQueued = false;
@@ -465,8 +463,8 @@ namespace UnityEngine
         {
             foreach (Component c in components.ToArray())
             {
-                if (!c.started || c.destroyed || !((Behaviour)c).isEnabled || !c.m_GameObject.activeInHierarchy) continue;
-                if (FindMethod(c.GetType(), "Update") != null) Call(c, "Update");
+                if (!c.started || c.destroyed || !((Behaviour)c).enabled || !c.m_GameObject.activeInHierarchy) continue;
+                Call(c, "Update");
             }
         }
 
@@ -478,7 +476,6 @@ namespace UnityEngine
             public MethodInfo method;
             public double time;
             public float repeat;
-            public bool removed;
         }
 
         internal static void AddInvoke(MonoBehaviour mb, string name, float delay, float repeat)
@@ -492,14 +489,12 @@ namespace UnityEngine
         {
             foreach (InvokeEntry inv in invokes.ToArray())
             {
-                if (inv.removed) continue;
-                if (inv.owner.destroyed) { inv.removed = true; continue; }
+                if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
                 if (scaledTime + 1e-6 < inv.time) continue;
-                if (inv.repeat > 0) inv.time += inv.repeat; else inv.removed = true;
+                if (inv.repeat > 0) inv.time += inv.repeat; else invokes.Remove(inv);
                 try { inv.method.Invoke(inv.owner, null); }
-                catch (TargetInvocationException e) { LogException(e.InnerException ?? e); }
+                catch (TargetInvocationException e) { LogException(e); }
             }
-            invokes.RemoveAll(i => i.removed);
         }
 
         // ---- coroutines -----------------------------------------------------------------------

@@ -96,7 +96,6 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject m_GameObject;
-        internal int seq;
         internal bool awoken, enabledState, started, startQueued;
 
         public GameObject gameObject => m_GameObject;
@@ -112,8 +111,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         [SerializeField] private bool m_Enabled = true;
-
-        internal bool isEnabled => m_Enabled;
 
         public bool enabled
         {

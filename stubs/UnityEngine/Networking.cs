@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
@@ -56,8 +55,7 @@ namespace UnityEngine.Networking
         {
             var op = new UnityWebRequestAsyncOperation();
             var parts = sections.ToArray();
-            Engine.WebStarted();
-            Task.Run(async () =>
+            Engine.SendInBackground(async () =>
             {
                 try
                 {
@@ -71,7 +69,6 @@ namespace UnityEngine.Networking
                     downloadHandler.Set(Array.Empty<byte>());
                 }
                 op.done = true;
-                Engine.WebFinished();
             });
             return op;
         }
@@ -95,8 +92,7 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             var fields = form?.fields.ToArray() ?? Array.Empty<KeyValuePair<string, string>>();
-            Engine.WebStarted();
-            Task.Run(async () =>
+            Engine.SendInBackground(async () =>
             {
                 try
                 {
@@ -105,9 +101,8 @@ namespace UnityEngine
                     m_Text = await response.Content.ReadAsStringAsync();
                     if (!response.IsSuccessStatusCode) m_Error = $"{(int)response.StatusCode} {response.ReasonPhrase}";
                 }
-                catch (Exception e) { m_Text = ""; m_Error = "Cannot connect to destination host: " + e.Message; }
+                catch (Exception e) { m_Error = "Cannot connect to destination host: " + e.Message; }
                 m_Done = true;
-                Engine.WebFinished();
             });
         }
 

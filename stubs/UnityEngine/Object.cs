@@ -51,7 +51,7 @@ namespace UnityEngine
             t.gameObject.ddol = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectOfType(typeof(T)) as T;
 
@@ -61,8 +61,8 @@ namespace UnityEngine
             {
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) return go;
-                foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c)) return c;
+                Component c = go.GetComponent(type);
+                if ((object)c != null) return c;
             }
             return null;
         }
