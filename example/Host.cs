@@ -140,7 +140,7 @@ public static class Host
         GameObject card = name.Contains("#") ? FindCard(name) : FindObject(name, go => IsCardOnScreen(go) && go.GetComponent<Card>().currentZone == ZoneType.Hand);
         if (!card.GetComponents<IBeginDragHandler>().Any(handler => ((Behaviour)handler).enabled))
         {
-            throw new InvalidOperationException("'" + rest.Substring(0, space) + "' cannot be dragged now.");
+            throw new InvalidOperationException("'" + name + "' cannot be dragged now.");
         }
         GameObject zone = FindObject(rest.Substring(space + 1), go => go.GetComponent<IPointerEnterHandler>() != null);
         PointerEventData pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerDrag = card };
@@ -183,11 +183,11 @@ public static class Host
     static void Point(string rest)
     {
         string[] parts = rest.Split(' ');
-        bool hasPoint = parts.Length >= 3 && float.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
-        string name = hasPoint ? string.Join(" ", parts.Take(parts.Length - 2)) : rest;
-        if (hasPoint)
+        string name = rest;
+        if (parts.Length >= 3 && float.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
         {
-            Engine.MousePosition = new Vector3(float.Parse(parts[parts.Length - 2], CultureInfo.InvariantCulture), float.Parse(parts[parts.Length - 1], CultureInfo.InvariantCulture), 0);
+            name = string.Join(" ", parts.Take(parts.Length - 2));
+            Engine.MousePosition = new Vector3(float.Parse(parts[parts.Length - 2], CultureInfo.InvariantCulture), y, 0);
         }
         GameObject target = FindObject(name, go => true);
         PointerEventData pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = Engine.MousePosition };

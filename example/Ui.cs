@@ -27,10 +27,10 @@ public static class Ui
     }
 
     /// <summary>A scene's root canvas with its event system beside it.</summary>
-    public static Transform Canvas(string name = "Canvas")
+    public static Transform Canvas()
     {
         Add<EventSystem>(null, "EventSystem");
-        return Add<Canvas>(null, name).transform;
+        return Add<Canvas>(null, "Canvas").transform;
     }
 
     public static TextMeshProUGUI Text(Transform parent, string name, string text = "")
@@ -63,9 +63,9 @@ public static class Ui
     }
 
     /// <summary>A window with a title and a close button that hides it, as wired in the editor.</summary>
-    public static GameObject Window(Transform parent, string name, string title, bool active = false)
+    public static GameObject Window(Transform parent, string name, string title)
     {
-        GameObject window = Obj(parent, name, active);
+        GameObject window = Obj(parent, name, false);
         Text(window.transform, "Title", title);
         Button close = Button(window.transform, "Close", "Close");
         close.onClick.AddListener(() => window.SetActive(false));

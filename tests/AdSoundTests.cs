@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,23 +8,6 @@ using Xunit;
 /// <summary>Sound across the scenes, the ads and their catalogue, and the scenes outside the main flow.</summary>
 public class AdSoundTests
 {
-    /// <summary>What the game writes to the console while it acts.</summary>
-    static string Logged(Action act)
-    {
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            act();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     /// <summary>A new catalogue of image ads, each linking to an address named after it.</summary>
     static void WriteAds(params (AdImageType kind, string name, int weight)[] ads)
     {
@@ -39,9 +21,8 @@ public class AdSoundTests
     /// <summary>From the main menu, signed in offline, to the Setup screen.</summary>
     static void ToSetup()
     {
-        Host.Do("click Play Offline");
-        Host.Do("click Start Game");
-        Assert.True(Engine.RunUntil(() => Game.Scene == "Gameplay", 1));
+        GameTests.Click("Play Offline");
+        GameTests.ToSetup(false);
     }
 
     [Fact]
@@ -93,7 +74,7 @@ public class AdSoundTests
         Game.ToMainMenu();
         WriteAds((AdImageType.GameBoardLarge, "L1", 1), (AdImageType.GameBoardLarge, "L2", 1), (AdImageType.GameBoardMedium, "M1", 1),
             (AdImageType.GameBoardLogo, "G1", 1), (AdImageType.SetupLogo, "S1", 1));
-        string log = Logged(() =>
+        string log = Game.Logged(() =>
         {
             ToSetup();
             Host.Do("click Setup Logo Ad");
@@ -109,7 +90,7 @@ public class AdSoundTests
         Host.Do("click Start");
         Engine.RunSeconds(3);
         Host.Click("End Turn");
-        Assert.True(Engine.RunUntil(() => GameObject.Find("End Of Round Window") != null, 60));
+        Assert.True(GameTests.RoundEnded());
         Host.Do("click Continue");
         // The board's slots are drawn and viewed again; the hidden Setup slot is not.
         Assert.True(Engine.RunUntil(() => server.AdViews.GetValueOrDefault("M1") == 2 && server.AdViews.GetValueOrDefault("G1") == 2
@@ -121,8 +102,7 @@ public class AdSoundTests
     [Fact]
     public void DeckBuilderShowsTheLoadingScreenAndPlaysItsMusic()
     {
-        Game.ToMainMenu();
-        Host.Do("click Play Offline");
+        Game.SignedIn();
         Host.Click("Deck Builder");
         Assert.NotNull(GameObject.Find("Loading Screen"));
         Assert.True(Engine.RunUntil(() => Game.Scene == "DeckBuilder", 0.1f));
@@ -135,7 +115,7 @@ public class AdSoundTests
     public void AdTesterWritesTheCatalogueAndLogsEachDrawWithItsShare()
     {
         Game.Start();
-        string log = Logged(() =>
+        string log = Game.Logged(() =>
         {
             SceneManager.LoadScene("AdTester");
             Engine.RunSeconds(1);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -14,15 +13,6 @@ public class AiTests
 
     static GameObject Named(Player player, CardName name) => player.assets.Concat(player.hand).First(card => card.GetComponent<Card>().nameEnum == name);
 
-    /// <summary>The human ends the first turn; the AI's turn follows.</summary>
-    static void EndTurn(GameControl game)
-    {
-        GameTests.Click("End Turn");
-        Assert.True(Engine.RunUntil(() => game.currentPlayer == game.enemyOwner, 5));
-    }
-
-    static bool RoundEnded() => Engine.RunUntil(() => GameTests.Shown("End Of Round Window"), 60);
-
     [Fact]
     public void TheAIPlaysItsTurnByTheRulesDiscardsToTheLimitAndEndsIt()
     {
@@ -33,8 +23,8 @@ public class AiTests
         {
             GameTests.Give(ai, CardName.PoorEncryptionKey);
         }
-        EndTurn(game);
-        Assert.True(RoundEnded());
+        GameTests.EndTurn(game);
+        Assert.True(GameTests.RoundEnded());
 
         string taken = Regex.Match(Log, "AttackerBot</color> put ForgotToPatchOS into play\\.\\n(\\w+) was selected\\.").Groups[1].Value;
         Assert.Equal(ZoneType.Discard, patch.currentZone);
@@ -53,16 +43,16 @@ public class AiTests
         GameTests.ToSetup();
         Environment.SetEnvironmentVariable("GAME_SIMULATION_RUNS", null);
         SimulationControl.endTime = default;
-        StringWriter console = new StringWriter();
-        TextWriter standard = Console.Out;
-        Console.SetOut(console);
-        GameTests.Click("Simulate");
-        bool stopped = Engine.RunUntil(() => SimulationControl.endTime != default, 3000);
-        Console.SetOut(standard);
+        bool stopped = false;
+        string console = Game.Logged(() =>
+        {
+            GameTests.Click("Simulate");
+            stopped = Engine.RunUntil(() => SimulationControl.endTime != default, 3000);
+        });
 
         Assert.True(stopped);
-        Assert.Equal(3, Regex.Matches(console.ToString(), "Winner is").Count);
-        Assert.Contains("Simulations: 3 || total time: ", console.ToString());
+        Assert.Equal(3, Regex.Matches(console, "Winner is").Count);
+        Assert.Contains("Simulations: 3 || total time: ", console);
         Assert.Equal(3, GameTests.Profile.gamesPlayed);
         Assert.StartsWith("Simulation 3 of 3\nPlayer wins: ", GameTests.Text("Stats"));
         // Both sides played their decks: a missing deck logs an error.
@@ -81,8 +71,8 @@ public class AiTests
             GameTests.Give(ai, name);
         }
         simulator.behaviorType = AIType.Defender;
-        EndTurn(game);
-        Assert.True(RoundEnded());
+        GameTests.EndTurn(game);
+        Assert.True(GameTests.RoundEnded());
         Assert.Equal(new[] { CardName.Firewall, CardName.Host_BasedFirewall, CardName.OSUpdate }, ai.defenses.Select(card => card.GetComponent<Card>().nameEnum).OrderBy(name => name.ToString()));
         Assert.Equal(2, ai.assets.Count);
         Assert.Empty(ai.attacks);
@@ -129,7 +119,7 @@ public class AiTests
         }
         human.Discard(human.hand[0], false);
         Card failure = GameTests.Give(human, CardName.HardwareFailure);
-        EndTurn(game);
+        GameTests.EndTurn(game);
         int played = InPlay(ai);
 
         failure.GetComponent<Draggable>().OnBeginDrag(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
@@ -141,7 +131,7 @@ public class AiTests
         Assert.EndsWith("they must now make a selection.\n...\n", Log);
 
         GameTests.Choose(Named(ai, CardName.DesktopComputer).GetComponent<Card>());
-        Assert.True(RoundEnded());
+        Assert.True(GameTests.RoundEnded());
         Assert.Matches("DesktopComputer was selected\\.\\n(.*\\n)*.*AttackerBot</color> put", Log);
         Assert.Empty(Engine.Errors);
     }

@@ -34,9 +34,39 @@ public static class Game
     public static void ToMainMenu()
     {
         Start();
-        Assert.True(Engine.RunUntil(() => Scene == "GameSplashOutro" && GameObject.Find("Start Game") != null, 30));
+        Assert.True(Engine.RunUntil(() => Scene == "GameSplashOutro" && GameTests.Shown("Start Game"), 30));
+        ClickStartGame();
+    }
+
+    /// <summary>The splash's Start Game, the main menu it opens, and the moment after.</summary>
+    public static void ClickStartGame()
+    {
         Host.Click("Start Game");
         Assert.True(Engine.RunUntil(() => Scene == "MainMenu", 1));
         Engine.RunSeconds(0.2f);
+    }
+
+    /// <summary>The main menu, signed in offline by Play Offline.</summary>
+    public static void SignedIn()
+    {
+        ToMainMenu();
+        GameTests.Click("Play Offline");
+    }
+
+    /// <summary>What the game writes to the console while it acts.</summary>
+    public static string Logged(Action act)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
     }
 }

@@ -20,8 +20,7 @@ public class GameTests
     {
         if (signIn)
         {
-            Game.ToMainMenu();
-            Click("Play Offline");
+            Game.SignedIn();
         }
         Click("Start Game");
         Assert.True(Engine.RunUntil(() => Game.Scene == "Gameplay" && Shown("Setup"), 5));
@@ -55,6 +54,15 @@ public class GameTests
         Click("Choose");
         Engine.RunSeconds(0.2f);
     }
+
+    /// <summary>The human ends the first turn; the AI's turn follows.</summary>
+    internal static void EndTurn(GameControl game)
+    {
+        Click("End Turn");
+        Assert.True(Engine.RunUntil(() => game.currentPlayer == game.enemyOwner, 5));
+    }
+
+    internal static bool RoundEnded() => Engine.RunUntil(() => Shown("End Of Round Window"), 60);
 
     /// <summary>Ends the round now and confirms its window once it shows.</summary>
     static void EndRoundAndConfirm(GameControl game)
@@ -135,7 +143,7 @@ public class GameTests
         Assert.Equal(deck - 3, human.deck.Count);
 
         // The AI's turn ends the round; confirming adds the points and starts the next round.
-        Assert.True(Engine.RunUntil(() => Shown("End Of Round Window"), 60));
+        Assert.True(RoundEnded());
         Engine.Frame();
         int points = int.Parse(Text("Player Points")), enemyPoints = int.Parse(Text("Opponent Points"));
         Click("Continue");
@@ -295,8 +303,7 @@ public class GameTests
         Host.Do("drag PingofDeath Attacks");
         Choose(enemyAsset);
         ai.GetComponent<PlayerSimulator>().pauseAI = true;
-        Click("End Turn");
-        Assert.True(Engine.RunUntil(() => game.currentPlayer == ai, 5));
+        EndTurn(game);
         int hand = ai.hand.Count, discarded = ai.discard.Count;
         game.StartCoroutine(game.EndTurn());
         Assert.True(Engine.RunUntil(() => Shown("End Of Round Window"), 10));

@@ -43,6 +43,14 @@ public class OnlineTests
         Host.Do("type Verify Password " + verify);
     }
 
+    /// <summary>Registers the account and waits for the window to close.</summary>
+    static void CreateAccount(string name, string password)
+    {
+        Register(name, password, password);
+        Host.Do("click Register");
+        Assert.True(Engine.RunUntil(() => !GameTests.Shown("Create Profile Window"), 3));
+    }
+
     /// <summary>Signs in through the sign-in window and waits for the answer.</summary>
     static string SignIn(string name, string password)
     {
@@ -73,7 +81,7 @@ public class OnlineTests
         Host.Do("type Verify Password secret1");
         Color picked = Host.Find<ColorPicker>("Color Palette").currentColor;
         Host.Do("click Register");
-        Assert.True(Engine.RunUntil(() => GameObject.Find("Create Profile Window") == null, 3));
+        Assert.True(Engine.RunUntil(() => !GameTests.Shown("Create Profile Window"), 3));
         Assert.NotEqual(Color.white, picked);
         Assert.Equal(picked.ToString(), server.Accounts["alice1"]["color"]);
         Assert.Contains("alice1", XML.GetPlayerNames());
@@ -90,16 +98,14 @@ public class OnlineTests
     [Fact]
     public void WrongCredentialsAreRefusedAndFromTheThirdFailureLockTheSignInButtonLonger()
     {
-        Register("alice1", "secret1", "secret1");
-        Host.Do("click Register");
-        Assert.True(Engine.RunUntil(() => GameObject.Find("Create Profile Window") == null, 3));
+        CreateAccount("alice1", "secret1");
 
         Assert.Equal("Invalid credentials.", SignIn("nobody1", "secret1"));
         Assert.Equal("Invalid credentials.", SignIn("alice1", "wrong12"));
         Assert.Equal("Invalid credentials.", SignIn("alice1", "wrong12"));
         Assert.EndsWith("delayed for 1 seconds. Please try again.", SignIn("alice1", "wrong12"));
         Assert.Null(GameObject.Find("Log In"));
-        Assert.True(Engine.RunUntil(() => GameObject.Find("Log In") != null, 1.1f));
+        Assert.True(Engine.RunUntil(() => GameTests.Shown("Log In"), 1.1f));
         Assert.EndsWith("delayed for 2 seconds. Please try again.", SignIn("alice1", "wrong12"));
         Engine.RunSeconds(1.5f);
         Assert.Null(GameObject.Find("Log In"));
@@ -110,9 +116,7 @@ public class OnlineTests
     [Fact]
     public void ATakenNameIsRefusedAndKeepsTheFirstAccount()
     {
-        Register("alice1", "secret1", "secret1");
-        Host.Do("click Register");
-        Assert.True(Engine.RunUntil(() => GameObject.Find("Create Profile Window") == null, 3));
+        CreateAccount("alice1", "secret1");
         Register("alice1", "other12", "other12");
         Host.Do("click Register");
         Engine.RunSeconds(1);
@@ -125,9 +129,7 @@ public class OnlineTests
     [Fact]
     public void EveryCounterSavedOnlineComesBackAtTheNextSignIn()
     {
-        Register("alice1", "secret1", "secret1");
-        Host.Do("click Register");
-        Assert.True(Engine.RunUntil(() => GameObject.Find("Create Profile Window") == null, 3));
+        CreateAccount("alice1", "secret1");
         SignIn("alice1", "secret1");
         PlayerData player = ProfileManager.instance.GetCurrentPlayer();
         player.UpdateGamesWon(1);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,17 +8,11 @@ using Xunit;
 
 public class ProfileTests
 {
-    static bool Shown(string name) => GameObject.Find(name) != null;
-
-    static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
-
     static void ReloadMenu()
     {
         SceneManager.LoadScene("GameSplashOutro");
-        Assert.True(Engine.RunUntil(() => Shown("Start Game") && Game.Scene == "GameSplashOutro", 15));
-        Host.Click("Start Game");
-        Assert.True(Engine.RunUntil(() => Game.Scene == "MainMenu", 1));
-        Engine.RunSeconds(0.2f);
+        Assert.True(Engine.RunUntil(() => GameTests.Shown("Start Game") && Game.Scene == "GameSplashOutro", 15));
+        Game.ClickStartGame();
     }
 
     [Fact]
@@ -26,22 +21,18 @@ public class ProfileTests
         Game.ToMainMenu();
         foreach (string hidden in new[] { "Start Game", "Deck Builder", "Help", "Bonus" })
         {
-            Assert.False(Shown(hidden), hidden);
+            Assert.False(GameTests.Shown(hidden), hidden);
         }
         foreach (string window in new[] { "Credits", "Create Profile", "Settings", "Version Notes", "Feedback" })
         {
             Host.Do("click " + window);
-            Assert.True(Shown(window + " Window"), window);
+            Assert.True(GameTests.Shown(window + " Window"), window);
         }
-        StringWriter console = new StringWriter();
-        TextWriter standard = System.Console.Out;
-        System.Console.SetOut(console);
-        Host.Do("click Take Survey 2");
-        System.Console.SetOut(standard);
-        Assert.Contains("Application.OpenURL: https://", console.ToString());
+        string console = Game.Logged(() => Host.Do("click Take Survey 2"));
+        Assert.Contains("Application.OpenURL: https://", console);
         Host.Do("click Version Notes");
         Host.Do("click Feedback");
-        Assert.False(Shown("Version Notes Window") || Shown("Feedback Window"));
+        Assert.False(GameTests.Shown("Version Notes Window") || GameTests.Shown("Feedback Window"));
         Host.Do("click Quit");
         Assert.True(Engine.QuitRequested);
         Assert.Empty(Engine.Errors);
@@ -50,40 +41,36 @@ public class ProfileTests
     [Fact]
     public void PlayOfflineCreatesSignsInKeepsAndSignsOutTheLocalProfile()
     {
-        Game.ToMainMenu();
-        Host.Click("Play Offline");
-        Engine.RunSeconds(0.2f);
+        Game.SignedIn();
         PlayerData local = ProfileManager.instance.GetCurrentPlayer();
-        Assert.Equal("LocalPlayer", Text("Profile Name"));
+        Assert.Equal("LocalPlayer", GameTests.Text("Profile Name"));
         Assert.Equal((Color)ProfileWriter.defaultPlayerColor, GameObject.Find("Profile Name").GetComponent<TextMeshProUGUI>().color);
-        Assert.Equal("0", Text("Coins"));
-        Assert.True(Shown("Start Game") && Shown("Deck Builder") && !Shown("Play Offline"));
+        Assert.Equal("0", GameTests.Text("Coins"));
+        Assert.True(GameTests.Shown("Start Game") && GameTests.Shown("Deck Builder") && !GameTests.Shown("Play Offline"));
         Assert.Equal(new List<string> { "StarterDeck" }, XML.GetDeckNames(XML.LoadPlayerXML("LocalPlayer")));
         Host.Click("View Stats");
-        Assert.Equal("0", Text("Games Played"));
-        Assert.StartsWith("53 / ", Text("Cards Owned"));
+        Assert.Equal("0", GameTests.Text("Games Played"));
+        Assert.StartsWith("53 / ", GameTests.Text("Cards Owned"));
         Host.Click("Bonus");
-        Assert.True(Shown("Bonus Window") && !Shown("View Stats") && !Shown("Sign Out"));
+        Assert.True(GameTests.Shown("Bonus Window") && !GameTests.Shown("View Stats") && !GameTests.Shown("Sign Out"));
         Host.Click("Close");
         Engine.Frame();
-        Assert.True(Shown("View Stats") && Shown("Sign Out"));
+        Assert.True(GameTests.Shown("View Stats") && GameTests.Shown("Sign Out"));
 
         local.UpdateCurrency(250);
         ReloadMenu();
-        Assert.Equal("250", Text("Coins"));
-        Assert.True(Shown("Start Game"));
+        Assert.Equal("250", GameTests.Text("Coins"));
+        Assert.True(GameTests.Shown("Start Game"));
 
-        Host.Click("Sign Out");
-        Engine.RunSeconds(0.2f);
+        GameTests.Click("Sign Out");
         Assert.False(ProfileManager.instance.IsPlayerSignedIn());
         Assert.True(CTD.Settings.instance.isPlayingOnline);
-        Assert.Equal("[No Player Profile Loaded]", Text("Profile Name"));
-        Assert.True(Shown("Play Offline") && !Shown("Start Game") && !Shown("Deck Builder"));
+        Assert.Equal("[No Player Profile Loaded]", GameTests.Text("Profile Name"));
+        Assert.True(GameTests.Shown("Play Offline") && !GameTests.Shown("Start Game") && !GameTests.Shown("Deck Builder"));
 
-        Host.Click("Play Offline");
-        Engine.RunSeconds(0.2f);
+        GameTests.Click("Play Offline");
         Assert.NotSame(local, ProfileManager.instance.GetCurrentPlayer());
-        Assert.Equal("250", Text("Coins"));
+        Assert.Equal("250", GameTests.Text("Coins"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -94,10 +81,9 @@ public class ProfileTests
         File.WriteAllText(XMLUtility.GetPathForXMLFile("LocalPlayer"), "<Player><Name>Somebody</Name><Color>00FF00FF</Color>" +
             "<Wins>4</Wins><Ties>1</Ties><Currency>300</Currency><GamesPlayed>10</GamesPlayed><RoundsPlayed>37</RoundsPlayed>" +
             "<AccumulatedScore>250</AccumulatedScore><TotalCurrencyEarned>1200</TotalCurrencyEarned><Shop /></Player>");
-        Host.Click("Play Offline");
-        Engine.RunSeconds(0.2f);
-        Assert.Equal("LocalPlayer", Text("Profile Name"));
-        Assert.Equal("6200", Text("Coins"));
+        GameTests.Click("Play Offline");
+        Assert.Equal("LocalPlayer", GameTests.Text("Profile Name"));
+        Assert.Equal("6200", GameTests.Text("Coins"));
         PlayerData saved = XML.GetPlayerData("LocalPlayer");
         Assert.Equal(new[] { 10, 4, 1, 5, 37, 250, 6200 }, new[] { saved.gamesPlayed, saved.gamesWon, saved.gamesTied, saved.gamesLost,
             saved.accumulatedRoundsPlayed, saved.accumulatedTotalScore, saved.currentBalance });
@@ -113,14 +99,14 @@ public class ProfileTests
         Host.Do("slide Music Volume 0.55");
         Host.Do("slide Effects Volume 0");
         Host.Do("slide AI Speed 2");
-        Assert.Equal(new[] { "55", "0", "Fast" }, new[] { Text("Music Volume Value").Substring(0, 2).Trim(), Text("Effects Volume Value").Substring(0, 1), Text("AI Speed Value") });
+        Assert.Equal(new[] { "55", "0", "Fast" }, new[] { GameTests.Text("Music Volume Value").Substring(0, 2).Trim(), GameTests.Text("Effects Volume Value").Substring(0, 1), GameTests.Text("AI Speed Value") });
         ReloadMenu();
         Host.Click("Settings");
         Assert.Equal(0.55f, CTD.Settings.instance.volumeBGM);
         Assert.Equal(0f, CTD.Settings.instance.volumeSFX);
         Assert.Equal(GameSpeed.Fast, CTD.Settings.instance.AISpeed);
         Assert.Equal(new[] { 0.55f, 0f, 2f }, new[] { Host.Find<UnityEngine.UI.Slider>("Music Volume").value, Host.Find<UnityEngine.UI.Slider>("Effects Volume").value, Host.Find<UnityEngine.UI.Slider>("AI Speed").value });
-        Assert.Equal("Fast", Text("AI Speed Value"));
+        Assert.Equal("Fast", GameTests.Text("AI Speed Value"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -199,7 +185,7 @@ public class ProfileTests
         PlayerData loaded = XML.GetPlayerData("Bobby");
         Assert.Equal(new List<string> { "StarterDeck", "Second" }, XML.GetDeckNames(loaded.xml));
         Assert.Equal(53, loaded.cardsOwned);
-        Assert.Equal(new List<string> { "Alice", "Bobby" }, Sorted(XML.GetPlayerNames()));
+        Assert.Equal(new List<string> { "Alice", "Bobby" }, XML.GetPlayerNames().OrderBy(n => n));
         Assert.Empty(Engine.Errors);
     }
 
@@ -218,11 +204,5 @@ public class ProfileTests
         }
         Assert.Empty(XML.GetPlayerNames());
         Assert.Empty(Engine.Errors);
-    }
-
-    static List<string> Sorted(List<string> names)
-    {
-        names.Sort();
-        return names;
     }
 }

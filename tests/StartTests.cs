@@ -17,13 +17,11 @@ public class StartTests
         Image last = GameObject.Find("Game Logo").GetComponent<Image>();
         Assert.True(Engine.RunUntil(() => first.color.a == 1, 3));
         Assert.Null(GameObject.Find("Start Game"));
-        Assert.True(Engine.RunUntil(() => GameObject.Find("Start Game") != null, 10));
+        Assert.True(Engine.RunUntil(() => GameTests.Shown("Start Game"), 10));
         Assert.Equal(0, first.color.a);
         Assert.Equal(1, last.color.a);
 
-        Host.Click("Start Game");
-        Assert.True(Engine.RunUntil(() => Game.Scene == "MainMenu", 1));
-        Engine.RunSeconds(0.2f);
+        Game.ClickStartGame();
         string screen = Host.Show();
         Assert.Contains("[button] Play Offline", screen);
         Assert.Contains("[button] Create Profile", screen);

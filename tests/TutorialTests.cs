@@ -8,13 +8,6 @@ using Xunit;
 
 public class TutorialTests
 {
-    static void SignedIn()
-    {
-        Game.ToMainMenu();
-        Host.Click("Play Offline");
-        Engine.RunSeconds(0.2f);
-    }
-
     static string Cards(Transform zone) => string.Join(", ", zone.Cast<Transform>().Select(t => t.name));
 
     static Player Me => GameControl.Instance.playerOwner;
@@ -30,7 +23,7 @@ public class TutorialTests
     [Fact]
     public void BasicTutorialStepsThroughItsPagesPlacesAndClearsDemoCardsAndExitsToTheMenu()
     {
-        SignedIn();
+        Game.SignedIn();
         Host.Do("click Help");
         Host.Do("click Tutorials");
         Assert.Equal("Tutorial", Game.Scene);
@@ -77,7 +70,7 @@ public class TutorialTests
     [Fact]
     public void EachLessonSetsItsGoalCardsAndScoresAndBeginOpensItsHelpPage()
     {
-        SignedIn();
+        Game.SignedIn();
         // Lesson, its help page, scores, then the player's hand and assets and the enemy's hand,
         // assets and attacks.
         string[][] lessons =
@@ -96,7 +89,7 @@ public class TutorialTests
             Player enemy = GameControl.Instance.enemyOwner;
             Assert.StartsWith(lesson[0] == "basic" ? "Here you will learn" : "Win the game this round.", GameObject.Find("Player Goal").GetComponent<Text>().text);
             Assert.Equal(lesson[2], GameData.playerScore + " " + GameData.enemyScore);
-            Assert.Equal(lesson[2], GameObject.Find("Player Score").GetComponent<TMPro.TextMeshProUGUI>().text + " " + GameObject.Find("Enemy Score").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal(lesson[2], GameTests.Text("Player Score") + " " + GameTests.Text("Enemy Score"));
             Assert.Equal(lesson.Skip(3), new[] { Me.handZone, Me.assetZone, enemy.handZone, enemy.assetZone, enemy.attackZone }.Select(Cards));
             Assert.Null(GameObject.Find(lesson[1]));
             Host.Do("click Begin");
@@ -111,14 +104,14 @@ public class TutorialTests
     [Fact]
     public void HelpPagesShowAloneTheAnatomyBrowserWrapsAndTheTutorialButtonsLoadTheTutorial()
     {
-        SignedIn();
+        Game.SignedIn();
         Host.Do("click Help");
         string[] pages = { "Tutorials Page", "Card Anatomy Page", "Objective Page", "Playing Cards Page" };
-        Assert.Equal(new[] { "Tutorials Page" }, pages.Where(page => GameObject.Find(page) != null));
+        Assert.Equal(new[] { "Tutorials Page" }, pages.Where(page => GameTests.Shown(page)));
         foreach (string page in pages.Skip(1).Reverse())
         {
             Host.Do("click " + page.Replace(" Page", ""));
-            Assert.Equal(new[] { page }, pages.Where(shown => GameObject.Find(shown) != null));
+            Assert.Equal(new[] { page }, pages.Where(shown => GameTests.Shown(shown)));
         }
         Image card = GameObject.Find("Card").GetComponent<Image>();
         List<string> seen = new List<string> { card.sprite.name };

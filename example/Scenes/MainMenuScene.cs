@@ -38,7 +38,7 @@ public static class MainMenuScene
 
         menu.profileManager = profileManager;
         menu.settingsView = SettingsWindow(canvas);
-        menu.helpWindow = HelpWindow(canvas);
+        menu.helpWindow = TutorialScenes.HelpWindow(canvas, true);
         menu.creditsWindow = Ui.Window(canvas, "Credits Window", "Credits");
         menu.versionNotesWindow = Ui.Window(canvas, "Version Notes Window", "Version Notes");
         menu.feedbackWindow = FeedbackWindow(canvas);
@@ -100,11 +100,6 @@ public static class MainMenuScene
         return view;
     }
 
-    static GameObject HelpWindow(Transform canvas)
-    {
-        return TutorialScenes.HelpWindow(canvas, true);
-    }
-
     static GameObject FeedbackWindow(Transform canvas)
     {
         GameObject window = Ui.Window(canvas, "Feedback Window", "Feedback");
@@ -151,10 +146,12 @@ public static class MainMenuScene
         Transform window = view.viewObject.transform;
         Ui.Text(window, "Title", "Sign In");
         Login login = view.viewObject.AddComponent<Login>();
-        view.usernameInput = Ui.Field(window, "Username").gameObject.AddComponent<ValidatedInputField>();
-        view.passwordInput = Ui.Field(window, "Password").gameObject.AddComponent<ValidatedInputField>();
-        view.usernameInput.inputField = login.username = view.usernameInput.GetComponent<TMP_InputField>();
-        view.passwordInput.inputField = login.password = view.passwordInput.GetComponent<TMP_InputField>();
+        login.username = Ui.Field(window, "Username");
+        login.password = Ui.Field(window, "Password");
+        view.usernameInput = login.username.gameObject.AddComponent<ValidatedInputField>();
+        view.passwordInput = login.password.gameObject.AddComponent<ValidatedInputField>();
+        view.usernameInput.inputField = login.username;
+        view.passwordInput.inputField = login.password;
         login.username.onValueChanged.AddListener(text => login.VerifyInputs());
         login.password.onValueChanged.AddListener(text => login.VerifyInputs());
         view.errorText = Ui.Text(window, "Message");

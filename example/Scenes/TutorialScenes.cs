@@ -63,8 +63,9 @@ public static class TutorialScenes
         TutorialInfo info = Ui.Add<TutorialInfo>(canvas, "Tutorial");
         info.text = Ui.Text(info.transform, "Text");
         info.nextPageButton = Ui.Button(info.transform, "Next Page", "OK");
-        info.arrow = Ui.Image(canvas, "Arrow").gameObject;
-        info.arrow.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Tutorial Arrow");
+        Image arrow = Ui.Image(canvas, "Arrow");
+        info.arrow = arrow.gameObject;
+        arrow.sprite = Resources.Load<Sprite>("Images/Tutorial Arrow");
     }
 
     /// <summary>
