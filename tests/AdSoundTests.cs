@@ -21,8 +21,9 @@ public class AdSoundTests
     /// <summary>From the main menu, signed in offline, to the Setup screen.</summary>
     static void ToSetup()
     {
-        GameTests.Click("Play Offline");
-        GameTests.ToSetup(false);
+        Host.Do("click Play Offline");
+        Host.Do("click Start Game");
+        Assert.True(Engine.RunUntil(() => Game.Scene == "Gameplay", 1));
     }
 
     [Fact]
