@@ -39,6 +39,10 @@ public class AdManager : MonoBehaviour
         foreach (ClickableAd ad in adObjectList)
         {
             AdData data = GetAdImageData(imageType);
+            if (data == null)
+            {
+                continue;
+            }
 
             ad.InitializeAd(data, GetAdImage(data.filename));
         }
@@ -67,6 +71,11 @@ public class AdManager : MonoBehaviour
                     weightedChance.Add(i);
                 }
             }
+        }
+
+        if (weightedChance.Count == 0)
+        {
+            return null;
         }
 
         int index = UnityEngine.Random.Range(0, weightedChance.Count);

@@ -26,7 +26,7 @@ public class Login : MonoBehaviour
         formData.Add(new MultipartFormDataSection("username", username.text));
         formData.Add(new MultipartFormDataSection("password", password.text));
 
-        var www = UnityWebRequest.Post("http://localhost/sqlconnect/login.php", formData);
+        using var www = UnityWebRequest.Post("http://localhost/sqlconnect/login.php", formData);
 
         // wait for this to finish
         yield return www.SendWebRequest();

@@ -52,8 +52,6 @@ public class MainMenuController : MonoBehaviour
         ProfileManager.onProfileSignedIn += OnProfileSignIn;
         ProfileManager.onProfileSignedOut += OnProfileSignedOut;
 
-        // These two subscriptions are never removed in OnDestroy, so reloading the menu leaves
-        // handlers pointing to a destroyed footer.
         ProfileOnlineLoginView.onWindowClosed += ShowFooter;
         ProfileOfflineLoginView.onWindowClosed += ShowFooter;
 
@@ -163,6 +161,8 @@ public class MainMenuController : MonoBehaviour
     {
         ProfileManager.onProfileSignedIn -= OnProfileSignIn;
         ProfileManager.onProfileSignedOut -= OnProfileSignedOut;
+        ProfileOnlineLoginView.onWindowClosed -= ShowFooter;
+        ProfileOfflineLoginView.onWindowClosed -= ShowFooter;
 
         quitButton.onClick.RemoveAllListeners();
         signInButton.onClick.RemoveAllListeners();

@@ -28,10 +28,14 @@ public class ProfileOnlineLoginView : MonoBehaviour
         
         closeWindow.onClick.AddListener(()=> { CloseWindow(); });
 		
-		// Handlers are added here and never removed, so the reader keeps a reference to this view
-		// after it is destroyed.
 		CTD.ProfileReader.onAccountLoginSucceeded += OnSuccessfulLogin;
 		CTD.ProfileReader.onAccountLoginFailed += OnFailedLogin;
+	}
+
+	void OnDestroy()
+	{
+		CTD.ProfileReader.onAccountLoginSucceeded -= OnSuccessfulLogin;
+		CTD.ProfileReader.onAccountLoginFailed -= OnFailedLogin;
 	}
 	
     public void CloseWindow()

@@ -54,7 +54,7 @@ public class Registration : MonoBehaviour
 
 
             // Post the URL to the site and create a download object to get the result.
-            var www = UnityWebRequest.Post("http://localhost/sqlconnect/register.php", formData);
+            using var www = UnityWebRequest.Post("http://localhost/sqlconnect/register.php", formData);
 
 
             yield return www.SendWebRequest();

@@ -16,6 +16,10 @@ public class Save : MonoBehaviour
     IEnumerator SavePlayerData(XmlDocument doc, PlayerAttribute attribute, PlayerData data = null)
     {
         Debug.Log("save player data");
+        if (data == null)
+        {
+            data = ProfileManager.instance.GetCurrentPlayer();
+        }
         List<IMultipartFormSection> formData = new List<IMultipartFormSection>();
         formData.Add(new MultipartFormDataSection("username", data.name));
         
@@ -73,7 +77,7 @@ public class Save : MonoBehaviour
             case PlayerAttribute.deck:
                 XmlNodeList nodeDeck = doc.SelectNodes("/Player/Deck");
                 Debug.Log("Document: " + doc.OuterXml);
-                string xmlStringDecks = null;
+                string xmlStringDecks = "";
                 for(int i=0; i< nodeDeck.Count; i++)
                 {
                     xmlStringDecks += nodeDeck[i].OuterXml;
@@ -86,7 +90,7 @@ public class Save : MonoBehaviour
                 break;
         }
 
-        var www = UnityWebRequest.Post("http://localhost/sqlconnect/savedata.php", formData);
+        using var www = UnityWebRequest.Post("http://localhost/sqlconnect/savedata.php", formData);
 
         yield return www.SendWebRequest();
 

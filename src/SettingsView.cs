@@ -36,6 +36,13 @@ public class SettingsView : MonoBehaviour
         RefreshDisplay();
     }
 
+    private void OnDestroy()
+    {
+        Settings.onMusicVolumeChanged -= UpdateVolumeValueDisplay;
+        Settings.onSFXVolumeChanged -= UpdateSFXVolumeDisplay;
+        Settings.onAISpeedChanged -= UpdateAISpeedDisplay;
+    }
+
     public void RefreshDisplay()
     {
         // Setting a slider's value fires onValueChanged, which writes the same value back to

@@ -24,7 +24,7 @@ public class WWWQuery : MonoBehaviour
         string URL = "http://game-server.example/updateAdViews.php";
         Dictionary<PostParam, string> formParameters = new Dictionary<PostParam, string> { { PostParam.adName, data.filename } };
 
-        WWW www = WWWUtility.GetWWW(formParameters, URL);
+        using WWW www = WWWUtility.GetWWW(formParameters, URL);
 
         yield return www;
 
@@ -43,7 +43,7 @@ public class WWWQuery : MonoBehaviour
         string URL = "http://game-server.example/updateAdClicks.php";
         Dictionary<PostParam, string> formParameters = new Dictionary<PostParam, string> { { PostParam.adName, data.filename } };
 
-        WWW www = WWWUtility.GetWWW(formParameters, URL);
+        using WWW www = WWWUtility.GetWWW(formParameters, URL);
 
         yield return www;
 

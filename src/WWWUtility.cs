@@ -95,7 +95,7 @@ public class WWWUtility
             foreach (string unsplitEntry in splitByNewLine)
             {
                 Dictionary<string, string> entry = new Dictionary<string, string>();
-                string[] tokens = unsplitEntry.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] tokens = unsplitEntry.Split(new char[] { ',' }, StringSplitOptions.None);
 
                 for (int i = 0; i < tokens.Length; i += 2)
                 {

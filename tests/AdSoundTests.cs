@@ -176,6 +176,16 @@ public class AdSoundTests
         }
         Assert.Equal(new[] { "Large AdImages/Heavy", "Large AdImages/Light", "Logo AdImages/Logo", "Medium AdImages/Medium", "Setup AdImages/Setup" }, drawn.Keys.OrderBy(k => k));
         Assert.InRange(drawn["Large AdImages/Heavy"], 260, 340);
+
+        // A kind with no entry of any weight leaves its slots as they were; the others still draw.
+        WriteAds((AdImageType.GameBoardLarge, "Unweighted", 0), (AdImageType.GameBoardMedium, "Other", 1));
+        AdManager second = Ui.Add<AdManager>(null, "Other Ads");
+        (second.largeImageObjects, second.mediumImageObjects) = (manager.largeImageObjects, manager.mediumImageObjects);
+        (second.setupLogoImageObjects, second.gameplayLogoImageObjects) = (new List<ClickableAd>(), new List<ClickableAd>());
+        Func<List<ClickableAd>, string> shown = slots => slots[0].GetComponent<UnityEngine.UI.Image>().sprite.name;
+        string large = shown(manager.largeImageObjects);
+        Engine.Frame();
+        Assert.Equal((large, "AdImages/Other"), (shown(manager.largeImageObjects), shown(manager.mediumImageObjects)));
         Assert.Empty(Engine.Errors);
     }
 }

@@ -100,7 +100,16 @@ public class ProfileTests
         Host.Do("slide Effects Volume 0");
         Host.Do("slide AI Speed 2");
         Assert.Equal(new[] { "55", "0", "Fast" }, new[] { GameTests.Text("Music Volume Value").Substring(0, 2).Trim(), GameTests.Text("Effects Volume Value").Substring(0, 1), GameTests.Text("AI Speed Value") });
+        CTD.Settings.instance.AISpeed = GameSpeed.Normal;
+        Assert.Equal("Normal", GameTests.Text("AI Speed Value"));
+        CTD.Settings.instance.AISpeed = GameSpeed.Fast;
+        // The unloaded menu's views leave the static events they listened to.
+        System.Func<int> handlersOfDestroyedObjects = () => new System.Delegate[] { CTD.Settings.onMusicVolumeChanged, CTD.Settings.onSFXVolumeChanged,
+            CTD.Settings.onAISpeedChanged, ProfileOnlineLoginView.onWindowClosed, ProfileOfflineLoginView.onWindowClosed, CTD.ProfileReader.onAccountLoginFailed }
+            .SelectMany(e => e?.GetInvocationList() ?? new System.Delegate[0]).Count(d => d.Target is Object o && !o);
+        int handlers = handlersOfDestroyedObjects();
         ReloadMenu();
+        Assert.Equal(handlers, handlersOfDestroyedObjects());
         Host.Click("Settings");
         Assert.Equal(0.55f, CTD.Settings.instance.volumeBGM);
         Assert.Equal(0f, CTD.Settings.instance.volumeSFX);

@@ -59,7 +59,7 @@ namespace CTD
         public GameSpeed AISpeed
         {
             get { return _AISpeed; }
-            set { UpdateAISpeed(speedValue); }
+            set { UpdateAISpeed((int)value); }
         }
 
         void Awake()

@@ -37,7 +37,7 @@ namespace UnityEngine.Networking
         internal UnityWebRequestAsyncOperation() { }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         private readonly List<IMultipartFormSection> sections;
@@ -72,6 +72,9 @@ namespace UnityEngine.Networking
             });
             return op;
         }
+
+        /// <summary>Nothing native to release here; the reply stays readable.</summary>
+        public void Dispose() { }
     }
 }
 
@@ -84,7 +87,7 @@ namespace UnityEngine
     }
 
     /// <summary>A form POST sent in the background; yielding it waits until it is done.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private volatile bool m_Done;
         private string m_Text = "", m_Error;
@@ -110,5 +113,6 @@ namespace UnityEngine
         public string error => m_Done ? m_Error : null;
         public string text => m_Done ? m_Text : "";
         public override bool keepWaiting => !m_Done;
+        public void Dispose() { }
     }
 }
