@@ -386,8 +386,9 @@ public class CardEffects : MonoBehaviour
                 break;
             case CardName.DataDestruction:
                 // The || stops after the first check that succeeds, so a Redundant System is
-                // looked for only when no Honeypot is attached. Either one uses up the attack.
-                if (HandleHoneypotInPlay(cardPlayed, selectedCard) || HandleRedundantSystemInPlay(cardPlayed, selectedCard))
+                // looked for only when no Honeypot is attached. Either one uses up the attack;
+                // without them the target stays and only its data assets go.
+                if (HandleHoneypotInPlay(cardPlayed, selectedCard) || (opponent.HasCardInPlay(CardName.RedundantSystem) && HandleRedundantSystemInPlay(cardPlayed, selectedCard)))
                 {
                     break;
                 }
@@ -630,9 +631,11 @@ public class CardEffects : MonoBehaviour
                         hackingCard.SetScoreValue(-1);
                     }
                 }
-                opponent.onCardPutIntoPlay += (Card card) => { if (card.cardType == CardType.Attack && card.cardSubtype == CardSubtype.Hack) { card.SetScoreValue(-1); } };
+                System.Action<Card> setHackScore = (Card card) => { if (card.cardType == CardType.Attack && card.cardSubtype == CardSubtype.Hack) { card.SetScoreValue(-1); } };
+                opponent.onCardPutIntoPlay += setHackScore;
                 cardPlayed.onRemovedFromPlay += (Card card) =>
                 {
+                    opponent.onCardPutIntoPlay -= setHackScore;
                     if (!cardPlayed.owner.HasCardInPlay(CardName.InformationSharing))
                     {
                         foreach (GameObject obj in opponent.GetListForZoneType(ZoneType.Attack))
@@ -687,10 +690,10 @@ public class CardEffects : MonoBehaviour
                 {
                     if (card.GetComponent<Card>().cardType == CardType.Attack)
                     {
-                        // The ++ is a postfix, so the call gets the value from before the
-                        // increment. Starting from 0, three attacks add 0, 1 and 2, and the loop
-                        // stops once the modifier reaches 3.
-                        cardPlayed.ModifyScoreValue(cardPlayed.scoreModifierValue++);
+                        // Each attack adds a point through the modifier, and the loop stops once
+                        // it reaches 3; ModifyScoreValue(0) shows the new score.
+                        cardPlayed.scoreModifierValue++;
+                        cardPlayed.ModifyScoreValue(0);
                         if (cardPlayed.scoreModifierValue == 3)
                             break;
                     }
@@ -702,7 +705,8 @@ public class CardEffects : MonoBehaviour
                     if (card.cardType == CardType.Attack && cardPlayed.scoreModifierValue < 3) 
                     {
                         Debug.Log("added a point");
-                        cardPlayed.ModifyScoreValue(cardPlayed.scoreModifierValue++);
+                        cardPlayed.scoreModifierValue++;
+                        cardPlayed.ModifyScoreValue(0);
                     } 
                 };
                 break;
@@ -887,6 +891,8 @@ public class CardEffects : MonoBehaviour
                     cardPlayer.DrawCard();
                     cardPlayed.activatedOptionalEffect = false;
                     EventManager.StopListening(cardPlayed, cardPlayed.GetComponent<Draggable>().optionalListener);
+                    // The click and removal handlers are already in place from its play.
+                    break;
                 }
                 cardPlayed.onRemovedFromPlay += (Card card) => {
                     CardTriggers.instance.optionalDictionary.Remove(cardPlayed);
@@ -1088,7 +1094,9 @@ public class CardEffects : MonoBehaviour
                 }
                 else
                 {
-                    SelectCardFromHand(card.gameObject, "Select a card from your hand to discard.");
+                    GameControl.Instance.WaitingForChoice = true;
+                    UIManager.Instance.LogGameAction("Select a card from your hand to discard.");
+                    StartCoroutine(WaitForDiscardChoice());
                 }
                 break;
             case CardName.SpoofedScan:
@@ -1196,6 +1204,7 @@ public class CardEffects : MonoBehaviour
         // The enemy AI is released once the discard is done.
         control.enemyOwner.GetComponent<PlayerSimulator>().pauseAI = false;
         control.hasDiscarded = true;
+        control.WaitingForChoice = false;
     }
 
     public bool SelectionConfirmed()
@@ -1262,16 +1271,14 @@ public class CardEffects : MonoBehaviour
                     }
                 }
             }
-            // Confirming becomes possible once exactly numberToSelect cards are chosen. In reorder
+            // Confirming is possible while exactly numberToSelect cards are chosen. In reorder
             // mode (0) that is true from the first frame.
-            if (chosenCards.Count == numberToSelect)
-            {
-                UI.cardViewerUI.chooseFromDeckButton.interactable = true;
-            }
+            UI.cardViewerUI.chooseFromDeckButton.interactable = chosenCards.Count == numberToSelect;
             yield return null;
         } while (!buttonPressed);
 
         buttonPressed = false;
+        UI.cardViewerUI.chooseFromDeckButton.onClick.RemoveAllListeners();
 
         // if searching deck and card is not selected
         for (int i = UI.cardViewerUI.searchedDeckObjectContainer.transform.childCount; i > 0; i--)

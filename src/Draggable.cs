@@ -51,7 +51,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             return;
         }
         RectTransformUtility.ScreenPointToLocalPointInRectangle(gameplayCanvas.transform as RectTransform, Input.mousePosition, gameplayCanvas.worldCamera, out var position);
-        transform.position = position;
+        transform.localPosition = position;
     }
     /// <summary>
     /// Non-left buttons return early here, matching OnBeginDrag so pause and raycast state stay

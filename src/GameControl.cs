@@ -182,7 +182,9 @@ public class GameControl : MonoBehaviour
         {
             currentPlayer.loseNextTurn = false;
             turnMessage += " However, they were affected by a power outage and will lose this turn. [[po1]]";
+            UIManager.Instance.LogGameAction(turnMessage);
             OnTurnEnded();
+            return;
         }
         else if (currentPlayer.hasPendingPowerOutage)
         {
@@ -193,7 +195,9 @@ public class GameControl : MonoBehaviour
             }
             currentPlayer.hasPendingPowerOutage = false;
             turnMessage += " However, they were affected by a power outage and will lose this turn. [[po2]]";
+            UIManager.Instance.LogGameAction(turnMessage);
             OnTurnEnded();
+            return;
         }
         else
         {
@@ -203,9 +207,8 @@ public class GameControl : MonoBehaviour
             }
         }
 
-        // After the branches above both flags are already false, so this check passes in every
-        // case and beginning-of-turn effects run even on a lost turn, after that turn has been
-        // ended.
+        // A lost turn is logged and ended above, so beginning-of-turn effects run only on a
+        // turn that is played.
         if (!currentPlayer.hasPendingPowerOutage && !currentPlayer.loseNextTurn)
         {
             CardTriggers.instance.ActivateDelayed(DelayLocation.beginningOfTurn);

@@ -132,8 +132,6 @@ public class Setup : MonoBehaviour
         //Restore the colors of the previously selected button
         if (activeObject)
         {
-            // normalColor is read in Start after LoadDecks, so the first auto-selection uses a
-            // default ColorBlock.
             activeObject.GetComponent<Button>().colors = normalColor;
         }
 
@@ -166,13 +164,12 @@ public class Setup : MonoBehaviour
         prevTypeButton.onClick.AddListener(PrevAIType);
         nextTypeButton.onClick.AddListener(NextAIType);
 
+        normalColor = deckButtonPrefab.GetComponent<Button>().colors;
         LoadDecks();
 
         startButton.onClick.AddListener(() => RunGame());
         backButton.onClick.AddListener(() => SceneManager.LoadScene("MainMenu"));
         simulateButton.onClick.AddListener(() => RunSimulation());
-
-        normalColor = deckButtonPrefab.GetComponent<Button>().colors;
     }
 
     //Use the static seed if one is set, otherwise pick a new one

@@ -88,6 +88,7 @@ public class GameTests
         Assert.Equal(third, Text("AI Name"));
         Assert.Equal(AICharacterManager.currentPlayerData.color, GameObject.Find("AI Avatar").GetComponent<Image>().color);
         Assert.Contains("[button] StarterDeck (selected)", Host.Show());
+        Assert.Equal(ColorBlock.defaultColorBlock.pressedColor, Host.Find<Button>("StarterDeck").colors.normalColor);
         Click("Back");
         Assert.True(Engine.RunUntil(() => Game.Scene == "MainMenu", 1));
         Assert.Empty(Engine.Errors);
@@ -283,6 +284,69 @@ public class GameTests
     }
 
     [Fact]
+    public void EffectsChangeOnlyWhatTheyNameAndLastOnlyWhileTheirCardIsInPlay()
+    {
+        GameControl game = StartGame();
+        Player human = game.playerOwner, ai = game.enemyOwner;
+        ai.GetComponent<PlayerSimulator>().pauseAI = true;
+
+        // With no Honeypot or Redundant System, Data Destruction strips the server of its data.
+        Card server = Give(ai, CardName.DatabaseServer, ZoneType.Asset), data = Give(ai, CardName.FinancialData, ZoneType.Asset);
+        server.AttachCard(data.gameObject);
+        Card destruction = Give(human, CardName.DataDestruction);
+        Host.Do("drag DataDestruction Attacks");
+        Choose(server);
+        Assert.Equal((ZoneType.Asset, ZoneType.Discard, ZoneType.Discard), (server.currentZone, data.currentZone, destruction.currentZone));
+        Assert.Single(human.discard);
+
+        // Information Sharing holds the opponent's new hack attacks at -1 only while in play.
+        Card sharing = Give(human, CardName.InformationSharing);
+        Host.Do("drag InformationSharing Defenses");
+        Assert.Equal(-1, Give(ai, CardName.ZeroDayExploit, ZoneType.Attack).GetScoreValue());
+        human.Discard(sharing.gameObject, true);
+        Card zeroDay = Give(ai, CardName.ZeroDayExploit, ZoneType.Attack);
+        Assert.Equal(-5, zeroDay.GetScoreValue());
+
+        // IT Security Engineer gains a point for each attack the opponent has lost, up to 3.
+        Give(ai, CardName.Spyware, ZoneType.Discard);
+        Give(ai, CardName.Phishing, ZoneType.Discard);
+        Card engineer = Give(human, CardName.ITSecurityEngineer);
+        Host.Do("drag ITSecurityEngineer Assets");
+        Assert.Equal(2, engineer.GetScoreValue());
+        ai.Discard(zeroDay.gameObject, true);
+        Assert.Equal("3", engineer.scoreText.text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ADeckSearchIsConfirmedOnlyWithACardChosenAndActsOnce()
+    {
+        GameControl game = StartGame();
+        Player human = game.playerOwner;
+        game.enemyOwner.GetComponent<PlayerSimulator>().pauseAI = true;
+        Give(game.enemyOwner, CardName.WirelessSniffing, ZoneType.Attack);
+        Card first = Give(human, CardName.Encryption, ZoneType.Deck), second = Give(human, CardName.Encryption, ZoneType.Deck);
+        Give(human, CardName.PenetrationTester);
+        Host.Do("drag PenetrationTester Defenses");
+        Host.ClickCard(first.gameObject);
+        Host.ClickCard(first.gameObject);
+        Assert.False(Host.Find<Button>("Choose From Deck").interactable);
+        Host.ClickCard(first.gameObject);
+        Click("Choose From Deck");
+        Assert.Equal(ZoneType.Hand, first.currentZone);
+
+        // The second search's confirm takes its own card, and the first search's is not taken again.
+        System.Func<int> selections = () => UIManager.Instance.MessageLog.text.Split(" was selected.").Length;
+        int hand = human.hand.Count, selected = selections();
+        Give(human, CardName.PenetrationTester);
+        Host.Do("drag PenetrationTester Defenses");
+        Host.ClickCard(second.gameObject);
+        Click("Choose From Deck");
+        Assert.Equal((ZoneType.Hand, hand + 1, selected + 1), (second.currentZone, human.hand.Count, selections()));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TriggeredAndDelayedCardsFireWhereTheirRulesSay()
     {
         GameControl game = StartGame();
@@ -303,7 +367,17 @@ public class GameTests
         Host.Do("drag PingofDeath Attacks");
         Choose(enemyAsset);
         ai.GetComponent<PlayerSimulator>().pauseAI = true;
-        EndTurn(game);
+        // The AI's own Ping of Death has the human pick the discard, before the human draws.
+        Card enemyPing = Give(ai, CardName.PingofDeath, ZoneType.Attack), dropped = human.hand[0].GetComponent<Card>();
+        CardTriggers.instance.SetDelayedListener(enemyPing, enemyPing.GetComponent<Draggable>().DelayedListener);
+        int deck = human.deck.Count;
+        Click("End Turn");
+        Engine.RunSeconds(1);
+        Assert.Equal(deck, human.deck.Count);
+        Choose(dropped);
+        ai.GetComponent<PlayerSimulator>().pauseAI = true;
+        Assert.True(Engine.RunUntil(() => game.currentPlayer == ai, 5));
+        Assert.Equal((ZoneType.Discard, ZoneType.Asset, deck - 3), (dropped.currentZone, enemyAsset.currentZone, human.deck.Count));
         int hand = ai.hand.Count, discarded = ai.discard.Count;
         game.StartCoroutine(game.EndTurn());
         Assert.True(Engine.RunUntil(() => Shown("End Of Round Window"), 10));
@@ -329,6 +403,21 @@ public class GameTests
         Choose(human.hand[0].GetComponent<Card>());
         Assert.True(Engine.RunUntil(() => game.currentPlayer != human, 5));
         Assert.Equal(deck - 3, human.deck.Count);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ATurnLostToAPowerOutageIsLoggedAndEndedBeforeTheNextTurnBegins()
+    {
+        GameControl game = StartGame();
+        game.enemyOwner.GetComponent<PlayerSimulator>().pauseAI = true;
+        EndTurn(game);
+        game.playerOwner.hasPendingPowerOutage = true;
+        game.StartCoroutine(game.EndTurn());
+        Assert.True(RoundEnded());
+        Click("Continue");
+        Assert.Equal(game.enemyOwner, game.currentPlayer);
+        Assert.Matches("(?s)STARTING ROUND 2\nIt is now <[^>]*>LocalPlayer's</color> turn. However, they were affected by a power outage.*\nIt is now ", UIManager.Instance.MessageLog.text);
         Assert.Empty(Engine.Errors);
     }
 
