@@ -366,7 +366,6 @@ public class GameTests
         Give(human, CardName.PingofDeath);
         Host.Do("drag PingofDeath Attacks");
         Choose(enemyAsset);
-        ai.GetComponent<PlayerSimulator>().pauseAI = true;
         // The AI's own Ping of Death has the human pick the discard, before the human draws.
         Card enemyPing = Give(ai, CardName.PingofDeath, ZoneType.Attack), dropped = human.hand[0].GetComponent<Card>();
         CardTriggers.instance.SetDelayedListener(enemyPing, enemyPing.GetComponent<Draggable>().DelayedListener);
